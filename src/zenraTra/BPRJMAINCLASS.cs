@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using System.Threading;
+using static System.Environment;
+using static System.Environment.SpecialFolder;
+using static System.IO.Path;
+
+namespace zenraTra {
+   [CLSCompliant(true)]
+   public class BPRJMAINCLASS {
+      /// <summary>
+      /// Assigned in Main before the message loop starts; both handlers and the catch block
+      /// dereference it, so an exception thrown before or during construction reaches them while it
+      /// is still null.
+      /// </summary>
+      static BASISPROJEKT BPrj;
+      [STAThread] static void Main() {
+         try {
+            AppDomain aDom=AppDomain.CurrentDomain;
+            // Handlers are attached before the window exists so that errors raised while
+            // constructing it are also routed to logging.
+            aDom.UnhandledException+=new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            // Covers exceptions thrown on the user-interface thread during Application.Run; other
+            // threads reach the AppDomain handler instead.
+            System.Windows.Forms.Application.ThreadException+=new ThreadExceptionEventHandler(Application_ThreadException);
+            BPrj=new BASISPROJEKT(); Application.Run(BPrj);
+         } catch(Exception exc) {
+            BPrj.Ausnahmeprotokollierung(exc,true);
+         }
+      } // void Main()
+
+      static void CurrentDomain_UnhandledException(object sender,UnhandledExceptionEventArgs uexcea) {
+         // ExceptionObject need not derive from Exception, in which case the cast yields null and
+         // null is passed on.
+         Exception exc=uexcea.ExceptionObject as Exception;
+         BPrj.Ausnahmeprotokollierung(exc,true);
+      }
+
+      static void Application_ThreadException(object sender,ThreadExceptionEventArgs thexcea) {
+         Exception exc=thexcea.Exception;
+         BPrj.Ausnahmeprotokollierung(exc,true);
+      }
+   } // class BPRJMAINCLASS
+} // namespace zenraTra
