@@ -766,6 +766,8 @@ namespace zenraTra
       BGlobals.BPrj = this;
 
       // gibt es bereits einen StreamWriter eines anderen Fensters, diesen nutzen, sonst Datei eröffnen
+      // Standalone there is no MDI parent and so no other window to share with.
+      if ( MdiParent != null )
       foreach ( Form Abt in MdiParent.MdiChildren )
          {
          BASISPROJEKT LA = (BASISPROJEKT)Abt;     // weil die Methode ausserhalb der Basisklasse liegt
@@ -808,6 +810,9 @@ namespace zenraTra
       // resize has created the graphics objects it waits for.
       ErzeugeFormPanel(out BGlobals.FormPanel, out BGlobals.VSProps, out BGlobals.HSProps);
       ErzeugeStatusBar(out BGlobals.StBar);
+      // A hidden status bar docks nothing and so raises no panel resize: the graphics are made here then.
+      if ( BGlobals.BasisBitmap == null )
+         PanelOnResize(BGlobals.FormPanel, EventArgs.Empty);
       ErzeugeFormMenues(ref BGlobals.BasisHauptMenue, ref BGlobals.BasisKontextMenue, BGlobals.User_Language);
 
       // Arbeitsthread starten
@@ -1135,7 +1140,7 @@ namespace zenraTra
          BGlobals.BasisKontextMenue = null;
 
          // falls es nach diesem Prozess noch ein anderes gibt, dieses nicht zu beeinträchtigen
-         if ( MdiParent.MdiChildren.Length <= 1 )
+         if ( MdiParent == null || MdiParent.MdiChildren.Length <= 1 )
             if ( BGlobals.SWriter != null  )
                {
                BGlobals.SWriter.Close();

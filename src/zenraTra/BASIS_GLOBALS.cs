@@ -11,6 +11,33 @@ namespace zenraTra
     [CLSCompliant(true)]
     public class BASIS_GLOBALS : BASIS_TEXTE
     {
+        /// <summary>
+        /// Punkt im Raum mit ganzzahligen Koordinaten (X Spalte, Y Zeile, Z Ebene bzw. Tiefe).
+        /// </summary>
+        public struct Point3D
+        {
+            public int X;
+            public int Y;
+            public int Z;
+
+            public Point3D(int x, int y, int z)
+            {
+                X = x;
+                Y = y;
+                Z = z;
+            }
+        }
+
+        /// <summary>
+        /// Punkt im Raum mit Gleitkomma-Koordinaten, z.B. für Zwischenpositionen vor der Skalierung.
+        /// </summary>
+        public struct PointF3D
+        {
+            public float X;
+            public float Y;
+            public float Z;
+        }
+
         public BASISPROJEKT BPrj;
         public StreamWriter SWriter;
         /// <summary>

@@ -1,0 +1,85 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+// WinForms unter Mono nutzt eine X11-Verbindung: Testklassen nacheinander, nicht parallel.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    static class Hilfen
+    {
+        // Ereignisse abarbeiten, bis die Bedingung gilt oder die Zeit um ist
+        public static bool Warten(Func<bool> Bedingung, int ms = 5000)
+        {
+            DateTime Ende = DateTime.Now.AddMilliseconds(ms);
+            while (!Bedingung())
+            {
+                if (DateTime.Now > Ende) return false;
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return true;
+        }
+
+        public static object Feld(object o, string Name) =>
+            o.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)?.GetValue(o)
+            ?? FeldInBasis(o, Name);
+
+        static object FeldInBasis(object o, string Name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (f != null) return f.GetValue(o);
+            }
+            return null;
+        }
+
+        public static object Aufruf(object o, string Name, params object[] Args)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                MethodInfo m = t.GetMethod(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+                if (m != null) return m.Invoke(o, Args);
+            }
+            throw new MissingMethodException(Name);
+        }
+
+        // Führt Aktion aus, sobald ein modaler Dialog offen ist (aus einem Timer der Nachrichtenschleife)
+        public static void BeiDialog(Func<Form, bool> Aktion)
+        {
+            System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                Form aktiv = Form.ActiveForm;
+                foreach (Form f in Application.OpenForms)
+                    if (f.Modal) aktiv = f;
+                if (aktiv != null && aktiv.Modal && Aktion(aktiv)) { t.Stop(); t.Dispose(); }
+            };
+            t.Start();
+        }
+    }
+}
+
+namespace Tests
+{
+    static class Dateidialog
+    {
+        // Mono-Dateidialog: Dateinamen eintragen und "Save"/"Open" drücken
+        public static bool Ausfuellen(Form f, string Pfad)
+        {
+            ComboBox Name = null; Button Knopf = null;
+            foreach (Control c in f.Controls)
+            {
+                if (c.GetType() == typeof(ComboBox) && !c.Text.Contains("*")) Name = (ComboBox)c;
+                if (c is Button && (c.Text == "Save" || c.Text == "Open")) Knopf = (Button)c;
+            }
+            if (Name == null || Knopf == null) return false;
+            Name.Text = Pfad;
+            Knopf.PerformClick();
+            return true;
+        }
+    }
+}
