@@ -1678,14 +1678,18 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
    //  Ereignis beim DruckPage-Aufruf
    protected virtual void OnPrintPage(Object obj, PrintPageEventArgs ppea)
       {
+      // Mono's printer graphics report empty visible bounds; the page bounds stand in for them there.
+      RectangleF Druckflaeche = ppea.Graphics.VisibleClipBounds;
+      if ( Druckflaeche.Width < 1 || Druckflaeche.Height < 1 )
+         Druckflaeche = ppea.PageBounds;
       // Seiten mitberechnen
       if ( SeitenAnzHoriz == -1 )
          {
          // Page grid size in each direction uses integer division plus one. For example, a 1000
          // pixel wide bitmap on a 400 wide printable area gives 1000/400+1 = 3 columns. The -1
          // sentinel set before printing makes this block run only on the first page of a job.
-         SeitenAnzHoriz   = BGlobals.BasisBitmap.Width/ (Int32)ppea.Graphics.VisibleClipBounds.Width + 1;
-         SeitenAnzVert    = BGlobals.BasisBitmap.Height/(Int32)ppea.Graphics.VisibleClipBounds.Height+1;
+         SeitenAnzHoriz   = BGlobals.BasisBitmap.Width/ (Int32)Druckflaeche.Width + 1;
+         SeitenAnzVert    = BGlobals.BasisBitmap.Height/(Int32)Druckflaeche.Height+1;
          DruckerSeitenAnz = SeitenAnzHoriz * SeitenAnzVert;
          SeitenNrHoriz    = SeitenNrVert   = 0;
 
@@ -1705,29 +1709,29 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
          }     // ist Seitenanzahl unbekannt
         
       // Wechsel der Startpositionen
-      PointF StartPos = new PointF(ppea.Graphics.VisibleClipBounds.Width/2  - BGlobals.BasisBitmap.Width/2, 
-                                   ppea.Graphics.VisibleClipBounds.Height/2 - BGlobals.BasisBitmap.Height/2);
+      PointF StartPos = new PointF(Druckflaeche.Width/2  - BGlobals.BasisBitmap.Width/2, 
+                                   Druckflaeche.Height/2 - BGlobals.BasisBitmap.Height/2);
       // Used only when the bitmap fits on the page: the remainder of a size smaller than the page
       // is the whole size. For example, 300 % 800 = 300.
-      SizeF  Pagesize = new SizeF(BGlobals.BasisBitmap.Width  % ppea.Graphics.VisibleClipBounds.Width, 
-                                  BGlobals.BasisBitmap.Height % ppea.Graphics.VisibleClipBounds.Height);
+      SizeF  Pagesize = new SizeF(BGlobals.BasisBitmap.Width  % Druckflaeche.Width, 
+                                  BGlobals.BasisBitmap.Height % Druckflaeche.Height);
       // When the bitmap is wider than the page, printing starts at the left edge and every page
       // takes a full page width of the bitmap.
       if ( StartPos.X < 0 ) 
          {
          StartPos.X = 0;
-         Pagesize.Width = ppea.Graphics.VisibleClipBounds.Width;
+         Pagesize.Width = Druckflaeche.Width;
          }
       if ( StartPos.Y < 0 ) 
          {
          StartPos.Y = 0;
-         Pagesize.Height = ppea.Graphics.VisibleClipBounds.Height;
+         Pagesize.Height = Druckflaeche.Height;
          }
 
       RectangleF BitmapPosition =  new RectangleF(StartPos, Pagesize);
       // The source cut-out moves by one printable width or height per column or row. Column 2 on a
       // 400 wide page starts at pixel 800 of the bitmap.
-      RectangleF BitmapAusschnitt = new RectangleF(SeitenNrHoriz * ppea.Graphics.VisibleClipBounds.Width, SeitenNrVert * ppea.Graphics.VisibleClipBounds.Height, 
+      RectangleF BitmapAusschnitt = new RectangleF(SeitenNrHoriz * Druckflaeche.Width, SeitenNrVert * Druckflaeche.Height, 
                                                      Pagesize.Width, Pagesize.Height);
       try
       {
@@ -1744,7 +1748,7 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
       else if ( SeitenAnzVert > 1)
          {
          SeitenNrHoriz  = 0;
-         SeitenAnzHoriz = BGlobals.BasisBitmap.Width / (Int32)ppea.Graphics.VisibleClipBounds.Width + 1;
+         SeitenAnzHoriz = BGlobals.BasisBitmap.Width / (Int32)Druckflaeche.Width + 1;
          SeitenAnzVert--;
          SeitenNrVert++;
          }
