@@ -83,3 +83,27 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    // Die Programme lesen ihre Daten neben der .exe (Application.StartupPath); im Testlauf ist das der Ordner des
+    // Testhosts. Die Datenordner aus der Ausgabe der Tests werden dorthin kopiert.
+    static class Programmordner
+    {
+        static bool Eingerichtet;
+
+        public static void Einrichten()
+        {
+            if (Eingerichtet) return;
+            string Quelle = System.IO.Path.GetDirectoryName(typeof(Programmordner).Assembly.Location);
+            foreach (string Ordner in new[] { "Init_Daten", "Rechnen", "Paletten_Grafikliste" })
+                foreach (string Datei in System.IO.Directory.GetFiles(System.IO.Path.Combine(Quelle, Ordner), "*", System.IO.SearchOption.AllDirectories))
+                {
+                    string Ziel = Application.StartupPath + Datei.Substring(Quelle.Length);
+                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Ziel));
+                    System.IO.File.Copy(Datei, Ziel, true);
+                }
+            Eingerichtet = true;
+        }
+    }
+}

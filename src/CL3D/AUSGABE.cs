@@ -4,8 +4,6 @@ using System.Drawing;
 using System.CodeDom.Compiler;
 using System.Threading;
 
-using jkControl;
-using jkAllg;
 using zenraTra;
 using CL3D;
 
@@ -418,7 +416,7 @@ public class AUSGABE:EINGABE
              CL3DGlobals.Raumfaktor.Y = Math.Max(0.5F, (CLife3D_AUSGABE.LbE - CLife3D_AUSGABE.EbE)
                     / (float)ZeilenAnz);
              CL3DGlobals.Raumfaktor.Y = Math.Min(CL3DGlobals.Raumfaktor.Y, 50);
-             CLife3D_AUSGABE.CL3DProcs.Raumgrafik(CL3DGlobals.Raumgrafik, CL3DGlobals.Raumfaktor, ref CL3DGlobals.RaumbodenRect, out CLife3D_AUSGABE.Raumgrafik_3D);
+             CLife3D_AUSGABE.CL3DProcs.Raumgrafik(CL3DGlobals.Raumgrafik, CL3DGlobals.Raumfaktor, ref CL3DGlobals.RaumbodenRect, CL3DGlobals.Raumgrafik == 1 || CL3DGlobals.Raumgrafik == 3, out CLife3D_AUSGABE.Raumgrafik_3D);   // 1 und 3: neue Wandfarben
             }
            if (CLife3D_AUSGABE.Raumgrafik_3D == true && CL3DGlobals.Farbmischung != 0)
             {
@@ -911,9 +909,8 @@ public class AUSGABE:EINGABE
         int[] ZeilenNachbarn = new int[Spaltenloesch];
         Parallel.For(0, Spaltenloesch, i =>
         {
-            ZeilenInhalt[i] = Fiktives_Matrixfeld(EbenenIndex, i, Farbmischung,
+            ZeilenInhalt[i] = Fiktives_Matrixfeld(EbenenIndex, MatrixXIndex, i, Farbmischung,
                    out ZeilenFarben[i], out ZeilenNachbarn[i],
-                        ref Ebenen_Zellenindizes, ref Ebenen_Zellenfarben,
                                                  ZeilenAnz, CLife3D_AUSGABE.MatrixSpalten);
             // Presentation modes 1 and 3 draw each layer on its own, so only the other modes mix
             // layers through the per-cell buffers.
@@ -1038,9 +1035,8 @@ public class AUSGABE:EINGABE
     /// returns a cell word whose live bit is set and whose high byte holds the averaged colour
     /// step, or 0 when no live cell was found.
     /// </summary>
-    private short Fiktives_Matrixfeld(int EbenenIndex, int LV_MatrixXIndex, int wahrer_Farbwert,
-                 out Color Farbmittelwert, out int Nachbarn, ref short[] Ebenen_Zellenindizes,
-                  ref Color[] Ebenen_Zellenfarben, int ZeilenAnz, int MatrixSpalten)
+    public short Fiktives_Matrixfeld(int EbenenIndex, int Basisindex, int LV_MatrixXIndex, int wahrer_Farbwert,
+                 out Color Farbmittelwert, out int Nachbarn, int ZeilenAnz, int MatrixSpalten)
         {
          int mus = 0;
          int BMzahl = 0;
@@ -1062,7 +1058,7 @@ public class AUSGABE:EINGABE
          Nachbarn = 0;
          try
           {
-            int VErschiebung = MatrixXIndex;
+            int VErschiebung = Basisindex;
             // A negative ZPGr_Ausgabe means that -ZPGr_Ausgabe matrix columns fall on one pixel,
             // so column i starts i * -ZPGr_Ausgabe cells further on; e.g. ZPGr_Ausgabe = -3 and i
             // = 4 give an offset of 12.

@@ -1,4 +1,3 @@
-using JkWin32API;
 using zenraTra;
 using System;
 using System.Runtime.InteropServices;

@@ -1055,6 +1055,11 @@ namespace CL3D
 					{	//right range of the computer graphic
 						MausPos.X -= CL3DGlobals.ClHalbe2;
 					}
+					// Die zuletzt belegte Zelle genauso auf die linke Hälfte beziehen, sonst gilt jede
+					// Bewegung in der rechten Hälfte als neue Zelle.
+					Point CursorPos = CL3DGlobals.CursorPos;
+					if(CL3DGlobals.Grafikmodus == 204 && CursorPos.X >= CL3DGlobals.ClHalbe2)
+						CursorPos.X -= CL3DGlobals.ClHalbe2;
 					// Points left of or above the drawing area are clamped to 0, so the cell index
 					// never falls below the scroll origin MatrAusgNp.
 					if (MausPos.X < 0)
@@ -1073,21 +1078,21 @@ namespace CL3D
 					{
 						CL3DGlobals.MausZellenPos.X = CL3DGlobals.MatrAusgNp.X + MausPos.X * -CL3DGlobals.ZPGr;
                         CL3DGlobals.MausZellenPos.Y = CL3DGlobals.MatrAusgNp.Y + MausPos.Y * -CL3DGlobals.ZPGr;
-                        BelgtePos.X = CL3DGlobals.MatrAusgNp.X + CL3DGlobals.CursorPos.X * -CL3DGlobals.ZPGr;
+                        BelgtePos.X = CL3DGlobals.MatrAusgNp.X + CursorPos.X * -CL3DGlobals.ZPGr;
 						BelgtePos.Y = CL3DGlobals.MatrAusgNp.Y + CL3DGlobals.CursorPos.Y * -CL3DGlobals.ZPGr;
 					}
 					else if(CL3DGlobals.ZPGr < 4)
 					{
 						CL3DGlobals.MausZellenPos.X = CL3DGlobals.MatrAusgNp.X + (int)(MausPos.X / CL3DGlobals.Zellen_d);
 						CL3DGlobals.MausZellenPos.Y = CL3DGlobals.MatrAusgNp.Y + (int)(MausPos.Y / CL3DGlobals.Zellen_d);
-						BelgtePos.X = CL3DGlobals.MatrAusgNp.X + (int)(CL3DGlobals.CursorPos.X / CL3DGlobals.Zellen_d);
+						BelgtePos.X = CL3DGlobals.MatrAusgNp.X + (int)(CursorPos.X / CL3DGlobals.Zellen_d);
 						BelgtePos.Y = CL3DGlobals.MatrAusgNp.Y + (int)(CL3DGlobals.CursorPos.Y / CL3DGlobals.Zellen_d);
 					}
 					else
 					{
 						CL3DGlobals.MausZellenPos.X = CL3DGlobals.MatrAusgNp.X + MausPos.X / CL3DGlobals.ZPGr;
 						CL3DGlobals.MausZellenPos.Y = CL3DGlobals.MatrAusgNp.Y + MausPos.Y / CL3DGlobals.ZPGr;
-						BelgtePos.X = CL3DGlobals.MatrAusgNp.X + CL3DGlobals.CursorPos.X / CL3DGlobals.ZPGr;
+						BelgtePos.X = CL3DGlobals.MatrAusgNp.X + CursorPos.X / CL3DGlobals.ZPGr;
 						BelgtePos.Y = CL3DGlobals.MatrAusgNp.Y + CL3DGlobals.CursorPos.Y / CL3DGlobals.ZPGr;
 					}
 
