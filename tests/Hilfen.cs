@@ -90,12 +90,12 @@ namespace Tests
     // Testhosts. Die Datenordner aus der Ausgabe der Tests werden dorthin kopiert.
     static class Programmordner
     {
-        static bool Eingerichtet;
-
+        // bei jedem Test: die mitgelieferten Einstellungen unberührt, keine Dateien weiterer Fenster
         public static void Einrichten()
         {
-            if (Eingerichtet) return;
-            string Quelle = System.IO.Path.GetDirectoryName(typeof(Programmordner).Assembly.Location);
+            string Quelle = System.IO.Path.GetDirectoryName(new Uri(typeof(Programmordner).Assembly.CodeBase).LocalPath);     // ohne Schattenkopie
+            foreach (string Datei in System.IO.Directory.GetFiles(Application.StartupPath + "/Init_Daten", "*Daten?*.bin"))
+                System.IO.File.Delete(Datei);
             foreach (string Ordner in new[] { "Init_Daten", "Rechnen", "Paletten_Grafikliste" })
                 foreach (string Datei in System.IO.Directory.GetFiles(System.IO.Path.Combine(Quelle, Ordner), "*", System.IO.SearchOption.AllDirectories))
                 {
@@ -103,7 +103,6 @@ namespace Tests
                     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(Ziel));
                     System.IO.File.Copy(Datei, Ziel, true);
                 }
-            Eingerichtet = true;
         }
     }
 }

@@ -22,12 +22,16 @@ namespace CL3D
    public CLIFE3D_GLOBALS   CL3DGlobals;
    public CLIFE3D_PROCS     CL3DProcs;
    public CLIFE3D           CLife3D;
+   public KLANGAUSGABE      Klang;
 
    // Dateiname der Init-Datei: der Basisblock und danach der Block von Color 3D LIFE
    private string CL3D_Init_Dateiname = "\\Init_Daten\\CLife3D_Daten.bin";
 
    // erst wenn OnLoad alles aufgebaut hat, darf der Arbeitsthread rechnen
    private bool Programm_bereit;
+
+   // die letzte Abtastung lief mit Klängen: eine Abtastung nach 'keine Klänge' hält sie noch an
+   private bool Klaenge_an;
 
    private delegate void Mauszeiger_setzenDelegate(Cursor Zeiger);
 
@@ -49,7 +53,10 @@ namespace CL3D
       CLife3D.CLife3D_EINGABE        = CLife3D;
       CLife3D.CLife3D_ZELLENAUSGABE  = CLife3D;
 
+      // Klanggerät und Klangausgabe der angezeigten Ebene
       CL3DGlobals.DSound = new DSound();
+      Klang = new KLANGAUSGABE(BGlobals, CL3DGlobals);
+      Klang.CLife3D_KLANGAUSG = CLife3D;
 
       // allein gestartet das erste Programm; das Theater vergibt die Nummer vor dem Anzeigen
       BGlobals.ProgrammNr = 1;
@@ -84,9 +91,51 @@ namespace CL3D
          }
       try
       {
+      // nach einer gezeichneten Generation tastet die Klangausgabe die angezeigte Ebene ab,
+      // erst danach wird weiter gerechnet
+      if ( CLife3D.ClKlangausgabe )
+         {
+         // ohne Klangart hält KLANGAUSGABE alle Klänge an und beendet die Abtastung
+         if ( CL3DGlobals.DS_Art == (byte)Ablauf_Klaenge.keine_Klaenge )
+            Klaenge_an = false;
+         Klang.Klangausgabe(CLife3D.AusgabeEbene);
+         CL3DGlobals.ClGrafikklangInit = 0;         // die Neu-Initialisierung ist erfolgt
+         CLife3D.Neue_Positionen = false;           // das Klanggerät hat die Positionen
+         if ( CLife3D.Neuer_Klangtakt )
+            {
+            CLife3D.Neuer_Klangtakt = false;
+            Klangtakt_anzeigen(CLife3D.Klangtakt);
+            }
+         return;
+         }
+
+      int Aktion_vorher = CL3DGlobals.Aktion;
       CLife3D.CLife3D();
+
+      // Generation fertig gezeichnet: die Ausgabe geht von 2, 5 oder 11 zum Rechnen (1)
+      if ( (Aktion_vorher == 2 || Aktion_vorher == 5 || Aktion_vorher == 11) && CL3DGlobals.Aktion == 1
+           && CL3DGlobals.DSound != null && (CL3DGlobals.DS_Art != (byte)Ablauf_Klaenge.keine_Klaenge || Klaenge_an) )
+         {
+         Klaenge_an = CL3DGlobals.DS_Art != (byte)Ablauf_Klaenge.keine_Klaenge;
+         CLife3D.ClKlangausgabe = true;
+         CL3DGlobals.ClGrafikklangInit = (int)Ablauf_Klaenge.CLIFE_Allgemein;
+         }
       }
       catch ( Exception exc ) { Ausnahmeprotokollierung(exc, false); }
+      }
+
+
+   //  Klangschritte je Sekunde in der Statusleiste, auch aus dem Arbeitsthread
+   private void Klangtakt_anzeigen(int Klangtakt)
+      {
+      if ( BGlobals.StBar == null )
+         return;
+      if ( BGlobals.StBar.InvokeRequired )
+         {
+         BGlobals.StBar.BeginInvoke(new Action<int>(Klangtakt_anzeigen), new object[] { Klangtakt });
+         return;
+         }
+      BGlobals.StBar.Panels[0].Text = "\u266A " + Klangtakt.ToString() + "/s";
       }
 
 
@@ -390,10 +439,12 @@ namespace CL3D
       Text_setzen(CL3DGlobals.Gen_Dateiname, bReader.ReadString());
       Text_setzen(CL3DGlobals.Gestaltungsablauf_Dateiname, bReader.ReadString());
 
-      // Klang: der Wunsch gilt bis Aufbauen
+      // Klang: der Wunsch gilt bis Aufbauen, er gibt die Klangart des Themas
       CLife3D.ClKlangausgabe = bReader.ReadBoolean();
       Text_setzen(CL3DGlobals.Klang_Dateiname, bReader.ReadString());
       CL3DGlobals.ClKlangthema = bReader.ReadInt32();
+      if ( CLife3D.ClKlangausgabe )
+         CL3DGlobals.DS_Art = (byte)CL3DGlobals.ClKlangthema;
       CL3DGlobals.ClKlangmodus = bReader.ReadInt32();
       CL3DGlobals.ClLeerfeldpos = bReader.ReadInt32();
       CL3DGlobals.ClKlangtiefe = bReader.ReadInt32();

@@ -1,0 +1,120 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using CL3D;
+using Xunit;
+
+namespace Tests
+{
+    // Color 3D LIFE allein, wie CLIFE3DMAINCLASS es startet
+    public class Color3DLifeTests : IDisposable
+    {
+        COLOR_3D_LIFE CL3D;
+
+        public Color3DLifeTests()
+        {
+            Programmordner.Einrichten();
+        }
+
+        COLOR_3D_LIFE Starten()
+        {
+            CL3D = new COLOR_3D_LIFE();
+            CL3D.Show();
+            Assert.True(Hilfen.Warten(() => CL3D.CL3DGlobals.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && !CL3D.CL3DGlobals.Ausgabezwang, 10000));
+            return CL3D;
+        }
+
+        public void Dispose()
+        {
+            if (CL3D != null && !CL3D.IsDisposed) { CL3D.BGlobals.catch_Ausnahmen = 0; CL3D.Close(); CL3D.Dispose(); }
+        }
+
+        // eine Zelle mit der linken Maustaste setzen und warten, bis die Eingabe sie übernommen hat
+        void Klick(int x, int y)
+        {
+            int vorher = Eingegeben();
+            Hilfen.Aufruf(CL3D, "PanelOnMouseDown", CL3D.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
+            Assert.True(Hilfen.Warten(() => !CL3D.CL3DGlobals.LMTaste && Eingegeben() != vorher));
+        }
+
+        // lebende Zellen der angezeigten Ebene, wie die Eingabe sie zählt
+        int Eingegeben()
+        {
+            var c = CL3D.CLife3D;
+            int n = 0;
+            for (int z = c.LbZ; z >= c.EbZ; z--) n += c.ZproZ[c.AusgabeEbene - 1, z];
+            return n;
+        }
+
+        [Fact]
+        public void Zellen_eingeben_und_Generationen_rechnen()
+        {
+            Starten();
+            var g = CL3D.CL3DGlobals;
+            // Regel 14 "Leben 2 - 4 - 12 Neue 3": das Muster lebt über mehrere Generationen
+            g.RRIndex = 13;
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref g.RRLeben, ref g.RRNeue, g.RRAdr[13].ToString()));
+            int d = g.ZPGr;
+            for (int i = 0; i < 5; i++) Klick(200 + i * d, 200);
+            Klick(200 + 2 * d, 200 + d);
+            Assert.Equal(6, Eingegeben());
+            Assert.True(Hilfen.Warten(() => g.ZellenAnz == 6), "ZellenAnz " + g.ZellenAnz);
+
+            CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();     // Start (F3)
+            Assert.True(Hilfen.Warten(() => g.Generation >= 2, 20000), $"G {g.Generation} A {g.Aktion} P {CL3D.BGlobals.Pause} k {g.konstant} Z {g.ZellenAnz} GN {g.GenNull}");
+            Assert.Equal(0, CL3D.BGlobals.catch_Ausnahmen);
+
+            // Programmmenü 4: zurück in die Eingabe der Generation 0
+            CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[4].PerformClick();
+            Assert.True(Hilfen.Warten(() => g.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && g.Generation == 0, 10000));
+        }
+
+        [Fact]
+        public void Im_Modus_204_setzt_Ziehen_in_der_rechten_Haelfte_jede_Zelle_nur_einmal()
+        {
+            Starten();
+            var g = CL3D.CL3DGlobals;
+            CL3D.BGlobals.Pause = false;
+            g.Grafikmodus = 204; g.ClHalbe2 = 320;
+            g.CursorPos = new Point(320 + 2 * g.ZPGr + 1, 2 * g.ZPGr + 1);
+            // Bewegung innerhalb derselben Zelle der rechten Hälfte: keine neue Zelle
+            CL3D.CL3DProcs.Mausbewegung(new MouseEventArgs(MouseButtons.Left, 0, 320 + 2 * g.ZPGr + 3, 2 * g.ZPGr + 2, 0));
+            Assert.Equal(new Point(320 + 2 * g.ZPGr + 1, 2 * g.ZPGr + 1), g.CursorPos);
+            // in die Nachbarzelle: sie wird gesetzt
+            CL3D.CL3DProcs.Mausbewegung(new MouseEventArgs(MouseButtons.Left, 0, 320 + 3 * g.ZPGr + 1, 2 * g.ZPGr + 2, 0));
+            Assert.Equal(new Point(320 + 3 * g.ZPGr + 1, 2 * g.ZPGr + 2), g.CursorPos);
+        }
+
+        [Fact]
+        public void Rechenregeln_werden_geprueft_und_umgesetzt()
+        {
+            CL3D = new COLOR_3D_LIFE();
+            int Leben = 99, Neue = 99;
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref Leben, ref Neue, "Leben2,3 Neue3"));
+            Assert.Equal(0xC, Leben); Assert.Equal(0x8, Neue);
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref Leben, ref Neue, "Leben 2 - 4 Neue"));
+            Assert.Equal(0x1C, Leben); Assert.Equal(0, Neue);
+            Assert.False(CL3D.CL3DProcs.RREingUmw(ref Leben, ref Neue, "Neue 0"));
+            Assert.Equal(0x1C, Leben);
+            // die 25 mitgelieferten Ersatzregeln sind alle gültig
+            foreach (var r in CL3D.CL3DGlobals.RRAdr) Assert.True(CL3D.CL3DProcs.RREingUmw(ref Leben, ref Neue, r.ToString()), r.ToString());
+        }
+
+        [Fact]
+        public void Eigener_Block_der_Einstellungen_wird_nach_dem_Basisblock_geschrieben_und_gelesen()
+        {
+            Starten();
+            var g = CL3D.CL3DGlobals;
+            g.Schrittweite = 7; g.Farbanzahl = 48; g.Grafikmodus = 203; g.RRIndex = 4;
+            CL3D.BGlobals.GrafikQualitaet = 2;
+            CL3D.Close(); CL3D.Dispose();
+            Assert.True(new FileInfo(Application.StartupPath + "/Init_Daten/CLife3D_Daten.bin").Length > 100);
+
+            Starten();
+            g = CL3D.CL3DGlobals;
+            Assert.Equal(7, g.Schrittweite); Assert.Equal(48, g.Farbanzahl); Assert.Equal(203, g.Grafikmodus); Assert.Equal(4, g.RRIndex);
+            Assert.Equal(2, CL3D.BGlobals.GrafikQualitaet);
+        }
+    }
+}
