@@ -185,6 +185,7 @@ namespace Tests
             g.GrafikQualitaet = 2; g.PixelOffset = 3; g.EreignisAbfrageMax = 77;
             Menue(1, 5).PerformClick();     // Statusleiste aus
             Menue(0, 0).PerformClick();     // Pause
+            Assert.Equal(0, g.catch_Ausnahmen);     // sonst hielte die Meldung 5 beim Schließen an
             BPrj.Close(); BPrj.Dispose();
 
             // Aufbau der Datei: 5 Int32, 4 Boolean, aufgefüllt auf 100 Bytes

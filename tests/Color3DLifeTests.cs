@@ -108,6 +108,7 @@ namespace Tests
             var g = CL3D.CL3DGlobals;
             g.Schrittweite = 7; g.Farbanzahl = 48; g.Grafikmodus = 203; g.RRIndex = 4;
             CL3D.BGlobals.GrafikQualitaet = 2;
+            Assert.Equal(0, CL3D.BGlobals.catch_Ausnahmen);
             CL3D.Close(); CL3D.Dispose();
             Assert.True(new FileInfo(Application.StartupPath + "/Init_Daten/CLife3D_Daten.bin").Length > 100);
 

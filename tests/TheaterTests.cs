@@ -32,7 +32,6 @@ namespace Tests
             if (Theater == null || Theater.IsDisposed) return;
             Theater.TheaterGlobals.catch_Ausnahmen = 0;
             foreach (var f in Fenster) f.BGlobals.catch_Ausnahmen = 0;
-            Hilfen.BeiDialog(f => { f.Close(); return false; });      // Rückfragen beim Schließen schließen
             Theater.Close(); Theater.Dispose();
         }
 
@@ -45,8 +44,8 @@ namespace Tests
             Assert.True(Theater.IsMdiContainer);
             Assert.Equal(1, Fenster[0].BGlobals.ProgrammNr);
             Assert.StartsWith("1. ", Fenster[0].Text);
-            Menue(0, 0).PerformClick();
-            Menue(0, 0).PerformClick();
+            // neue Fenster haben noch keine eigene Einstellungsdatei: Meldung 1 bestätigen
+            for (int i = 0; i < 2; i++) { Hilfen.BeiDialog(f => { f.Close(); return true; }); Menue(0, 0).PerformClick(); }
             Assert.True(Hilfen.Warten(() => Fenster.Length == 3));
             Assert.Equal(new[] { 1, 2, 3 }, Fenster.Select(f => f.BGlobals.ProgrammNr).OrderBy(n => n));
             Assert.Contains(Fenster, f => f.Text.StartsWith("3. "));

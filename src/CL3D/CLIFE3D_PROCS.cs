@@ -679,8 +679,10 @@ namespace CL3D
 			try
 			{
 			StatusBar StBar = CL3DGlobals.CLife3D_StBar;
-			// Until Aufbauen has built the bar there is nothing to write to.
-			if (StBar == null) {
+			// Until Aufbauen has built and shown the bar there is nothing to write to. A bar without a
+			// window handle (still being built or already disposed) reports no InvokeRequired, so a
+			// worker thread would change its panels directly.
+			if (StBar == null || !StBar.IsHandleCreated) {
 				return;
 			}
 			// When called from another thread, the same call is queued with BeginInvoke and this

@@ -784,9 +784,10 @@ namespace zenraTra
          FileInfo  DateiInfo = new FileInfo(ErrorPfad);
          // A log over 1,000,000 bytes is started again. A smaller one is appended to.
          if (DateiInfo.Exists && DateiInfo.Length > 1000000)  
-            BGlobals.SWriter = new StreamWriter(ErrorPfad, false);         // bei mehr als 1 MB löschen
+            BGlobals.SWriter = new StreamWriter(new FileStream(ErrorPfad, FileMode.Create, FileAccess.Write, FileShare.ReadWrite));   // bei mehr als 1 MB löschen
          else
-            BGlobals.SWriter = new StreamWriter(ErrorPfad, true);         // sonst anhängen
+            // A writer of an earlier window that was not closed still holds the file: share it.
+            BGlobals.SWriter = new StreamWriter(new FileStream(ErrorPfad, FileMode.Append, FileAccess.Write, FileShare.ReadWrite));   // sonst anhängen
          // AutoFlush keeps entries even when the program ends without closing the writer.
          BGlobals.SWriter.AutoFlush = true;
          }
