@@ -58,8 +58,8 @@ namespace Tests
             int d = g.ZPGr;
             for (int i = 0; i < 5; i++) Klick(200 + i * d, 200);
             Klick(200 + 2 * d, 200 + d);
-            Assert.Equal(6, Eingegeben());
-            Assert.True(Hilfen.Warten(() => g.ZellenAnz == 6), "ZellenAnz " + g.ZellenAnz);
+            // der Arbeitsthread übernimmt die Eingabe in seinem Takt
+            Assert.True(Hilfen.Warten(() => Eingegeben() == 6 && g.ZellenAnz == 6), "ZellenAnz " + g.ZellenAnz);
 
             CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();     // Start (F3)
             Assert.True(Hilfen.Warten(() => g.Generation >= 2, 20000), $"G {g.Generation} A {g.Aktion} P {CL3D.BGlobals.Pause} k {g.konstant} Z {g.ZellenAnz} GN {g.GenNull}");

@@ -23,11 +23,8 @@ namespace Tests
             return true;
         }
 
-        public static object Feld(object o, string Name) =>
-            o.GetType().GetField(Name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.FlattenHierarchy)?.GetValue(o)
-            ?? FeldInBasis(o, Name);
-
-        static object FeldInBasis(object o, string Name)
+        // Feld der Klasse oder einer ihrer Basisklassen, auch privat
+        public static object Feld(object o, string Name)
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
