@@ -65,11 +65,9 @@ namespace Tests
             Assert.Equal(new[] { "Programm", "Generationen", "Ebenen", "Gestalten", "Klang", "Sounds" }, Dlg.Seiten.TabPages.Cast<TabPage>().Select(p => p.Text));
             Assert.Equal("&Pause / Start", Dlg.Pause_Button.Text);
             // in der Eingabe der Generation 0 startet der Knopf die Rechnung, danach schaltet er die Pause
-            for (int i = 0; i < 3; i++)
-            {
-                Hilfen.Aufruf(CL3D, "PanelOnMouseDown", CL3D.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Left, 1, 200 + i * G.ZPGr, 200, 0));
-                Assert.True(Hilfen.Warten(() => !G.LMTaste));
-            }
+            // Regel 14 "Leben 2 - 4 - 12 Neue 3": das Muster stirbt nicht aus, der Arbeitsthread kehrt nicht in die Eingabe zurück
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref G.RRLeben, ref G.RRNeue, G.RRAdr[13].ToString()));
+            Hilfen.Zellen_eingeben(CL3D, 200, 200, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (2, 1));
             Assert.True(G.GenNull);
             Dlg.Pause_Button.PerformClick();
             Assert.False(G.GenNull || CL3D.BGlobals.Pause);

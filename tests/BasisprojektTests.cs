@@ -111,7 +111,10 @@ namespace Tests
         {
             Starten();
             var g = BPrj.BGlobals;
+            // der Mono-Dateidialog macht Vorschaubilder der Bilder im gezeigten Ordner und kann sich dabei beim Schließen
+            // festfahren: jedes gespeicherte Bild wird nach der Prüfung gelöscht, das zu ladende liegt in einem anderen Ordner
             string Ordner = Path.Combine(Path.GetTempPath(), "basisbilder");
+            if (Directory.Exists(Ordner)) Directory.Delete(Ordner, true);
             Directory.CreateDirectory(Ordner);
             var Formate = new[] { (".bmp", "BM"), (".png", "\x89PNG"), (".gif", "GIF8"), (".jpg", "\xFF\xD8\xFF"), (".tif", "II*") };
             foreach (var (Endung, Kennung) in Formate)
@@ -123,11 +126,12 @@ namespace Tests
                 Assert.True(File.Exists(Datei), Datei);
                 byte[] Kopf = File.ReadAllBytes(Datei);
                 for (int i = 0; i < Kennung.Length; i++) Assert.Equal((byte)Kennung[i], Kopf[i]);
+                File.Delete(Datei);
             }
             Assert.True(g.Pause);
 
             // Ein bekanntes Bild laden: es steht danach in der Bitmap des Fensters
-            string Laden = Path.Combine(Ordner, "rot.png");
+            string Laden = Path.Combine(Directory.CreateDirectory(Ordner + "_laden").FullName, "rot.png");
             using (var b = new Bitmap(30, 20)) { using (var gr = Graphics.FromImage(b)) gr.Clear(Color.Red); b.Save(Laden, System.Drawing.Imaging.ImageFormat.Png); }
             Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Laden));
             Menue(1, 3).PerformClick();

@@ -30,23 +30,6 @@ namespace Tests
             if (CL3D != null && !CL3D.IsDisposed) { CL3D.BGlobals.catch_Ausnahmen = 0; CL3D.Close(); CL3D.Dispose(); }
         }
 
-        // eine Zelle mit der linken Maustaste setzen und warten, bis die Eingabe sie übernommen hat
-        void Klick(int x, int y)
-        {
-            int vorher = Eingegeben();
-            Hilfen.Aufruf(CL3D, "PanelOnMouseDown", CL3D.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0));
-            Assert.True(Hilfen.Warten(() => !CL3D.CL3DGlobals.LMTaste && Eingegeben() != vorher));
-        }
-
-        // lebende Zellen der angezeigten Ebene, wie die Eingabe sie zählt
-        int Eingegeben()
-        {
-            var c = CL3D.CLife3D;
-            int n = 0;
-            for (int z = c.LbZ; z >= c.EbZ; z--) n += c.ZproZ[c.AusgabeEbene - 1, z];
-            return n;
-        }
-
         [Fact]
         public void Zellen_eingeben_und_Generationen_rechnen()
         {
@@ -55,11 +38,8 @@ namespace Tests
             // Regel 14 "Leben 2 - 4 - 12 Neue 3": das Muster lebt über mehrere Generationen
             g.RRIndex = 13;
             Assert.True(CL3D.CL3DProcs.RREingUmw(ref g.RRLeben, ref g.RRNeue, g.RRAdr[13].ToString()));
-            int d = g.ZPGr;
-            for (int i = 0; i < 5; i++) Klick(200 + i * d, 200);
-            Klick(200 + 2 * d, 200 + d);
-            // der Arbeitsthread übernimmt die Eingabe in seinem Takt
-            Assert.True(Hilfen.Warten(() => Eingegeben() == 6 && g.ZellenAnz == 6), "ZellenAnz " + g.ZellenAnz);
+            Hilfen.Zellen_eingeben(CL3D, 200, 200, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (2, 1));
+            Assert.True(Hilfen.Warten(() => Hilfen.Eingegeben(CL3D) == 6 && g.ZellenAnz == 6), "ZellenAnz " + g.ZellenAnz);
 
             CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();     // Start (F3)
             Assert.True(Hilfen.Warten(() => g.Generation >= 2, 20000), $"G {g.Generation} A {g.Aktion} P {CL3D.BGlobals.Pause} k {g.konstant} Z {g.ZellenAnz} GN {g.GenNull}");

@@ -297,14 +297,7 @@ namespace Tests
             Dlg.Dezimal_CheckBox.Checked = false;
             Dlg.Zellengroesse_NumericUpDown.Value = 16;
             G.Mindestzeit = 50;
-            for (int i = 0; i < 6; i++)
-            {
-                int Anzahl = (int)G.ZellenAnz;
-                Assert.True(Hilfen.Warten(() => G.Aktion == 4 && !G.Ausgabezwang));
-                Hilfen.Aufruf(CL3D, "PanelOnMouseDown", CL3D.BGlobals.FormPanel,
-                              new MouseEventArgs(MouseButtons.Left, 1, 100 + (i % 3) * G.ZPGr, 100 + (i / 3) * G.ZPGr, 0));
-                Assert.True(Hilfen.Warten(() => G.ZellenAnz > Anzahl));
-            }
+            Hilfen.Zellen_eingeben(CL3D, 100, 100, (0, 0), (1, 0), (2, 0), (0, 1), (1, 1), (2, 1));
             Hilfen.Aufruf(CL3D, "PanelOnMouseDown", CL3D.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
             Assert.True(Hilfen.Warten(() => P[3].R != 250));
             CL3D.ThreadSynchroStart();

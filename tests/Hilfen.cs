@@ -44,16 +44,43 @@ namespace Tests
             throw new MissingMethodException(Name);
         }
 
-        // Führt Aktion aus, sobald ein modaler Dialog offen ist (aus einem Timer der Nachrichtenschleife)
+        // Zellen der Generation 0 mit der linken Maustaste setzen (Spalte, Zeile ab Pixel x0, y0); jede erst, wenn der
+        // Arbeitsthread die Eingabe bereit hat, und danach warten, bis er sie übernommen hat
+        public static void Zellen_eingeben(CL3D.COLOR_3D_LIFE c, int x0, int y0, params (int s, int z)[] Zellen)
+        {
+            var g = c.CL3DGlobals;
+            foreach (var (s, z) in Zellen)
+            {
+                int vorher = Eingegeben(c);
+                Xunit.Assert.True(Warten(() => g.Aktion == (int)CL3D.Aktionsmoeglichkeiten.Mauszeiger_belegen && !g.HzGenNull && !g.Ausgabezwang, 10000));
+                Aufruf(c, "PanelOnMouseDown", c.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Left, 1, x0 + s * g.ZPGr + 1, y0 + z * g.ZPGr + 1, 0));
+                Xunit.Assert.True(Warten(() => !g.LMTaste && Eingegeben(c) != vorher, 10000), $"Pause {c.BGlobals.Pause} LMTaste {g.LMTaste}");
+            }
+        }
+
+        // lebende Zellen der angezeigten Ebene, wie die Eingabe sie zählt
+        public static int Eingegeben(CL3D.COLOR_3D_LIFE c)
+        {
+            var e = c.CLife3D;
+            int n = 0;
+            for (int z = e.LbZ; z >= e.EbZ; z--) n += e.ZproZ[e.AusgabeEbene - 1, z];
+            return n;
+        }
+
+        // Führt Aktion aus, sobald ein modaler Dialog offen ist (aus einem Timer der Nachrichtenschleife), und wiederholt
+        // sie, bis der Dialog, für den sie true gab, geschlossen ist (ein noch nicht fertig aufgebauter Dialog nimmt den
+        // ersten Klick nicht immer an)
         public static void BeiDialog(Func<Form, bool> Aktion)
         {
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+            Form Bearbeitet = null;
             t.Tick += (s, e) =>
             {
+                if (Bearbeitet != null && (Bearbeitet.IsDisposed || !Bearbeitet.Visible)) { t.Stop(); t.Dispose(); return; }
                 Form aktiv = Form.ActiveForm;
                 foreach (Form f in Application.OpenForms)
                     if (f.Modal) aktiv = f;
-                if (aktiv != null && aktiv.Modal && Aktion(aktiv)) { t.Stop(); t.Dispose(); }
+                if (aktiv != null && aktiv.Modal && (Bearbeitet == null || aktiv == Bearbeitet) && Aktion(aktiv)) Bearbeitet = aktiv;
             };
             t.Start();
         }
@@ -91,6 +118,7 @@ namespace Tests
         public static void Einrichten()
         {
             string Quelle = System.IO.Path.GetDirectoryName(new Uri(typeof(Programmordner).Assembly.CodeBase).LocalPath);     // ohne Schattenkopie
+            System.IO.Directory.CreateDirectory(Application.StartupPath + "/Init_Daten");
             foreach (string Datei in System.IO.Directory.GetFiles(Application.StartupPath + "/Init_Daten", "*Daten?*.bin"))
                 System.IO.File.Delete(Datei);
             foreach (string Ordner in new[] { "Init_Daten", "Rechnen", "Paletten_Grafikliste" })
