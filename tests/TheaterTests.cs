@@ -37,6 +37,9 @@ namespace Tests
 
         MenuItem Menue(int i, int j) => Theater.TheaterGlobals.HauptMenue.MenuItems[i].MenuItems[j];
 
+        // was die Menüleiste des Theaters zeigt
+        MainMenu Menueleiste() => (MainMenu)typeof(Form).GetProperty("ActiveMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Theater);
+
         [Fact]
         public void Start_oeffnet_ein_Fenster_weitere_bekommen_eigene_Nummer_und_Einstellungsdatei()
         {
@@ -63,9 +66,13 @@ namespace Tests
             Assert.Equal((int)MdiLayout.TileVertical, Theater.TheaterGlobals.Formen_Anordnung);
             Menue(1, 4).PerformClick();                 // Statusleiste aus
             Assert.False(Theater.TheaterGlobals.StBar.Visible);
+            Assert.Equal("&Programme", Menueleiste().MenuItems[0].Text);
             Menue(2, 0).MenuItems[1].PerformClick();    // English
             Assert.Equal(2, Theater.TheaterGlobals.User_Language);
             Assert.Equal(2, Fenster[0].BGlobals.User_Language);
+            // die Menüleiste mit dem aktiven Fenster (unter Mono eine beim Aktivieren zusammengeführte Kopie) folgt
+            Assert.Equal(Theater.TheaterGlobals.HauptMenue.MenuItems[0].Text, Menueleiste().MenuItems[0].Text);
+            Assert.Equal(Fenster[0].BGlobals.BasisHauptMenue.MenuItems[0].Text, Menueleiste().MenuItems[3].Text);
             Dispose();
 
             Starten();

@@ -588,6 +588,10 @@ namespace TheaterPrj
       CLife3D.BGlobals.User_Language = TheaterGlobals.User_Language;
       CLife3D.BGlobals.Help_Language = TheaterGlobals.Help_Language;
       CLife3D.ErzeugeFormMenues(ref CLife3D.BGlobals.BasisHauptMenue, ref CLife3D.BGlobals.BasisKontextMenue, CLife3D.BGlobals.User_Language);
+      // Mono führt Theater- und Fenstermenü nur beim ersten Aktivieren zusammen und behält die Kopie: verwerfen,
+      // damit die Menüleiste beim nächsten Zeichnen in der neuen Sprache entsteht (unter .NET gibt es die Felder nicht)
+      Object Fensterverwalter = typeof(Form).GetField("window_manager", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(CLife3D);
+      Fensterverwalter?.GetType().GetField("merged_menu", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Fensterverwalter, null);
       }
 
 #endregion ==========================  Strings, Menü und Helferleins  ===========================
@@ -794,10 +798,11 @@ namespace TheaterPrj
 
       // wie im BASISPROJEKT gilt die Sprache auch für die Hilfetexte
       TheaterGlobals.User_Language = TheaterGlobals.Help_Language = MenuMItem.Index + 1;
-      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
+      // erst die Fenster, dann das neue Theatermenü, das die Menüleiste neu zeichnen lässt
       foreach ( Form Abt in MdiChildren )
          if ( Abt is COLOR_3D_LIFE )
             Sprache_weitergeben((COLOR_3D_LIFE)Abt);
+      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
       }     // SpracheMenueOnClick
 
 
@@ -818,10 +823,11 @@ namespace TheaterPrj
       {
       MenuItem MenuMItem     = (MenuItem)obj;
       TheaterGlobals.Help_Language = MenuMItem.Index + 1;
-      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
+      // erst die Fenster, dann das neue Theatermenü, das die Menüleiste neu zeichnen lässt
       foreach ( Form Abt in MdiChildren )
          if ( Abt is COLOR_3D_LIFE )
             Sprache_weitergeben((COLOR_3D_LIFE)Abt);
+      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
       }     // HilfeTextSpracheMenueOnClick
 
 
