@@ -582,6 +582,17 @@ namespace TheaterPrj
       }    // ErzeugeTheaterMenues
 
 
+   // Sprache und Hilfetextsprache des Theaters anwenden: erst die Fenster, dann das neue Theatermenü, das die
+   // Menüleiste neu zeichnen lässt
+   private void Sprache_anwenden()
+      {
+      foreach ( Form Abt in MdiChildren )
+         if ( Abt is COLOR_3D_LIFE )
+            Sprache_weitergeben((COLOR_3D_LIFE)Abt);
+      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
+      }
+
+
    // Sprache und Hilfetextsprache des Theaters an ein Programmfenster geben
    private void Sprache_weitergeben(COLOR_3D_LIFE CLife3D)
       {
@@ -798,11 +809,7 @@ namespace TheaterPrj
 
       // wie im BASISPROJEKT gilt die Sprache auch für die Hilfetexte
       TheaterGlobals.User_Language = TheaterGlobals.Help_Language = MenuMItem.Index + 1;
-      // erst die Fenster, dann das neue Theatermenü, das die Menüleiste neu zeichnen lässt
-      foreach ( Form Abt in MdiChildren )
-         if ( Abt is COLOR_3D_LIFE )
-            Sprache_weitergeben((COLOR_3D_LIFE)Abt);
-      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
+      Sprache_anwenden();
       }     // SpracheMenueOnClick
 
 
@@ -823,11 +830,7 @@ namespace TheaterPrj
       {
       MenuItem MenuMItem     = (MenuItem)obj;
       TheaterGlobals.Help_Language = MenuMItem.Index + 1;
-      // erst die Fenster, dann das neue Theatermenü, das die Menüleiste neu zeichnen lässt
-      foreach ( Form Abt in MdiChildren )
-         if ( Abt is COLOR_3D_LIFE )
-            Sprache_weitergeben((COLOR_3D_LIFE)Abt);
-      ErzeugeTheaterMenues(TheaterGlobals.User_Language);
+      Sprache_anwenden();
       }     // HilfeTextSpracheMenueOnClick
 
 
