@@ -54,12 +54,18 @@ namespace Tests
             Assert.Equal(BASIS_TEXTE.BasisTexte[0, 2], g.StBar.Panels[0].Text);
             Assert.Equal("0. " + BASIS_TEXTE.BasisTexte[0, 0], BPrj.Text);
             Assert.NotNull(BPrj.Icon);
-            // Der Arbeitsthread zeichnet Zufallsfiguren in die Bitmap
-            Color[] vorher = new Color[50];
-            lock (g.BasisBitmap) for (int i = 0; i < 50; i++) vorher[i] = g.BasisBitmap.GetPixel(i * 3 % g.BasisBitmap.Width, i * 5 % g.BasisBitmap.Height);
-            Assert.True(Hilfen.Warten(() => { BPrj.BGlobals.Pause = false; for (int i = 0; i < 50; i++) if (g.BasisBitmap.GetPixel(i * 3 % g.BasisBitmap.Width, i * 5 % g.BasisBitmap.Height) != vorher[i]) return true; return false; }));
+            Assert.True(Zeichnet());
             Assert.Equal(0, g.catch_Ausnahmen);
             Assert.NotNull(g.SWriter);
+        }
+
+        // Der Arbeitsthread zeichnet ohne Pause Zufallsfiguren in die Bitmap
+        bool Zeichnet()
+        {
+            var g = BPrj.BGlobals;
+            Color[] vorher = new Color[50];
+            lock (g.BasisBitmap) for (int i = 0; i < 50; i++) vorher[i] = g.BasisBitmap.GetPixel(i * 3 % g.BasisBitmap.Width, i * 5 % g.BasisBitmap.Height);
+            return Hilfen.Warten(() => { BPrj.BGlobals.Pause = false; for (int i = 0; i < 50; i++) if (g.BasisBitmap.GetPixel(i * 3 % g.BasisBitmap.Width, i * 5 % g.BasisBitmap.Height) != vorher[i]) return true; return false; });
         }
 
         [Fact]
@@ -137,6 +143,34 @@ namespace Tests
             Menue(1, 3).PerformClick();
             Assert.True(g.Image_Anzeige);
             Assert.Equal(Color.Red.ToArgb(), g.BasisBitmap.GetPixel(10, 10).ToArgb());
+        }
+
+        [Fact]
+        public void Kein_Bild_wird_gemeldet_und_danach_weitergezeichnet_ein_animiertes_GIF_laeuft()
+        {
+            Starten();
+            var g = BPrj.BGlobals;
+            string Ordner = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "basisladen_" + Guid.NewGuid().ToString("N"))).FullName;
+            string Kaputt = Path.Combine(Ordner, "kaputt.png");
+            File.WriteAllText(Kaputt, "kein Bild");
+            Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Kaputt));
+            Hilfen.BeiDialog(f => { if (f.GetType().Name != "MessageBoxForm") return false; f.Close(); return true; });
+            Menue(1, 3).PerformClick();
+            Assert.False(g.Image_Anzeige);
+            Assert.True(g.Pause);
+            Assert.True(Zeichnet());
+
+            // das GIF wechselt zwischen Rot und Blau: das Fenster schaltet die Einzelbilder weiter
+            string Gif = Path.Combine(Ordner, "animiert.gif");
+            File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), "Daten", "animiert.gif"), Gif);
+            g.catch_Ausnahmen = 0;
+            Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Gif));
+            Menue(1, 3).PerformClick();
+            Assert.True(g.Image_Anzeige);
+            Assert.True(Hilfen.Warten(() => g.BasisBitmap.GetPixel(5, 5).ToArgb() == Color.Blue.ToArgb()));
+            Assert.True(Hilfen.Warten(() => g.BasisBitmap.GetPixel(5, 5).ToArgb() == Color.Red.ToArgb()));
+            Assert.Equal(0, g.catch_Ausnahmen);
+            Directory.Delete(Ordner, true);
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System;
+using System.Diagnostics;
+using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
@@ -18,6 +20,31 @@ namespace Tests
         static Button Knopf(Control c, string Text) =>
             c.Controls.OfType<Button>().FirstOrDefault(b => b.Text == Text) ?? c.Controls.Cast<Control>().Select(k => Knopf(k, Text)).FirstOrDefault(b => b != null);
 
+        // Seite mit pdftoppm in ein Bild wandeln und das rote Rechteck darauf suchen (false, solange CUPS die Datei noch
+        // schreibt)
+        static bool Rot_im_PDF(string Pdf, out Rectangle Rot, out Size Seite)
+        {
+            Rot = Rectangle.Empty; Seite = Size.Empty;
+            string Png = Path.Combine(Path.GetTempPath(), "druck_" + Guid.NewGuid().ToString("N"));
+            var p = Process.Start(new ProcessStartInfo("pdftoppm", $"-r 72 -png -singlefile \"{Pdf}\" {Png}") { UseShellExecute = false, RedirectStandardError = true });
+            p.StandardError.ReadToEnd(); p.WaitForExit();
+            if (p.ExitCode != 0 || !File.Exists(Png + ".png")) return false;
+            using (var b = new Bitmap(new MemoryStream(File.ReadAllBytes(Png + ".png"))))
+            {
+                File.Delete(Png + ".png");
+                Seite = b.Size;
+                int x0 = b.Width, y0 = b.Height, x1 = -1, y1 = -1;
+                for (int y = 0; y < b.Height; y++)
+                    for (int x = 0; x < b.Width; x++)
+                    {
+                        Color c = b.GetPixel(x, y);
+                        if (c.R > 200 && c.G < 60 && c.B < 60) { x0 = Math.Min(x0, x); y0 = Math.Min(y0, y); x1 = Math.Max(x1, x); y1 = Math.Max(y1, y); }
+                    }
+                Rot = Rectangle.FromLTRB(x0, y0, x1 + 1, y1 + 1);
+                return x1 >= 0;
+            }
+        }
+
         [Fact]
         public void Bild_drucken_und_ueber_Seiteneinrichtung_in_der_Vorschau_zeigen()
         {
@@ -25,13 +52,21 @@ namespace Tests
             BPrj.Show();
             Assert.True(Hilfen.Warten(() => BPrj.BGlobals.BasisBitmap != null && BPrj.BGlobals.BasisHauptMenue != null));
             string Ordner = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
-            Hilfen.Warten(() => false, 1000);     // den Arbeitsthread etwas zeichnen lassen
-            int vorher = Directory.Exists(Ordner) ? Directory.GetFiles(Ordner, "*.pdf").Length : 0;
+            // in der Pause ein rotes Bild in Fenstergröße
+            BPrj.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();
+            BPrj.BGlobals.BitmapGrafik.Clear(Color.Red);
+            string[] vorher = Directory.Exists(Ordner) ? Directory.GetFiles(Ordner, "*.pdf") : new string[0];
 
             Hilfen.BeiDialog(f => { Knopf(f, "OK").PerformClick(); return true; });
             BPrj.BGlobals.BasisHauptMenue.MenuItems[1].MenuItems[1].PerformClick();
             Assert.True(BPrj.BGlobals.Pause);
-            Assert.True(Hilfen.Warten(() => Directory.Exists(Ordner) && Directory.GetFiles(Ordner, "*.pdf").Length > vorher, 30000), "kein PDF gedruckt");
+            // das Bild steht in der Mitte der Seite (in Punkten, wie pdftoppm mit 72 dpi sie zeigt)
+            Rectangle Rot = Rectangle.Empty; Size Seite = Size.Empty;
+            Assert.True(Hilfen.Warten(() => Directory.Exists(Ordner) && Directory.GetFiles(Ordner, "*.pdf").Except(vorher).Any(p => Rot_im_PDF(p, out Rot, out Seite)), 30000), "kein PDF gedruckt");
+            Assert.InRange(Rot.Width - BPrj.BGlobals.BasisBitmap.Width, -1, 1);
+            Assert.InRange(Rot.Height - BPrj.BGlobals.BasisBitmap.Height, -1, 1);
+            Assert.InRange(Rot.X + Rot.Width / 2 - Seite.Width / 2, -2, 2);
+            Assert.InRange(Rot.Y + Rot.Height / 2 - Seite.Height / 2, -2, 2);
 
             // Abbrechen im Druckdialog führt zur Seiteneinrichtung und dann zur Vorschau, die die Seite zeichnet
             bool Vorschau = false;

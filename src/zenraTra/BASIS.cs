@@ -1573,7 +1573,9 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
                Image1.Dispose();
                }
 
-            BGlobals.BitmapGrafik   = Graphics.FromImage(BGlobals.BasisBitmap);
+            // An animated picture is indexed and takes no Graphics: drawing then goes to the panel.
+            BGlobals.BitmapGrafik   = ImageAnimator.CanAnimate(BGlobals.BasisBitmap) ? BGlobals.FormPanel.CreateGraphics()
+                                                                                   : Graphics.FromImage(BGlobals.BasisBitmap);
             // Image mode stops the random drawing, and PanelOnPaint draws at the scroll position.
             BGlobals.Image_Anzeige  = true;
             BasisProcs.Rollbalkenverw();
@@ -1582,10 +1584,8 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
          catch ( Exception exc )
             {
             Ausnahmeprotokollierung(exc, true);
-            MessageBox.Show(BASIS_TEXTE.MessageBoxTexte[BGlobals.User_Language-1, 0], Text,
-                               MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             // After a failed load, any partly loaded bitmap is released. A resize then makes a new
-            // blank drawing bitmap.
+            // blank drawing bitmap, before the message lets the panel paint again.
             if ( BGlobals.BasisBitmap != null )
                {
                if ( ImageAnimator.CanAnimate(BGlobals.BasisBitmap) && ehAnimBitmap != null )
@@ -1600,6 +1600,8 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
                }
             BGlobals.Image_Anzeige  = false;
             PanelOnResize(BGlobals.FormPanel, new EventArgs());
+            MessageBox.Show(BASIS_TEXTE.MessageBoxTexte[BGlobals.User_Language-1, 0], Text,
+                               MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }     
          }     // if LadeDatei
       }     // BasisBitmapLaden
@@ -1679,10 +1681,11 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
    //  Ereignis beim DruckPage-Aufruf
    protected virtual void OnPrintPage(Object obj, PrintPageEventArgs ppea)
       {
-      // Mono's printer graphics report empty visible bounds; the page bounds stand in for them there.
+      // Mono's printer graphics report empty visible bounds and draw pictures in points (1/72 inch):
+      // the page bounds (1/100 inch) in points stand in for them there.
       RectangleF Druckflaeche = ppea.Graphics.VisibleClipBounds;
       if ( Druckflaeche.Width < 1 || Druckflaeche.Height < 1 )
-         Druckflaeche = ppea.PageBounds;
+         Druckflaeche = new RectangleF(0, 0, ppea.PageBounds.Width * 0.72f, ppea.PageBounds.Height * 0.72f);
       // Seiten mitberechnen
       if ( SeitenAnzHoriz == -1 )
          {
