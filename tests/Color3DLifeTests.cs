@@ -51,6 +51,45 @@ namespace Tests
         }
 
         [Fact]
+        public void Rollbalken_erscheinen_verschieben_die_Ansicht_verschwinden_und_erscheinen_wieder()
+        {
+            Starten();
+            var g = CL3D.CL3DGlobals; var b = CL3D.BGlobals;
+            MenuItem Programm = b.BasisHauptMenue.MenuItems[0];
+            // unter Regel 14 wird das Muster größer als der Ausschnitt (der breiter ist als der Rand der Matrix, so dass
+            // er immer Zellen zeigt)
+            CL3D.ClientSize = new Size(420, 330);
+            g.RRIndex = 13;
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref g.RRLeben, ref g.RRNeue, g.RRAdr[13].ToString()));
+            for (int Runde = 0; Runde < 2; Runde++)
+            {
+                Assert.True(Hilfen.Warten(() => g.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && !b.VSProps.Visible && !b.HSProps.Visible, 10000));
+                Hilfen.Zellen_eingeben(CL3D, 150, 100, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (2, 1));
+                Programm.MenuItems[0].PerformClick();     // Start
+                Assert.True(Hilfen.Warten(() => b.VSProps.Visible && b.HSProps.Visible, 30000), $"G {g.Generation}");
+                Programm.MenuItems[0].PerformClick();     // Pause
+                Assert.True(Hilfen.Warten(() => !g.Ausgabezwang));
+                Assert.Equal(CL3D.CLife3D.MatrixZeilen - g.FensterGr.Y - 2, b.VSProps.Maximum);
+                if (Runde == 0)
+                {
+                    // Pfeil unten und Seite links wie ein Klick auf die Rollbalken: die Ansicht folgt
+                    Point Np = g.MatrAusgNp;
+                    Hilfen.Aufruf(Hilfen.Feld(b.VSProps, "scroll_bar"), "SmallIncrement");
+                    Hilfen.Aufruf(Hilfen.Feld(b.HSProps, "scroll_bar"), "LargeDecrement");
+                    Assert.Equal(new Point(Math.Max(3, Np.X - g.FensterGr.X), Np.Y + 1), g.MatrAusgNp);
+                    Assert.Equal(g.MatrAusgNp, new Point(b.HSProps.Value, b.VSProps.Value));
+                    Assert.True(Hilfen.Warten(() => !g.Ausgabezwang));
+                    // eine Größenänderung behält Bereich und Stellung
+                    CL3D.ClientSize = new Size(460, 350);
+                    Assert.True(Hilfen.Warten(() => b.VSProps.Minimum == 3 && b.VSProps.Value == g.MatrAusgNp.Y && b.HSProps.Value == g.MatrAusgNp.X));
+                }
+                Programm.MenuItems[0].PerformClick();     // weiter
+                Programm.MenuItems[4].PerformClick();     // zurück in die Eingabe
+            }
+            Assert.Equal(0, b.catch_Ausnahmen);
+        }
+
+        [Fact]
         public void Im_Modus_204_setzt_Ziehen_in_der_rechten_Haelfte_jede_Zelle_nur_einmal()
         {
             Starten();

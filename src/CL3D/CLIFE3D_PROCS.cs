@@ -14,6 +14,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Media;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 
@@ -1969,11 +1970,13 @@ namespace CL3D
 						// maximum means the whole field fits, so the bar is hidden.
 						if(VertRbGr.X > VertRbGr.Y)
 						{	// No scroll bar necessary
+							Rollbalken_Mono("v", BGlobals.VSProps, false);
 							BGlobals.FormPanel.VerticalScroll.Visible = false;
 							BGlobals.VSProps.Visible = false;
 						}
 						else
 						{
+							Rollbalken_Mono("v", BGlobals.VSProps, true);
 							BGlobals.FormPanel.VerticalScroll.Visible = true;
 							BGlobals.VSProps.Visible = true;
 							BGlobals.VSProps.Minimum = VertRbGr.X;
@@ -1994,11 +1997,13 @@ namespace CL3D
 					{	// newer  
 						if(HorzRbGr.X > HorzRbGr.Y)
 						{	// No scroll bar necessary
+							Rollbalken_Mono("h", BGlobals.HSProps, false);
 							BGlobals.FormPanel.HorizontalScroll.Visible = false;
 							BGlobals.HSProps.Visible = false;
 						}
 						else
 						{
+							Rollbalken_Mono("h", BGlobals.HSProps, true);
 							BGlobals.FormPanel.HorizontalScroll.Visible = true;
 							BGlobals.HSProps.Visible = true;
 							BGlobals.HSProps.Minimum = HorzRbGr.X;
@@ -2009,12 +2014,62 @@ namespace CL3D
 						HorzRbGrAlt = HorzRbGr;
 						AbgriffPosAlt.X = AbgriffPos.X;
 					}
+					// Showing or hiding one bar lays out the other one again on Mono.
+					Rollbalken_nach_Layout(BGlobals.FormPanel, EventArgs.Empty);
 				}
 				catch(Exception ex)
 				{
 					BPrj.Ausnahmeprotokollierung(ex, true);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Mono shows a panel's own scroll bar only while the panel's force flag for it is set, and
+		/// on each layout sets the value of a hidden bar to 0: a bar is hidden with minimum 0. .NET
+		/// has no such field and shows the bar through Visible.
+		/// </summary>
+		private void Rollbalken_Mono(string Balken, ScrollProperties Props, bool Sichtbar)
+		{
+			if(!Sichtbar)
+				Props.Minimum = 0;
+			typeof(ScrollableControl).GetField("force_" + Balken + "scroll_visible", BindingFlags.NonPublic
+				| BindingFlags.Instance)?.SetValue(BGlobals.FormPanel, Sichtbar);
+		}
+
+		/// <summary>
+		/// Mono sets range, steps and thumb of a shown panel scroll bar from the panel's pixel size
+		/// on each layout and size change of the panel. Afterwards the range and position that
+		/// Rollbalkenverw applied are set again, with the steps scroll properties start with.
+		/// </summary>
+		public void Rollbalken_nach_Layout(object sender, EventArgs e)
+		{
+			if(BGlobals.Image_Anzeige)
+				return;
+			try
+			{
+				Rollbalken_setzen(BGlobals.VSProps, VertRbGrAlt, CL3DGlobals.MatrAusgNp.Y);
+				Rollbalken_setzen(BGlobals.HSProps, HorzRbGrAlt, CL3DGlobals.MatrAusgNp.X);
+			}
+			catch(Exception ex)
+			{
+				BPrj.Ausnahmeprotokollierung(ex, true);
+			}
+		}
+
+		private static void Rollbalken_setzen(ScrollProperties Props, Point Bereich, int Position)
+		{
+			if(!Props.Visible || Bereich.X > Bereich.Y)
+				return;
+			// Mono sizes the thumb of a panel's bar by the panel's pixels, unless told to use LargeChange.
+			ScrollBar Balken = (ScrollBar)typeof(ScrollProperties).GetField("scroll_bar", BindingFlags.NonPublic
+				| BindingFlags.Instance)?.GetValue(Props);
+			typeof(ScrollBar).GetField("use_manual_thumb_size", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Balken, false);
+			Props.Minimum = Bereich.X;
+			Props.Maximum = Bereich.Y;
+			Props.Value = Math.Min(Position, Bereich.Y);
+			Props.LargeChange = 10;
+			Props.SmallChange = 1;
 		}
 
 		/// <overloads>
@@ -2078,6 +2133,8 @@ namespace CL3D
 			{	// For security reasons
 				MatrAusgNp.Y = BGlobals.VSProps.Maximum;
 			}
+			// The bar takes NewValue after the event, so it stays on the first row shown.
+			sea.NewValue = MatrAusgNp.Y;
 			// In the example above Value goes from 95 to 100 and Aktualisieren becomes true. If
 			// the clamped position already equals Value, nothing is set.
 			if(MatrAusgNp.Y != BGlobals.VSProps.Value)
@@ -2146,6 +2203,7 @@ namespace CL3D
 			{	// For security reasons
 				MatrAusgNp.X = BGlobals.HSProps.Maximum;
 			}
+			sea.NewValue = MatrAusgNp.X;
 			if(MatrAusgNp.X != BGlobals.HSProps.Value)
 			{	// Savely set the scroll bar without an 'changed'-event
 				BGlobals.HSProps.Value = MatrAusgNp.X;
