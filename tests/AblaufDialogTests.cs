@@ -16,12 +16,11 @@ namespace Tests
         COLOR_3D_LIFE CL3D;
         ABLAUF_DIALOG Dlg;
         CLIFE3D_GLOBALS G;
-        static readonly string Ordner = Path.Combine(Path.GetTempPath(), "ablauftests");
+        readonly string Ordner = Hilfen.Arbeitsordner("ablauftests");
 
         public AblaufDialogTests()
         {
             Programmordner.Einrichten();
-            Directory.CreateDirectory(Ordner);
         }
 
         // Theater starten, auf sein Programmfenster warten und den Dialog über Programme/Ablauf öffnen

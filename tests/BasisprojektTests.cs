@@ -119,9 +119,7 @@ namespace Tests
             var g = BPrj.BGlobals;
             // der Mono-Dateidialog macht Vorschaubilder der Bilder im gezeigten Ordner und kann sich dabei beim Schließen
             // festfahren: jedes gespeicherte Bild wird nach der Prüfung gelöscht, das zu ladende liegt in einem anderen Ordner
-            string Ordner = Path.Combine(Path.GetTempPath(), "basisbilder");
-            if (Directory.Exists(Ordner)) Directory.Delete(Ordner, true);
-            Directory.CreateDirectory(Ordner);
+            string Ordner = Hilfen.Arbeitsordner("basisbilder");
             var Formate = new[] { (".bmp", "BM"), (".png", "\x89PNG"), (".gif", "GIF8"), (".jpg", "\xFF\xD8\xFF"), (".tif", "II*") };
             foreach (var (Endung, Kennung) in Formate)
             {
@@ -137,7 +135,7 @@ namespace Tests
             Assert.True(g.Pause);
 
             // Ein bekanntes Bild laden: es steht danach in der Bitmap des Fensters
-            string Laden = Path.Combine(Directory.CreateDirectory(Ordner + "_laden").FullName, "rot.png");
+            string Laden = Path.Combine(Hilfen.Arbeitsordner("basisbilder_laden"), "rot.png");
             using (var b = new Bitmap(30, 20)) { using (var gr = Graphics.FromImage(b)) gr.Clear(Color.Red); b.Save(Laden, System.Drawing.Imaging.ImageFormat.Png); }
             Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Laden));
             Menue(1, 3).PerformClick();
@@ -150,7 +148,7 @@ namespace Tests
         {
             Starten();
             var g = BPrj.BGlobals;
-            string Ordner = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "basisladen_" + Guid.NewGuid().ToString("N"))).FullName;
+            string Ordner = Hilfen.Arbeitsordner("basisladen");
             string Kaputt = Path.Combine(Ordner, "kaputt.png");
             File.WriteAllText(Kaputt, "kein Bild");
             Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Kaputt));
@@ -160,8 +158,10 @@ namespace Tests
             Assert.True(g.Pause);
             Assert.True(Zeichnet());
 
-            // das GIF wechselt zwischen Rot und Blau: das Fenster schaltet die Einzelbilder weiter
-            string Gif = Path.Combine(Ordner, "animiert.gif");
+            // das GIF wechselt zwischen Rot und Blau: das Fenster schaltet die Einzelbilder weiter. Der Dateidialog zeigt
+            // den Ordner der letzten Datei: dort liegt kein Bild mehr (Monos Vorschaubilder können das Schließen festfahren)
+            File.Delete(Kaputt);
+            string Gif = Path.Combine(Directory.CreateDirectory(Path.Combine(Ordner, "gif")).FullName, "animiert.gif");
             File.Copy(Path.Combine(Path.GetDirectoryName(new Uri(GetType().Assembly.CodeBase).LocalPath), "Daten", "animiert.gif"), Gif);
             g.catch_Ausnahmen = 0;
             Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Gif));
@@ -170,7 +170,6 @@ namespace Tests
             Assert.True(Hilfen.Warten(() => g.BasisBitmap.GetPixel(5, 5).ToArgb() == Color.Blue.ToArgb()));
             Assert.True(Hilfen.Warten(() => g.BasisBitmap.GetPixel(5, 5).ToArgb() == Color.Red.ToArgb()));
             Assert.Equal(0, g.catch_Ausnahmen);
-            Directory.Delete(Ordner, true);
         }
 
         [Fact]

@@ -13,7 +13,14 @@ namespace Tests
     // Drucken über CUPS: .ci/run richtet den PDF-Drucker ein, der nach ~/PDF schreibt
     public class DruckTests : IDisposable
     {
-        BASISPROJEKT BPrj = new BASISPROJEKT();
+        BASISPROJEKT BPrj;
+
+        // mit den mitgelieferten Einstellungen, nicht denen eines früheren Tests
+        public DruckTests()
+        {
+            Programmordner.Einrichten();
+            BPrj = new BASISPROJEKT();
+        }
 
         public void Dispose() { BPrj.BGlobals.catch_Ausnahmen = 0; BPrj.Close(); BPrj.Dispose(); }
 
@@ -53,8 +60,10 @@ namespace Tests
             Assert.True(Hilfen.Warten(() => BPrj.BGlobals.BasisBitmap != null && BPrj.BGlobals.BasisHauptMenue != null));
             string Ordner = Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? "/root", "PDF");
             // in der Pause ein rotes Bild in Fenstergröße
-            BPrj.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();
+            BPrj.BGlobals.Pause = true;
+            BPrj.ThreadSynchroStart();      // der Arbeitsthread hat seine letzte Figur gezeichnet
             BPrj.BGlobals.BitmapGrafik.Clear(Color.Red);
+            BPrj.ThreadSynchroEnde();
             string[] vorher = Directory.Exists(Ordner) ? Directory.GetFiles(Ordner, "*.pdf") : new string[0];
 
             Hilfen.BeiDialog(f => { Knopf(f, "OK").PerformClick(); return true; });

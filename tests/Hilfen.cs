@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
 // WinForms unter Mono nutzt eine X11-Verbindung: Testklassen nacheinander, nicht parallel.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Tests.Test_aufraeumen]
 
 namespace Tests
 {
@@ -54,7 +56,7 @@ namespace Tests
                 int vorher = Eingegeben(c);
                 Xunit.Assert.True(Warten(() => g.Aktion == (int)CL3D.Aktionsmoeglichkeiten.Mauszeiger_belegen && !g.HzGenNull && !g.Ausgabezwang, 10000));
                 Aufruf(c, "PanelOnMouseDown", c.BGlobals.FormPanel, new MouseEventArgs(MouseButtons.Left, 1, x0 + s * g.ZPGr + 1, y0 + z * g.ZPGr + 1, 0));
-                Xunit.Assert.True(Warten(() => !g.LMTaste && Eingegeben(c) != vorher, 10000), $"Pause {c.BGlobals.Pause} LMTaste {g.LMTaste}");
+                Xunit.Assert.True(Warten(() => !g.LMTaste && Eingegeben(c) != vorher, 10000), $"Pause {c.BGlobals.Pause} LMTaste {g.LMTaste} Aktion {g.Aktion} HzG {g.HzGenNull} Az {g.Ausgabezwang} ZPGr {g.ZPGr} Np {g.MatrAusgNp} F {g.FensterGr} Zelle {s},{z} vorher {vorher} jetzt {Eingegeben(c)} Gen {g.Generation} Size {c.ClientSize}");
             }
         }
 
@@ -73,10 +75,11 @@ namespace Tests
         public static void BeiDialog(Func<Form, bool> Aktion)
         {
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
+            Wartende.Add(t);
             Form Bearbeitet = null;
             t.Tick += (s, e) =>
             {
-                if (Bearbeitet != null && (Bearbeitet.IsDisposed || !Bearbeitet.Visible)) { t.Stop(); t.Dispose(); return; }
+                if (Bearbeitet != null && (Bearbeitet.IsDisposed || !Bearbeitet.Visible)) { t.Stop(); t.Dispose(); Wartende.Remove(t); return; }
                 Form aktiv = Form.ActiveForm;
                 foreach (Form f in Application.OpenForms)
                     if (f.Modal) aktiv = f;
@@ -84,6 +87,34 @@ namespace Tests
             };
             t.Start();
         }
+
+        // Aktionen, deren Dialog (noch) nicht kam: ein späterer Test darf sie nicht erben, sie schlössen seine Dialoge
+        static readonly List<System.Windows.Forms.Timer> Wartende = new List<System.Windows.Forms.Timer>();
+
+        // eigener Ordner eines Tests für seine Dateien, am Ende des Tests gelöscht: nichts bleibt für spätere Läufe liegen
+        public static string Arbeitsordner(string Name)
+        {
+            string Ordner = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), Name + "_" + Guid.NewGuid().ToString("N"))).FullName;
+            Arbeitsordner_des_Tests.Add(Ordner);
+            return Ordner;
+        }
+
+        static readonly List<string> Arbeitsordner_des_Tests = new List<string>();
+
+        public static void Test_beenden()
+        {
+            foreach (var t in Wartende) { t.Stop(); t.Dispose(); }
+            Wartende.Clear();
+            foreach (string Ordner in Arbeitsordner_des_Tests)
+                if (System.IO.Directory.Exists(Ordner)) System.IO.Directory.Delete(Ordner, true);
+            Arbeitsordner_des_Tests.Clear();
+        }
+    }
+
+    // nach jedem Test enden seine Dialogaktionen und seine Arbeitsordner verschwinden
+    class Test_aufraeumen : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo Testmethode) => Hilfen.Test_beenden();
     }
 }
 

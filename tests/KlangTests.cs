@@ -73,7 +73,7 @@ namespace Tests
             Starten();
             g.RRIndex = 13;                   // "Leben 2 - 4 - 12 Neue 3": das Muster lebt über mehrere Generationen
             Assert.True(CL3D.CL3DProcs.RREingUmw(ref g.RRLeben, ref g.RRNeue, g.RRAdr[13].ToString()));
-            g.ClKlangtakt = 1000;             // gut 30 Schritte je Sekunde
+            g.ClKlangtakt = 3000;             // gut 900000 Aufrufe des Arbeitsthreads je Schritt: der Test sieht jede Stellung
             Hilfen.Zellen_eingeben(CL3D, 200, 200, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (2, 1));
             Thema(2);
             Assert.DoesNotContain(true, Geraet.Spielt);
