@@ -122,16 +122,20 @@ namespace Tests
 {
     static class Dateidialog
     {
-        // Mono-Dateidialog: Dateinamen eintragen und "Save"/"Open" drücken
+        // Mono-Dateidialog: Dateinamen eintragen und "Save"/"Open" drücken. Mono verlangt dabei, dass der gezeigte
+        // Ordner besteht (auf einer neuen Maschine zeigt er ~/Desktop, den es nicht gibt): der Dialog zeigt vorher einen
+        // leeren Ordner (ohne Bilder, deren Vorschau das Schließen festfahren kann)
         public static bool Ausfuellen(Form f, string Pfad)
         {
-            ComboBox Name = null; Button Knopf = null;
+            ComboBox Name = null; Button Knopf = null; Control Ansicht = null;
             foreach (Control c in f.Controls)
             {
                 if (c.GetType() == typeof(ComboBox) && !c.Text.Contains("*")) Name = (ComboBox)c;
                 if (c is Button && (c.Text == "Save" || c.Text == "Open")) Knopf = (Button)c;
+                if (c.GetType().Name == "MWFFileView") Ansicht = c;
             }
-            if (Name == null || Knopf == null) return false;
+            if (Name == null || Knopf == null || Ansicht == null) return false;
+            Ansicht.GetType().GetMethod("ChangeDirectory", new[] { typeof(object), typeof(string) }).Invoke(Ansicht, new object[] { null, Hilfen.Arbeitsordner("dateidialog") });
             Name.Text = Pfad;
             Knopf.PerformClick();
             return true;
