@@ -2025,9 +2025,10 @@ namespace CL3D
 		}
 
 		/// <summary>
-		/// Mono shows a panel's own scroll bar only while the panel's force flag for it is set, and
-		/// on each layout sets the value of a hidden bar to 0: a bar is hidden with minimum 0. .NET
-		/// has no such field and shows the bar through Visible.
+		/// Mono shows a panel's own scroll bar only while the panel's force flag for it is set, sizes
+		/// its thumb by the panel's pixels unless told to use LargeChange, and on each layout sets
+		/// the value of a hidden bar to 0: a bar is hidden with minimum 0. .NET has no such fields
+		/// and shows the bar through Visible.
 		/// </summary>
 		private void Rollbalken_Mono(string Balken, ScrollProperties Props, bool Sichtbar)
 		{
@@ -2035,6 +2036,9 @@ namespace CL3D
 				Props.Minimum = 0;
 			typeof(ScrollableControl).GetField("force_" + Balken + "scroll_visible", BindingFlags.NonPublic
 				| BindingFlags.Instance)?.SetValue(BGlobals.FormPanel, Sichtbar);
+			object Balkensteuerung = typeof(ScrollProperties).GetField("scroll_bar", BindingFlags.NonPublic
+				| BindingFlags.Instance)?.GetValue(Props);
+			typeof(ScrollBar).GetField("use_manual_thumb_size", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Balkensteuerung, false);
 		}
 
 		/// <summary>
@@ -2061,10 +2065,6 @@ namespace CL3D
 		{
 			if(!Props.Visible || Bereich.X > Bereich.Y)
 				return;
-			// Mono sizes the thumb of a panel's bar by the panel's pixels, unless told to use LargeChange.
-			ScrollBar Balken = (ScrollBar)typeof(ScrollProperties).GetField("scroll_bar", BindingFlags.NonPublic
-				| BindingFlags.Instance)?.GetValue(Props);
-			typeof(ScrollBar).GetField("use_manual_thumb_size", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Balken, false);
 			Props.Minimum = Bereich.X;
 			Props.Maximum = Bereich.Y;
 			Props.Value = Math.Min(Position, Bereich.Y);
