@@ -173,6 +173,55 @@ namespace Tests
         }
 
         [Fact]
+        public void Ein_grosses_Bild_zeigt_Rollbalken_die_den_gezeigten_Ausschnitt_verschieben()
+        {
+            Starten();
+            var g = BPrj.BGlobals;
+            // vier farbige Viertel, größer als das Fenster
+            string Datei = Path.Combine(Hilfen.Arbeitsordner("basisgross"), "gross.png");
+            using (var b = new Bitmap(900, 700))
+            {
+                using (var gr = Graphics.FromImage(b)) { gr.Clear(Color.Red); gr.FillRectangle(Brushes.Blue, 450, 350, 450, 350); }
+                b.Save(Datei, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            Hilfen.BeiDialog(f => Dateidialog.Ausfuellen(f, Datei));
+            Menue(1, 3).PerformClick();
+            var Senkrecht = (ScrollBar)Hilfen.Feld(g.VSProps, "scroll_bar"); var Waagrecht = (ScrollBar)Hilfen.Feld(g.HSProps, "scroll_bar");
+            Assert.True(Hilfen.Warten(() => Senkrecht.Visible && Waagrecht.Visible));
+            Assert.Equal(700 - g.GDIPlusClientSize.Height, g.VSProps.Maximum);
+            Assert.Equal(900 - g.GDIPlusClientSize.Width, g.HSProps.Maximum);
+            Assert.Equal(Color.Red.ToArgb(), Bildschirmpunkt(5, 5).ToArgb());
+
+            // Seite und Pfeil wie Klicks auf die Rollbalken: das Bild folgt bis ans Ende
+            for (int i = 0; i < 6; i++) { Hilfen.Aufruf(Senkrecht, "LargeIncrement"); Hilfen.Aufruf(Waagrecht, "LargeIncrement"); }
+            Assert.Equal(new Point(g.HSProps.Maximum, g.VSProps.Maximum), new Point(Waagrecht.Value, Senkrecht.Value));
+            Hilfen.Aufruf(Senkrecht, "SmallDecrement");
+            Assert.Equal(g.VSProps.Maximum - 1, Senkrecht.Value);
+            Assert.True(Hilfen.Warten(() => Bildschirmpunkt(5, 5).ToArgb() == Color.Blue.ToArgb()));
+
+            // den Schieber ganz nach oben ziehen: Mono meldet das Ziehen erst, wenn der Rollbalken den Wert schon hat
+            var Schieber = (Rectangle)Hilfen.Feld(Senkrecht, "thumb_pos");
+            int x = Schieber.X + Schieber.Width / 2;
+            Hilfen.Aufruf(Senkrecht, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, x, Schieber.Y + Schieber.Height / 2, 0));
+            Hilfen.Aufruf(Senkrecht, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x, 0, 0));
+            Hilfen.Aufruf(Senkrecht, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, 0, 0));
+            Assert.Equal(0, g.VSProps.Value);
+            Assert.True(Hilfen.Warten(() => Bildschirmpunkt(5, 5).ToArgb() == Color.Red.ToArgb()));
+            Assert.Equal(0, g.catch_Ausnahmen);
+        }
+
+        // Farbe, die auf dem Bildschirm an diesem Punkt der Zeichenfläche steht
+        Color Bildschirmpunkt(int x, int y)
+        {
+            Application.DoEvents();
+            using (var b = new Bitmap(1, 1))
+            {
+                using (var gr = Graphics.FromImage(b)) gr.CopyFromScreen(BPrj.BGlobals.FormPanel.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
+                return b.GetPixel(0, 0);
+            }
+        }
+
+        [Fact]
         public void Statusleiste_ein_und_aus()
         {
             Starten();

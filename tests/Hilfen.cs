@@ -77,13 +77,20 @@ namespace Tests
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 100 };
             Wartende.Add(t);
             Form Bearbeitet = null;
+            Action Beenden = () => { t.Stop(); t.Dispose(); Wartende.Remove(t); };
             t.Tick += (s, e) =>
             {
-                if (Bearbeitet != null && (Bearbeitet.IsDisposed || !Bearbeitet.Visible)) { t.Stop(); t.Dispose(); Wartende.Remove(t); return; }
+                if (Bearbeitet != null && (Bearbeitet.IsDisposed || !Bearbeitet.Visible)) { Beenden(); return; }
                 Form aktiv = Form.ActiveForm;
                 foreach (Form f in Application.OpenForms)
                     if (f.Modal) aktiv = f;
-                if (aktiv != null && aktiv.Modal && (Bearbeitet == null || aktiv == Bearbeitet) && Aktion(aktiv)) Bearbeitet = aktiv;
+                if (aktiv != null && aktiv.Modal && (Bearbeitet == null || aktiv == Bearbeitet) && Aktion(aktiv) && Bearbeitet == null)
+                {
+                    // ein Dialog kann gleich wieder erscheinen (der Druckdialog behält seine Form): die Aktion endet schon,
+                    // wenn er sich schließt, nicht erst beim nächsten Takt
+                    Bearbeitet = aktiv;
+                    aktiv.VisibleChanged += (o, a) => { if (!aktiv.Visible) Beenden(); };
+                }
             };
             t.Start();
         }

@@ -14,7 +14,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
 using System.Media;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 
@@ -1970,13 +1969,13 @@ namespace CL3D
 						// maximum means the whole field fits, so the bar is hidden.
 						if(VertRbGr.X > VertRbGr.Y)
 						{	// No scroll bar necessary
-							Rollbalken_Mono("v", BGlobals.VSProps, false);
+							BPrj.BasisProcs.Rollbalken_Mono("v", BGlobals.VSProps, false);
 							BGlobals.FormPanel.VerticalScroll.Visible = false;
 							BGlobals.VSProps.Visible = false;
 						}
 						else
 						{
-							Rollbalken_Mono("v", BGlobals.VSProps, true);
+							BPrj.BasisProcs.Rollbalken_Mono("v", BGlobals.VSProps, true);
 							BGlobals.FormPanel.VerticalScroll.Visible = true;
 							BGlobals.VSProps.Visible = true;
 							BGlobals.VSProps.Minimum = VertRbGr.X;
@@ -1997,13 +1996,13 @@ namespace CL3D
 					{	// newer  
 						if(HorzRbGr.X > HorzRbGr.Y)
 						{	// No scroll bar necessary
-							Rollbalken_Mono("h", BGlobals.HSProps, false);
+							BPrj.BasisProcs.Rollbalken_Mono("h", BGlobals.HSProps, false);
 							BGlobals.FormPanel.HorizontalScroll.Visible = false;
 							BGlobals.HSProps.Visible = false;
 						}
 						else
 						{
-							Rollbalken_Mono("h", BGlobals.HSProps, true);
+							BPrj.BasisProcs.Rollbalken_Mono("h", BGlobals.HSProps, true);
 							BGlobals.FormPanel.HorizontalScroll.Visible = true;
 							BGlobals.HSProps.Visible = true;
 							BGlobals.HSProps.Minimum = HorzRbGr.X;
@@ -2025,23 +2024,6 @@ namespace CL3D
 		}
 
 		/// <summary>
-		/// Mono shows a panel's own scroll bar only while the panel's force flag for it is set, sizes
-		/// its thumb by the panel's pixels unless told to use LargeChange, and on each layout sets
-		/// the value of a hidden bar to 0: a bar is hidden with minimum 0. .NET has no such fields
-		/// and shows the bar through Visible.
-		/// </summary>
-		private void Rollbalken_Mono(string Balken, ScrollProperties Props, bool Sichtbar)
-		{
-			if(!Sichtbar)
-				Props.Minimum = 0;
-			typeof(ScrollableControl).GetField("force_" + Balken + "scroll_visible", BindingFlags.NonPublic
-				| BindingFlags.Instance)?.SetValue(BGlobals.FormPanel, Sichtbar);
-			object Balkensteuerung = typeof(ScrollProperties).GetField("scroll_bar", BindingFlags.NonPublic
-				| BindingFlags.Instance)?.GetValue(Props);
-			typeof(ScrollBar).GetField("use_manual_thumb_size", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Balkensteuerung, false);
-		}
-
-		/// <summary>
 		/// Mono sets range, steps and thumb of a shown panel scroll bar from the panel's pixel size
 		/// on each layout and size change of the panel. Afterwards the range and position that
 		/// Rollbalkenverw applied are set again, with the steps scroll properties start with.
@@ -2052,24 +2034,13 @@ namespace CL3D
 				return;
 			try
 			{
-				Rollbalken_setzen(BGlobals.VSProps, VertRbGrAlt, CL3DGlobals.MatrAusgNp.Y);
-				Rollbalken_setzen(BGlobals.HSProps, HorzRbGrAlt, CL3DGlobals.MatrAusgNp.X);
+				zenraTra.BASIS_PROCS.Rollbalken_setzen(BGlobals.VSProps, VertRbGrAlt, CL3DGlobals.MatrAusgNp.Y);
+				zenraTra.BASIS_PROCS.Rollbalken_setzen(BGlobals.HSProps, HorzRbGrAlt, CL3DGlobals.MatrAusgNp.X);
 			}
 			catch(Exception ex)
 			{
 				BPrj.Ausnahmeprotokollierung(ex, true);
 			}
-		}
-
-		private static void Rollbalken_setzen(ScrollProperties Props, Point Bereich, int Position)
-		{
-			if(!Props.Visible || Bereich.X > Bereich.Y)
-				return;
-			Props.Minimum = Bereich.X;
-			Props.Maximum = Bereich.Y;
-			Props.Value = Math.Min(Position, Bereich.Y);
-			Props.LargeChange = 10;
-			Props.SmallChange = 1;
 		}
 
 		/// <overloads>

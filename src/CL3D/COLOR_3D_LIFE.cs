@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using System.Media;
@@ -632,8 +631,6 @@ namespace CL3D
       // Mono setzt die Rollbalken des Panels bei jedem Layout und jeder Größenänderung nach Pixeln
       BGlobals.FormPanel.Layout      += CL3DProcs.Rollbalken_nach_Layout;
       BGlobals.FormPanel.SizeChanged += CL3DProcs.Rollbalken_nach_Layout;
-      Rollbalken_mit_Richtung("vscrollbar", ScrollOrientation.VerticalScroll);
-      Rollbalken_mit_Richtung("hscrollbar", ScrollOrientation.HorizontalScroll);
 
       Programm_bereit = true;
       }
@@ -733,27 +730,6 @@ namespace CL3D
          Rollbalken_Ausgabe();
       ThreadSynchroEnde();
       }     // PanelOnScroll
-
-
-   // Mono gibt das Scrollen seiner Panel-Rollbalken ohne Richtung (also waagrecht) an das Panel weiter und schiebt
-   // bei jedem neuen Wert den Panelinhalt um Pixel, während der Arbeitsthread zeichnet: jeder Rollbalken meldet das
-   // Scrollen hier selbst mit seiner Richtung, der neue Wert geht an ihn zurück (.NET: keine solchen Felder)
-   private void Rollbalken_mit_Richtung(string Feld, ScrollOrientation Richtung)
-      {
-      ScrollBar  Balken        = (ScrollBar)typeof(ScrollableControl).GetField(Feld, BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(BGlobals.FormPanel);
-      MethodInfo Weiterleitung = typeof(ScrollableControl).GetMethod("HandleScrollEvent", BindingFlags.NonPublic | BindingFlags.Instance);
-      MethodInfo Verschieben   = typeof(ScrollableControl).GetMethod("HandleScrollBar", BindingFlags.NonPublic | BindingFlags.Instance);
-      if ( Balken == null || Weiterleitung == null || Verschieben == null )
-         return;
-      Balken.Scroll       -= (ScrollEventHandler)Delegate.CreateDelegate(typeof(ScrollEventHandler), BGlobals.FormPanel, Weiterleitung);
-      Balken.ValueChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), BGlobals.FormPanel, Verschieben);
-      Balken.Scroll += (obj, sea) =>
-         {
-         ScrollEventArgs Mit_Richtung = new ScrollEventArgs(sea.Type, sea.OldValue, sea.NewValue, Richtung);
-         PanelOnScroll(BGlobals.FormPanel, Mit_Richtung);
-         sea.NewValue = Mit_Richtung.NewValue;
-         };
-      }
 
 
    // Mouseroller und Tasten verstellen in BASIS die Rollbalken: die Matrix folgt

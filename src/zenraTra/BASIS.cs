@@ -361,8 +361,9 @@ namespace zenraTra
             BGlobals.BasisKontextMenue.MenuItems[0].Checked = Pause;
             }
 
-      // Leaving pause ends image mode: animation stops and the scroll bars are hidden. If none
-      // were visible, a resize is forced to rebuild the drawing bitmap at panel size.
+      // Leaving pause ends image mode: animation stops and the scroll bars are hidden. A resize is
+      // forced to rebuild the drawing bitmap at panel size (hiding the bars resizes the panel on
+      // .NET, not on Mono).
       if ( BGlobals.Image_Anzeige && !Pause )             // aus dem Bitmap-Anzeigemodus wieder heraustreten
          {
          BGlobals.Image_Anzeige = false;
@@ -373,12 +374,14 @@ namespace zenraTra
             {
             if ( BGlobals.VSProps.Visible || BGlobals.HSProps.Visible )
                {
+               BasisProcs.Rollbalken_Mono("v", BGlobals.VSProps, false);
+               BasisProcs.Rollbalken_Mono("h", BGlobals.HSProps, false);
                BGlobals.FormPanel.VerticalScroll.Visible = false;
                BGlobals.VSProps.Visible                  = false;
                BGlobals.FormPanel.HorizontalScroll.Visible = false;
                BGlobals.HSProps.Visible                  = false;
                }
-            else PanelOnResize(BGlobals.FormPanel, new EventArgs());
+            PanelOnResize(BGlobals.FormPanel, new EventArgs());
             }
          }
       }
@@ -810,6 +813,11 @@ namespace zenraTra
       // Order matters: the panel must exist before the menus. The worker starts only after panel
       // resize has created the graphics objects it waits for.
       ErzeugeFormPanel(out BGlobals.FormPanel, out BGlobals.VSProps, out BGlobals.HSProps);
+      // Mono setzt die Rollbalken des Panels bei jedem Layout und jeder Größenänderung nach Pixeln
+      BGlobals.FormPanel.Layout      += BasisProcs.Rollbalken_nach_Layout;
+      BGlobals.FormPanel.SizeChanged += BasisProcs.Rollbalken_nach_Layout;
+      Rollbalken_mit_Richtung("vscrollbar", ScrollOrientation.VerticalScroll);
+      Rollbalken_mit_Richtung("hscrollbar", ScrollOrientation.HorizontalScroll);
       ErzeugeStatusBar(out BGlobals.StBar);
       // A hidden status bar docks nothing and so raises no panel resize: the graphics are made here then.
       if ( BGlobals.BasisBitmap == null )
@@ -995,8 +1003,8 @@ namespace zenraTra
 
       if ( Neuwert_VS != BGlobals.VSProps.Value || Neuwert_HS != BGlobals.HSProps.Value )
          {
-         BGlobals.VSProps.Value = Neuwert_VS;
-         BGlobals.HSProps.Value = Neuwert_HS;
+         BGlobals.VSProps.Value = BasisProcs.Stellung.Y = Neuwert_VS;
+         BGlobals.HSProps.Value = BasisProcs.Stellung.X = Neuwert_HS;
          BGlobals.FormPanel.Invalidate();
          }
       }     // OnMouseWheel
@@ -1031,6 +1039,34 @@ namespace zenraTra
       }     // PanelOnScroll
 
  
+   // Mono gibt das Scrollen seiner Panel-Rollbalken ohne Richtung (also waagrecht) an das Panel weiter und schiebt
+   // bei jedem neuen Wert den Panelinhalt um Pixel, während der Arbeitsthread zeichnet: jeder Rollbalken meldet das
+   // Scrollen hier selbst mit seiner Richtung, der neue Wert geht an ihn zurück (.NET: keine solchen Felder). Den
+   // gezogenen Schieber meldet Mono erst, wenn der Rollbalken den neuen Wert schon hat: er bekommt vorher den letzten
+   // Wert zurück, den das Programm kennt, damit es die Änderung sieht
+   private void Rollbalken_mit_Richtung(string Feld, ScrollOrientation Richtung)
+      {
+      ScrollBar  Balken        = (ScrollBar)typeof(ScrollableControl).GetField(Feld, BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(BGlobals.FormPanel);
+      MethodInfo Weiterleitung = typeof(ScrollableControl).GetMethod("HandleScrollEvent", BindingFlags.NonPublic | BindingFlags.Instance);
+      MethodInfo Verschieben   = typeof(ScrollableControl).GetMethod("HandleScrollBar", BindingFlags.NonPublic | BindingFlags.Instance);
+      FieldInfo  Gezogen       = typeof(ScrollBar).GetField("thumb_pressed", BindingFlags.NonPublic | BindingFlags.Instance);
+      if ( Balken == null || Weiterleitung == null || Verschieben == null || Gezogen == null )
+         return;
+      Balken.Scroll       -= (ScrollEventHandler)Delegate.CreateDelegate(typeof(ScrollEventHandler), BGlobals.FormPanel, Weiterleitung);
+      Balken.ValueChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), BGlobals.FormPanel, Verschieben);
+      int Stand = Balken.Value;
+      Balken.ValueChanged += (obj, ea) => { if ( !(bool)Gezogen.GetValue(Balken) ) Stand = Balken.Value; };
+      Balken.Scroll += (obj, sea) =>
+         {
+         if ( sea.Type == ScrollEventType.ThumbTrack || sea.Type == ScrollEventType.ThumbPosition )
+            Balken.Value = Stand;
+         ScrollEventArgs Mit_Richtung = new ScrollEventArgs(sea.Type, sea.OldValue, sea.NewValue, Richtung);
+         PanelOnScroll(BGlobals.FormPanel, Mit_Richtung);
+         sea.NewValue = Stand = Mit_Richtung.NewValue;
+         };
+      }
+
+
    //  Tasten abfragen
    protected override void OnKeyDown(KeyEventArgs kea)
       {
@@ -1091,8 +1127,8 @@ namespace zenraTra
 
       if ( Neuwert_VS != BGlobals.VSProps.Value || Neuwert_HS != BGlobals.HSProps.Value )
          {
-         BGlobals.VSProps.Value = Neuwert_VS;
-         BGlobals.HSProps.Value = Neuwert_HS;
+         BGlobals.VSProps.Value = BasisProcs.Stellung.Y = Neuwert_VS;
+         BGlobals.HSProps.Value = BasisProcs.Stellung.X = Neuwert_HS;
          BGlobals.FormPanel.Invalidate();
          }
       // The pointer position is always written back. Unchanged for keys that did not move it.

@@ -6,6 +6,8 @@
  * instance, so the range set by Rollbalkenverw bounds the other two.
  */
 using System;
+using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 
@@ -16,6 +18,11 @@ namespace zenraTra
     {
         private BASISPROJEKT BPrj;
         private BASIS_GLOBALS BGlobals;
+        /// <summary>
+        /// Scroll position of a loaded picture that the program set last. Mono's layout may change
+        /// the bars' values, Rollbalken_nach_Layout sets this one again.
+        /// </summary>
+        public Point Stellung;
 
         public BASIS_PROCS(BASIS_GLOBALS BasisGlobals)
         {
@@ -40,12 +47,14 @@ namespace zenraTra
                     // is hidden and its position reset to the minimum, so no old offset remains.
                     if (BGlobals.BasisBitmap.Height <= BGlobals.GDIPlusClientSize.Height)
                     {
+                        Rollbalken_Mono("v", BGlobals.VSProps, false);
                         BGlobals.FormPanel.VerticalScroll.Visible = false;
                         BGlobals.VSProps.Visible = false;
-                        BGlobals.VSProps.Value = BGlobals.VSProps.Minimum;
+                        BGlobals.VSProps.Value = Stellung.Y = BGlobals.VSProps.Minimum;
                     }
                     else
                     {
+                        Rollbalken_Mono("v", BGlobals.VSProps, true);
                         BGlobals.FormPanel.VerticalScroll.Visible = true;
                         BGlobals.VSProps.Visible = true;
                         BGlobals.VSProps.Minimum = 0;
@@ -59,12 +68,14 @@ namespace zenraTra
 
                     if (BGlobals.BasisBitmap.Width <= BGlobals.GDIPlusClientSize.Width)
                     {
+                        Rollbalken_Mono("h", BGlobals.HSProps, false);
                         BGlobals.FormPanel.HorizontalScroll.Visible = false;
                         BGlobals.HSProps.Visible = false;
-                        BGlobals.HSProps.Value = BGlobals.HSProps.Minimum;
+                        BGlobals.HSProps.Value = Stellung.X = BGlobals.HSProps.Minimum;
                     }
                     else
                     {
+                        Rollbalken_Mono("h", BGlobals.HSProps, true);
                         BGlobals.FormPanel.HorizontalScroll.Visible = true;
                         BGlobals.HSProps.Visible = true;
                         BGlobals.HSProps.Minimum = 0;
@@ -72,6 +83,8 @@ namespace zenraTra
                                                             BGlobals.BasisBitmap.Width);
                         BGlobals.HSProps.Enabled = true;
                     }
+                    // Showing or hiding one bar lays out the other one again on Mono.
+                    Rollbalken_nach_Layout(BGlobals.FormPanel, EventArgs.Empty);
                 }
                 catch (Exception Ausnahme)
                 {
@@ -131,11 +144,13 @@ namespace zenraTra
 
             if (iNeu > BGlobals.VSProps.Maximum) iNeu = BGlobals.VSProps.Maximum;
 
+            // The bar takes NewValue after the event, so it stays where the picture is drawn.
+            sea.NewValue = iNeu;
             // Value is written, and Aktualisieren set, only on a real change, so the caller can
             // skip redrawing when the bar is already at an end.
             if (iNeu != iAlt)
             {
-                BGlobals.VSProps.Value = iNeu;
+                BGlobals.VSProps.Value = Stellung.Y = iNeu;
                 Aktualisieren = true;
             }
         }
@@ -184,11 +199,64 @@ namespace zenraTra
 
             if (iNeu > BGlobals.HSProps.Maximum) iNeu = BGlobals.HSProps.Maximum;
 
+            sea.NewValue = iNeu;
             if (iNeu != iAlt)
             {
-                BGlobals.HSProps.Value = iNeu;
+                BGlobals.HSProps.Value = Stellung.X = iNeu;
                 Aktualisieren = true;
             }
+        }
+
+        /// <summary>
+        /// Mono shows a panel's own scroll bar only while the panel's force flag for it is set, sizes
+        /// its thumb by the panel's pixels unless told to use LargeChange, and on each layout sets
+        /// the value of a hidden bar to 0: a bar is hidden with minimum 0. .NET has no such fields
+        /// and shows the bar through Visible.
+        /// </summary>
+        public void Rollbalken_Mono(string Balken, ScrollProperties Props, bool Sichtbar)
+        {
+            if (!Sichtbar)
+                Props.Minimum = 0;
+            typeof(ScrollableControl).GetField("force_" + Balken + "scroll_visible", BindingFlags.NonPublic
+                | BindingFlags.Instance)?.SetValue(BGlobals.FormPanel, Sichtbar);
+            object Balkensteuerung = typeof(ScrollProperties).GetField("scroll_bar", BindingFlags.NonPublic
+                | BindingFlags.Instance)?.GetValue(Props);
+            typeof(ScrollBar).GetField("use_manual_thumb_size", BindingFlags.NonPublic | BindingFlags.Instance)?.SetValue(Balkensteuerung, false);
+        }
+
+        /// <summary>
+        /// Mono sets range, steps and thumb of a shown panel scroll bar from the panel's pixel size
+        /// on each layout and size change of the panel. Afterwards the range and position of a
+        /// loaded picture are set again, with the steps scroll properties start with.
+        /// </summary>
+        public void Rollbalken_nach_Layout(object sender, EventArgs e)
+        {
+            if (!BGlobals.Image_Anzeige || BGlobals.BasisBitmap == null)
+                return;
+            try
+            {
+                Rollbalken_setzen(BGlobals.VSProps, new Point(0, BGlobals.BasisBitmap.Height - BGlobals.GDIPlusClientSize.Height), Stellung.Y);
+                Rollbalken_setzen(BGlobals.HSProps, new Point(0, BGlobals.BasisBitmap.Width - BGlobals.GDIPlusClientSize.Width), Stellung.X);
+            }
+            catch (Exception Ausnahme)
+            {
+                BPrj.Ausnahmeprotokollierung(Ausnahme, true);
+            }
+        }
+
+        /// <summary>
+        /// Range (minimum, maximum), position and the steps scroll properties start with, for a
+        /// shown bar whose range is not empty.
+        /// </summary>
+        public static void Rollbalken_setzen(ScrollProperties Props, Point Bereich, int Position)
+        {
+            if (!Props.Visible || Bereich.X > Bereich.Y)
+                return;
+            Props.Minimum = Bereich.X;
+            Props.Maximum = Bereich.Y;
+            Props.Value = Math.Min(Position, Bereich.Y);
+            Props.LargeChange = 10;
+            Props.SmallChange = 1;
         }
 
         /// <summary>
