@@ -84,6 +84,44 @@ namespace Tests
         }
 
         [Fact]
+        public void Menues_des_Fensters_in_der_Menueleiste_des_Theaters_oeffnen_und_wirken_auf_das_Fenster()
+        {
+            Starten();
+            var f = Fenster[0]; int Sprache = f.BGlobals.User_Language - 1;
+            // Theatermenüs, dann die des Fensters: Öffnen mit Maus oder Tastatur wählt den Punkt aus
+            MenuItem Programm = Menueleiste().MenuItems[3], Hilfe = Menueleiste().MenuItems[5];
+            Programm.PerformSelect();
+            Assert.Equal(zenraTra.BASIS_MENUE_TEXTE.HauptMenueTexte[Sprache, 0, 1], f.BGlobals.StBar.Panels[0].Text);
+            Hilfe.PerformSelect();
+            Assert.Equal(zenraTra.BASIS_MENUE_TEXTE.HauptMenueTexte[Sprache, 2, 1], f.BGlobals.StBar.Panels[0].Text);
+            Programm.MenuItems[0].PerformSelect();
+            Assert.Equal(CLIFE3D_MENUE_TEXTE.ProgrammMenueTexte[Sprache, 0, 1], f.BGlobals.StBar.Panels[0].Text);
+            Menueleiste().MenuItems[4].MenuItems[5].PerformClick();      // Ansicht > Statusleiste des Fensters aus
+            Assert.False(f.BGlobals.StBarAnzeige);
+            Assert.False(f.BGlobals.StBar.Visible);
+            Assert.Equal(0, Theater.TheaterGlobals.catch_Ausnahmen + f.BGlobals.catch_Ausnahmen);
+        }
+
+        [Fact]
+        public void Offene_Dialoge_folgen_dem_Fenster_das_ein_Klick_aktiviert()
+        {
+            Starten();
+            Hilfen.BeiDialog(f => { f.Close(); return true; });      // Meldung 1: Fenster 2 hat noch keine Einstellungsdatei
+            Menue(0, 0).PerformClick();
+            Assert.True(Hilfen.Warten(() => Fenster.Length == 2));
+            var Eins = Fenster.Single(f => f.BGlobals.ProgrammNr == 1);
+            Assert.Equal(2, ((COLOR_3D_LIFE)Theater.ActiveMdiChild).BGlobals.ProgrammNr);
+            Menue(0, 3).PerformClick();                               // Darstellung für Fenster 2
+            // ein Klick auf Fenster 1 aktiviert es im MDI-Bereich, ohne Form.Activate
+            Hilfen.Aufruf(Theater.Controls.OfType<MdiClient>().Single(), "ActivateChild", Eins);
+            Assert.Same(Eins, Theater.ActiveMdiChild);
+            var Dialog = Theater.TheaterGlobals.CL3D_Darstellung_Dialog;
+            Assert.Same(Eins, Dialog.Owner);
+            Assert.EndsWith(Eins.Text, Dialog.Text);
+            Assert.Equal(0, Theater.TheaterGlobals.catch_Ausnahmen + Fenster.Sum(f => f.BGlobals.catch_Ausnahmen));
+        }
+
+        [Fact]
         public void Konfigurationsordner_muss_unter_dem_Programmordner_liegen()
         {
             Starten();

@@ -87,6 +87,8 @@ namespace TheaterPrj
       CLife3D.BGlobals.TESTVERSION   = TheaterGlobals.TESTVERSION;
       CLife3D.MdiParent   = this;
       CLife3D.FormClosed += new FormClosedEventHandler(CL3D_OnFormClosed);
+      // Mono meldet MdiChildActivate nur bei Form.Activate(), nicht beim Klick oder aus der Fensterliste
+      CLife3D.Activated  += new EventHandler(TheaterOnMdiChildActivate);
       CLife3D.Show();
 
       // das erste Fenster hat die Datei MDIFormen_Exceptions.txt eröffnet, das Theater schreibt mit

@@ -1232,8 +1232,9 @@ namespace zenraTra
       // Text in StatBar zeigen
       StatusBarPanel sbPanel     = BGlobals.StBar.Panels[0];
       // Menu item index picks the help line, column 1, of the language row. Column 0 is the menu
-      // caption.
-      sbPanel.Text               = BASIS_MENUE_TEXTE.HauptMenueTexte[BGlobals.User_Language-1, MenuMItem.Index, 1];
+      // caption. In an MDI parent's bar the window's items follow the parent's: counted from the end.
+      sbPanel.Text               = BASIS_MENUE_TEXTE.HauptMenueTexte[BGlobals.User_Language-1, MenuMItem.Index
+                                      - MenuMItem.Parent.MenuItems.Count + BASIS_MENUE_TEXTE.HauptMenueTexte.GetLength(1), 1];
       }     // HauptMenueOnSelect
 
 
