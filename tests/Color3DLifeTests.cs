@@ -106,6 +106,17 @@ namespace Tests
         }
 
         [Fact]
+        public void Ueber_zeigt_den_Text_von_Color_3D_LIFE()
+        {
+            Starten();
+            string Inhalt = null;
+            Hilfen.BeiDialog(f => { Inhalt = ((zenraTra.UEBERDIALOG)f).Ueber_TextBox.Text; f.Close(); return true; });
+            CL3D.BGlobals.BasisHauptMenue.MenuItems[2].MenuItems[5].PerformClick();
+            Assert.StartsWith(CLIFE3D_TEXTE.ProjektTexte[CL3D.BGlobals.User_Language - 1, 1], Inhalt);
+            Assert.Contains("CLR " + Environment.Version, Inhalt);
+        }
+
+        [Fact]
         public void Rechenregeln_werden_geprueft_und_umgesetzt()
         {
             CL3D = new COLOR_3D_LIFE();

@@ -70,6 +70,12 @@ namespace CL3D
       }
 
 
+   public override string Ueber_Text()
+      {
+      return CLIFE3D_TEXTE.ProjektTexte[BGlobals.User_Language-1, 1];
+      }
+
+
    //  Programmfenster - InitializeComponent
    public override void InitializeComponent()
       {

@@ -69,6 +69,12 @@ namespace zenraTra
                      + ". " + BASIS_TEXTE.BasisTexte[BGlobals.User_Language-1, 0];
       }
 
+   // Programmtext der Über-Box; ein abgeleitetes Programm zeigt seinen eigenen
+   public virtual string Ueber_Text()
+      {
+      return BASIS_TEXTE.BasisTexte[BGlobals.User_Language-1, 1];
+      }
+
    public virtual void Titeltext(string Titel, Boolean Symbol )
       {
       // Called from the worker thread too. The window text may only be set on the UI thread, so
@@ -1423,7 +1429,7 @@ public virtual void HilfeMenueOnClick(Object obj, EventArgs e)
               Assembly myinfo           = System.Reflection.Assembly.GetExecutingAssembly();
               // Pointer size in bytes times 8 shows whether the process runs as 32 or 64 bit.
               Int32 Platformgroesse     = IntPtr.Size * 8;     
-              UEBERFenster.Ueber_TextBox.Text = BASIS_TEXTE.BasisTexte[BGlobals.User_Language-1, 1] + Environment.NewLine + Environment.NewLine + 
+              UEBERFenster.Ueber_TextBox.Text = Ueber_Text() + Environment.NewLine + Environment.NewLine + 
                                                 myinfo.GetName().ToString() + Environment.NewLine + Environment.NewLine +
                                                 "CLR " + System.Environment.Version.ToString() + Environment.NewLine +
                                                 System.Environment.OSVersion.ToString() + Environment.NewLine + 
