@@ -100,6 +100,32 @@ namespace Tests
         }
 
         [Fact]
+        public void Zahlenfeld_uebernimmt_jede_getippte_Zahl_und_F1_zeigt_seine_Hilfe()
+        {
+            Oeffnen();
+            Dlg.Seiten.SelectedIndex = 1;                                   // Generationen
+            var Feld = Dlg.Mindestzeit_NumericUpDown;
+            var Eingabe = Feld.Controls.OfType<TextBox>().Single();
+            // in das Feld, Zahl tippen, Tab: zweimal hintereinander
+            foreach (int Wert in new[] { 120, 7 })
+            {
+                Eingabe.Focus();
+                Eingabe.SelectAll();
+                foreach (char Zeichen in Wert.ToString())
+                    Hilfen.Aufruf(Eingabe, "WndProc", Message.Create(Eingabe.Handle, 0x0102, (IntPtr)Zeichen, IntPtr.Zero));     // WM_CHAR
+                var Tab = Message.Create(Eingabe.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);                                    // WM_KEYDOWN
+                Assert.True(Eingabe.PreProcessMessage(ref Tab));
+                Assert.True(Hilfen.Warten(() => G.Mindestzeit == Wert), $"Mindestzeit {G.Mindestzeit}, Feld {Feld.Text}");
+                Assert.Equal(Wert.ToString(), Feld.Text);
+            }
+            // F1 gibt Mono dem inneren Eingabefeld
+            Hilfen.Aufruf(Eingabe, "OnHelpRequested", new HelpEventArgs(System.Drawing.Point.Empty));
+            var Hilfefenster = (Control)Hilfen.Feld(Hilfen.Feld(Dlg, "Fragezeichenhilfe"), "tooltip");
+            Assert.Equal(new ABLAUF_DIALOG_TEXTE().GenerationenDlg_Texte[0, 2, 2], Hilfefenster.Text);
+            Assert.True(Hilfefenster.Visible);
+        }
+
+        [Fact]
         public void Regelliste_RR_speichern_und_laden()
         {
             Oeffnen();

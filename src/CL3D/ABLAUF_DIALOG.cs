@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Media;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace CL3D
@@ -223,7 +224,22 @@ namespace CL3D
         {
             NumericUpDown Feld = new NumericUpDown { Parent = Eltern, Location = new Point(x, y), Width = 100, Minimum = Min, Maximum = Max };
             Feld.ValueChanged += (s, e) => { if (!Init_laeuft) Geaendert(s, e); };
+            Zahlenfeld_Mono(Feld);
             return Feld;
+        }
+
+        // Mono: hat ein neuer Wert den Text nicht geändert, hält das Feld die nächste getippte Änderung für seine
+        // eigene und übernimmt die Zahl nicht; ein Text, der nicht den Wert zeigt, ist daher eine Eingabe. F1 geht
+        // an das innere Eingabefeld und nicht weiter an das Zahlenfeld mit der Hilfe.
+        internal static void Zahlenfeld_Mono(NumericUpDown Feld)
+        {
+            Feld.TextChanged += (s, e) =>
+            {
+                if (Feld.Text != Feld.Value.ToString("F" + Feld.DecimalPlaces))
+                    typeof(UpDownBase).GetProperty("UserEdit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Feld, true);
+            };
+            foreach (Control Teil in Feld.Controls)
+                Teil.HelpRequested += (s, e) => typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Feld, new object[] { e });
         }
 
         // NumericUpDown wirft außerhalb seines Bereichs

@@ -134,7 +134,9 @@ namespace CL3D
             Kontrolle.Parent = Eltern;
             Kontrolle.Location = new Point(x, y);
             Kontrolle.Width = Breite;
-            if (!(Kontrolle is NumericUpDown) && !(Kontrolle is ComboBox))
+            if (Kontrolle is NumericUpDown)
+                ABLAUF_DIALOG.Zahlenfeld_Mono(Kontrolle as NumericUpDown);
+            else if (!(Kontrolle is ComboBox))
                 Kontrolle.Text = Tabelle[Sprache, Nr, 0];
             Hilfe(Kontrolle, Tabelle, Nr);
             return Kontrolle;
