@@ -106,11 +106,16 @@ namespace Tests
             Dlg.Seiten.SelectedIndex = 1;                                   // Generationen
             var Feld = Dlg.Mindestzeit_NumericUpDown;
             var Eingabe = Feld.Controls.OfType<TextBox>().Single();
-            // in das Feld, Zahl tippen, Tab: zweimal hintereinander
-            foreach (int Wert in new[] { 120, 7 })
+            // in das Feld, Zahl tippen, Tab: dreimal hintereinander, beim ersten (Text vom Programm) vorher alles löschen
+            foreach (int Wert in new[] { 42, 120, 7 })
             {
                 Eingabe.Focus();
                 Eingabe.SelectAll();
+                if (Wert == 42)
+                {
+                    Hilfen.Aufruf(Eingabe, "WndProc", Message.Create(Eingabe.Handle, 0x0102, (IntPtr)8, IntPtr.Zero));              // BackSpace
+                    Assert.Equal("", Feld.Text);
+                }
                 foreach (char Zeichen in Wert.ToString())
                     Hilfen.Aufruf(Eingabe, "WndProc", Message.Create(Eingabe.Handle, 0x0102, (IntPtr)Zeichen, IntPtr.Zero));     // WM_CHAR
                 var Tab = Message.Create(Eingabe.Handle, 0x0100, (IntPtr)Keys.Tab, IntPtr.Zero);                                    // WM_KEYDOWN

@@ -229,14 +229,16 @@ namespace CL3D
         }
 
         // Mono: hat ein neuer Wert den Text nicht geändert, hält das Feld die nächste getippte Änderung für seine
-        // eigene und übernimmt die Zahl nicht; ein Text, der nicht den Wert zeigt, ist daher eine Eingabe. F1 geht
-        // an das innere Eingabefeld und nicht weiter an das Zahlenfeld mit der Hilfe.
+        // eigene und übernimmt die Zahl nicht; ein Text, der nicht den Wert zeigt, ist daher eine Eingabe. Value
+        // nur lesen, solange keine Eingabe läuft: sonst prüft es den halb getippten Text. F1 geht an das innere
+        // Eingabefeld und nicht weiter an das Zahlenfeld mit der Hilfe.
         internal static void Zahlenfeld_Mono(NumericUpDown Feld)
         {
+            PropertyInfo Eingabe = typeof(UpDownBase).GetProperty("UserEdit", BindingFlags.NonPublic | BindingFlags.Instance);
             Feld.TextChanged += (s, e) =>
             {
-                if (Feld.Text != Feld.Value.ToString("F" + Feld.DecimalPlaces))
-                    typeof(UpDownBase).GetProperty("UserEdit", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Feld, true);
+                if (!(bool)Eingabe.GetValue(Feld) && Feld.Text != Feld.Value.ToString("F" + Feld.DecimalPlaces))
+                    Eingabe.SetValue(Feld, true);
             };
             foreach (Control Teil in Feld.Controls)
                 Teil.HelpRequested += (s, e) => typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Feld, new object[] { e });
