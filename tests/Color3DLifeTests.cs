@@ -50,6 +50,36 @@ namespace Tests
             Assert.True(Hilfen.Warten(() => g.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && g.Generation == 0, 10000));
         }
 
+        // Programmmenü 3 zeigt die angezeigte Ebene der aktuellen Generation zur Eingabe; rückt die Matrix dabei die
+        // Ebenen nach hinten, weil das Muster die vorderste erreicht hat, bleibt es dieselbe Ebene
+        [Fact]
+        public void Eingabe_in_der_angezeigten_Ebene_behaelt_die_Ebene_wenn_die_Matrix_die_Ebenen_verschiebt()
+        {
+            Starten();
+            var g = CL3D.CL3DGlobals; var e = CL3D.CLife3D;
+            g.RRIndex = 13;                   // unter Regel 14 wächst das Muster je Generation um eine Ebene nach vorn und hinten
+            Assert.True(CL3D.CL3DProcs.RREingUmw(ref g.RRLeben, ref g.RRNeue, g.RRAdr[13].ToString()));
+            Hilfen.Zellen_eingeben(CL3D, 200, 200, (0, 0), (1, 0), (2, 0), (3, 0), (4, 0), (2, 1));
+            g.Mindestzeit = g.Ebenen_Mindestzeit = 0;
+            CL3D.ThreadSynchroStart();        // der Test macht die Schritte des Arbeitsthreads
+            try
+            {
+                CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[0].PerformClick();     // Start
+                // gerechnet bis in die vorderste Ebene, die Verschiebung steht vor dem Zeichnen noch aus
+                for (int i = 0; i < 5000 && e.EbE > 1; i++)
+                    CL3D.Programm();
+                Assert.Equal((1, 30), (e.EbE, e.MatrixEbenen));
+                int Zellen = Hilfen.Eingegeben(CL3D);
+                Assert.True(Zellen > 0);
+                CL3D.BGlobals.BasisHauptMenue.MenuItems[0].MenuItems[3].PerformClick();
+                CL3D.Programm();
+                Assert.True(e.EbE > 1 && e.MatrixEbenen > 30);
+                Assert.Equal(Zellen, Hilfen.Eingegeben(CL3D));
+            }
+            finally { CL3D.ThreadSynchroEnde(); }
+            Assert.Equal(0, CL3D.BGlobals.catch_Ausnahmen);
+        }
+
         [Fact]
         public void Rollbalken_erscheinen_verschieben_die_Ansicht_verschwinden_und_erscheinen_wieder()
         {

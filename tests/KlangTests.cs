@@ -140,6 +140,7 @@ namespace Tests
             g.Musterausgabe = false;
             g.ClKlangmodus = Modus;
             g.ClKlangtakt = 99999;            // nach dem ersten Schritt wartet die Abtastung
+            g.ClLeerfeldpos = 4;              // ein leeres Feld klingt aus der hintersten Ebene
             Hilfen.Zellen_eingeben(CL3D, 200, 200, (0, 0), (2, 2));
             Thema(1);
             Start();
@@ -147,7 +148,13 @@ namespace Tests
 
             var Schritte = new List<string>();
             int d = g.ZPGr, x0 = 200 / d, y0 = 200 / d;
-            Func<string> Zelle = () => (Geraet.Zuhoererposition.X / d - x0).ToString() + (Geraet.Zuhoererposition.Y / d - y0);
+            var Leertiefen = new List<int>();
+            Func<string> Zelle = () =>
+            {
+                string z = (Geraet.Zuhoererposition.X / d - x0).ToString() + (Geraet.Zuhoererposition.Y / d - y0);
+                if (z != "00" && z != "22") Leertiefen.Add(Geraet.Zuhoererposition.Z);
+                return z;
+            };
             CL3D.ThreadSynchroStart();
             try
             {
@@ -163,6 +170,7 @@ namespace Tests
             }
             finally { CL3D.ThreadSynchroEnde(); }
             Assert.Equal(Folge, string.Join(" ", Schritte));
+            Assert.Equal(Enumerable.Repeat(Geraet.Klangtiefe.Y, 7), Leertiefen);
             Assert.Equal(0, CL3D.BGlobals.catch_Ausnahmen);
         }
 

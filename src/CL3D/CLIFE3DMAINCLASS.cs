@@ -12,8 +12,8 @@ namespace CL3D
         {
             try
             {
-                // Handlers are attached before the window is created so that failures in the
-                // constructor are also reported; UnhandledException covers non-UI threads.
+                // Handlers are attached before the window is created; UnhandledException covers
+                // non-UI threads.
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
                 // ThreadException catches exceptions raised inside the UI message loop, which
                 // would otherwise show the default dialog.
@@ -21,9 +21,10 @@ namespace CL3D
                 CLife3D = new COLOR_3D_LIFE();
                 Application.Run(CLife3D);
             }
-            catch (Exception exc)
+            // A constructor that throws leaves CLife3D null: its exception then stays unhandled,
+            // and the runtime reports it.
+            catch (Exception exc) when (CLife3D != null)
             {
-                // If the constructor threw, CLife3D is still null here.
                 CLife3D.Ausnahmeprotokollierung(exc,true);
             }
         }
@@ -32,7 +33,8 @@ namespace CL3D
         {
             // ExceptionObject may be a non-Exception, giving null.
             Exception exc = uexcea.ExceptionObject as Exception;
-            CLife3D.Ausnahmeprotokollierung(exc,true);
+            if (CLife3D != null)
+                CLife3D.Ausnahmeprotokollierung(exc,true);
             
         }
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs thexcea)

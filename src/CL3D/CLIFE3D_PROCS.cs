@@ -1583,8 +1583,8 @@ namespace CL3D
 				// Central area
 				Color CentralerBereichFarbe = Color.Lime;
 				PthBr.CenterColor = Color.FromArgb(25, CentralerBereichFarbe);
-				// The centre point is set from half the floor's width and height.
-				PthBr.CenterPoint = new Point(RaumbodenRect.Width/2, RaumbodenRect.Height/2);
+				// The centre point is the floor's middle.
+				PthBr.CenterPoint = new Point(RaumbodenRect.X + RaumbodenRect.Width/2, RaumbodenRect.Y + RaumbodenRect.Height/2);
 				BGlobals.BitmapGrafik.FillRectangle(PthBr, RaumbodenRect);
 			}
 		}
@@ -1734,7 +1734,7 @@ namespace CL3D
 					Diffuse_Reflexion(ref CL3, Raumfaktor);
 					PthBr.CenterColor = CL3;
 					// Center of the floor
-					PthBr.CenterPoint = new Point(RaumbodenRect.Width/2, RaumbodenRect.Height/2);
+					PthBr.CenterPoint = new Point(RaumbodenRect.X + RaumbodenRect.Width/2, RaumbodenRect.Y + RaumbodenRect.Height/2);
 					Color[] SC1 = (Color[])SurroundColor.Clone();
 					PthBr.SurroundColors = SC1;
 					PthBr.SetBlendTriangularShape(0.5f, 0.5f);

@@ -445,11 +445,13 @@ namespace CL3D {
         if (CL3DGlobals.ClLeerfeldpos == 1) { // In festgelegter Ausgabeebene
           CL3DGlobals.ClLeerfeldpos = 1;
         } else if (CL3DGlobals.ClLeerfeldpos == 2) { // Vorderste Ebene
-          Klangpos.Z = Tiefe.Y / 2f;
+          // Z counts levels like the other cases: Grafikklang scales it by Tiefe.Y over the level
+          // count, so half the count lands at Tiefe.Y / 2 and the whole count at Tiefe.Y.
+          Klangpos.Z = (CL3DGlobals.Farbanzahl + CLife3D_KLANGAUSG.MatrixEbenen) / 2f;
         } else if (CL3DGlobals.ClLeerfeldpos == 3) { // Mittelebene
           Klangpos.Z = 0;
         } else if (CL3DGlobals.ClLeerfeldpos == 4) { // Rückwärtigste Ebene
-          Klangpos.Z = Tiefe.Y;
+          Klangpos.Z = CL3DGlobals.Farbanzahl + CLife3D_KLANGAUSG.MatrixEbenen;
         } else { // Zufallsebene
           Klangpos.Z = BGlobals.rand.Next(CL3DGlobals.Farbanzahl + CLife3D_KLANGAUSG.MatrixEbenen); // (0 .. Farbanzahl + MatrixEbenen - 1)
         }

@@ -151,7 +151,15 @@ namespace CL3D
 					Speicheranf(false);
 				}
 				if(CLife3D_SPVW.Error)
+				{
+					// GrKontr already set the new sizes: the old matrix keeps its sizes and counts.
+					CLife3D_SPVW.MatrixEbenen = EbV;
+					CLife3D_SPVW.MatrixZeilen = ZeiV;
+					CLife3D_SPVW.MatrixSpalten = SpalV;
+					CLife3D_SPVW.ZproZ = Hpuffer;
+					CLife3D_SPVW.ZproS = Hpuffer2;
 					return;
+				}
 
 				//=========================================
 				//MatrixX und andere Arrays Umkopieren, falls evtl. noch Bereiche im alten Array sichtbar sind
@@ -159,6 +167,8 @@ namespace CL3D
 				{
 					CLife3D_SPVW.EbE += VerschebVn;
 					CLife3D_SPVW.LbE += VerschebVn;
+					// the shown layer moves with its cells
+					CLife3D_SPVW.AusgabeEbene += VerschebVn;
 					CLife3D_SPVW.EbS += VerschebL;
 					CLife3D_SPVW.LbS += VerschebL;
 					
@@ -169,6 +179,9 @@ namespace CL3D
 					// every side (indices 1 to size-2).
 					if(CLife3D_SPVW.EbE < 1)
 						CLife3D_SPVW.EbE = 1;
+
+					if(CLife3D_SPVW.AusgabeEbene < 1)
+						CLife3D_SPVW.AusgabeEbene = 1;
 
 					if(CLife3D_SPVW.EbS < 1)
 						CLife3D_SPVW.EbS = 1;

@@ -13,15 +13,17 @@ namespace TheaterPrj
         {
             try
             {
-                // Handler vor dem Erzeugen des Theaters anmelden, damit auch Ausnahmen im Konstruktor
-                // protokolliert werden; UnhandledException deckt die Arbeitsthreads ab.
+                // Handler vor dem Erzeugen des Theaters anmelden; UnhandledException deckt die
+                // Arbeitsthreads ab.
                 AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
                 // ThreadException fängt die Ausnahmen der Nachrichtenschleife.
                 Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
                 Theater = new ALMEZO_THEATER();
                 Application.Run(Theater);
             }
-            catch (Exception exc)
+            // wirft der Konstruktor, bleibt Theater null: die Ausnahme bleibt unbehandelt, und die
+            // Laufzeit meldet sie
+            catch (Exception exc) when (Theater != null)
             {
                 Theater.Ausnahmeprotokollierung(exc, true);
             }
@@ -30,7 +32,8 @@ namespace TheaterPrj
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs uexcea)
         {
             Exception exc = uexcea.ExceptionObject as Exception;
-            Theater.Ausnahmeprotokollierung(exc, true);
+            if (Theater != null)
+                Theater.Ausnahmeprotokollierung(exc, true);
         }
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs thexcea)

@@ -123,13 +123,13 @@ namespace zenraTra
          {
          // Main-thread handshake: while ThreadSynchro is set, the worker only idles and reports
          // SynchroStatus true. It must not touch the shared Graphics or Bitmap objects, which the
-         // main thread may be replacing.
+         // main thread may be replacing. The worker is marked busy before ThreadSynchro is read (the
+         // barrier keeps that order), so ThreadSynchroStart either waits until this pass of Basis
+         // returns or the worker sees its handshake.
+         SynchroStatus = false;
+         Thread.MemoryBarrier();
          if ( ! ThreadSynchro )
             {
-            // Marks the worker as busy, so ThreadSynchroStart waits until this pass of Basis
-            // returns.
-            SynchroStatus = false;
-
             Basis();                                      // Programm-Merhod des Zweitthreads
 
             // In pause mode the loop sleeps 1 ms per pass. During that sleep the worker counts as
@@ -155,6 +155,7 @@ namespace zenraTra
       // Set first so the worker stops entering new drawing passes. Then wait until it reports
       // idle.
       ThreadSynchro = true;
+      Thread.MemoryBarrier();
       // Calls may nest, for example a resize during a paint. Only the matching number of
       // ThreadSynchroEnde calls releases the worker.
       SynchroStarts++;
@@ -980,10 +981,12 @@ namespace zenraTra
          BGlobals.GDIPlus.DrawImage(BGlobals.BasisBitmap, Zielbereich);
          }
       else BGlobals.GDIPlus.DrawImage(BGlobals.BasisBitmap, 0, 0);
-
-      ThreadSynchroEnde();
       }
       catch ( Exception exc ) { Ausnahmeprotokollierung(exc, true); }
+      finally
+      {
+      ThreadSynchroEnde();
+      }
       }    // PanelOnPaint
 
 
@@ -1714,8 +1717,11 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
             PrtvwDlg.Owner              = this;
             PrtvwDlg.Document           = PrtDoc;
             PrtvwDlg.ShowDialog();
+            PrtvwDlg.Dispose();
             }
+         PageSetup.Dispose();
          }
+      PrtDoc.Dispose();
       }
       catch ( Exception exc ) { Ausnahmeprotokollierung(exc, true); }
       }     // BasisBitmapDrucken

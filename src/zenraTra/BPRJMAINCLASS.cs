@@ -10,22 +10,21 @@ namespace zenraTra {
    [CLSCompliant(true)]
    public class BPRJMAINCLASS {
       /// <summary>
-      /// Assigned in Main before the message loop starts; both handlers and the catch block
-      /// dereference it, so an exception thrown before or during construction reaches them while it
-      /// is still null.
+      /// Assigned in Main before the message loop starts. An exception thrown before or during
+      /// construction finds it null: the catch block and the AppDomain handler then leave it to the
+      /// runtime, which reports it.
       /// </summary>
       static BASISPROJEKT BPrj;
       [STAThread] static void Main() {
          try {
             AppDomain aDom=AppDomain.CurrentDomain;
-            // Handlers are attached before the window exists so that errors raised while
-            // constructing it are also routed to logging.
+            // Handlers are attached before the window exists.
             aDom.UnhandledException+=new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
             // Covers exceptions thrown on the user-interface thread during Application.Run; other
             // threads reach the AppDomain handler instead.
             System.Windows.Forms.Application.ThreadException+=new ThreadExceptionEventHandler(Application_ThreadException);
             BPrj=new BASISPROJEKT(); Application.Run(BPrj);
-         } catch(Exception exc) {
+         } catch(Exception exc) when(BPrj!=null) {
             BPrj.Ausnahmeprotokollierung(exc,true);
          }
       } // void Main()
@@ -34,7 +33,7 @@ namespace zenraTra {
          // ExceptionObject need not derive from Exception, in which case the cast yields null and
          // null is passed on.
          Exception exc=uexcea.ExceptionObject as Exception;
-         BPrj.Ausnahmeprotokollierung(exc,true);
+         if(BPrj!=null) BPrj.Ausnahmeprotokollierung(exc,true);
       }
 
       static void Application_ThreadException(object sender,ThreadExceptionEventArgs thexcea) {
