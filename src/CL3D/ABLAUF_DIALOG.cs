@@ -235,13 +235,14 @@ namespace CL3D
         internal static void Zahlenfeld_Mono(NumericUpDown Feld)
         {
             PropertyInfo Eingabe = typeof(UpDownBase).GetProperty("UserEdit", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo Hilfe = typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance);
             Feld.TextChanged += (s, e) =>
             {
                 if (!(bool)Eingabe.GetValue(Feld) && Feld.Text != Feld.Value.ToString("F" + Feld.DecimalPlaces))
                     Eingabe.SetValue(Feld, true);
             };
             foreach (Control Teil in Feld.Controls)
-                Teil.HelpRequested += (s, e) => typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Feld, new object[] { e });
+                Teil.HelpRequested += (s, e) => Hilfe.Invoke(Feld, new object[] { e });
         }
 
         // NumericUpDown wirft außerhalb seines Bereichs
