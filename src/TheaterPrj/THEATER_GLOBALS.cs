@@ -15,7 +15,7 @@ namespace TheaterPrj
    [CLSCompliant(true)]
    public class THEATER_GLOBALS:THEATER_TEXTE
    {
-      public ALMEZO_THEATER norriNex;
+      public ALMEZO_THEATER Theater;
       public StreamWriter SWriter;
 
       public int catch_Ausnahmen;
@@ -55,7 +55,7 @@ namespace TheaterPrj
 
       public THEATER_GLOBALS(ALMEZO_THEATER almezo_Theater)
       {
-         norriNex = almezo_Theater;
+         Theater = almezo_Theater;
          // Both language numbers start at row 1 of the text tables.
          User_Language = Help_Language = 1;
       }
