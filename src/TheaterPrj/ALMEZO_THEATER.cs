@@ -254,8 +254,8 @@ namespace TheaterPrj
       Int32 Sprache = TheaterGlobals.User_Language-1;
       FolderBrowserDialog OrdnerDialog = new FolderBrowserDialog();
       OrdnerDialog.Description  = TheaterGlobals.MessageBoxTexte[Sprache, 7];
-      OrdnerDialog.SelectedPath = TheaterGlobals.Konfig_Dateiname.Length > 0 ? TheaterGlobals.Konfig_Dateiname.ToString() 
-                                                                             : Application.StartupPath;
+      OrdnerDialog.SelectedPath = TheaterGlobals.Konfig_Ordner.Length > 0 ? TheaterGlobals.Konfig_Ordner.ToString() 
+                                                                          : Application.StartupPath;
       if ( OrdnerDialog.ShowDialog(this) != DialogResult.OK )
          return false;
       return Konfig_Ordner_setzen(OrdnerDialog.SelectedPath);
@@ -271,8 +271,8 @@ namespace TheaterPrj
                             MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
          return false;
          }
-      TheaterGlobals.Konfig_Dateiname.Length = 0;
-      TheaterGlobals.Konfig_Dateiname.Append(Ordner);
+      TheaterGlobals.Konfig_Ordner.Length = 0;
+      TheaterGlobals.Konfig_Ordner.Append(Ordner);
       return true;
       }
 
@@ -280,7 +280,7 @@ namespace TheaterPrj
    // die Daten aller offenen Programmfenster in den Konfigurationsordner speichern
    public void Konfiguration_speichern()
       {
-      string Ordner = TheaterGlobals.Konfig_Dateiname.ToString();
+      string Ordner = TheaterGlobals.Konfig_Ordner.ToString();
       try
          {
          Directory.CreateDirectory(Ordner);
@@ -311,7 +311,7 @@ namespace TheaterPrj
    // alle Programmfenster schließen und für jede Datei der Konfiguration ein Fenster öffnen
    public void Konfiguration_laden()
       {
-      string Ordner = TheaterGlobals.Konfig_Dateiname.ToString();
+      string Ordner = TheaterGlobals.Konfig_Ordner.ToString();
       string[] Dateien;
       try
          {
@@ -414,20 +414,20 @@ namespace TheaterPrj
             Int32   Help_Language    = bReader.ReadInt32();
             Boolean StBarAnzeige     = bReader.ReadBoolean();
             Int32   Formen_Anordnung = bReader.ReadInt32();
-            string  Konfig_Dateiname = bReader.ReadString();
+            string  Konfig_Ordner     = bReader.ReadString();
             Boolean DummyWert        = bReader.ReadBoolean();          // TESTVERSION: es gilt die Testversion
             bReader.Close();
 
             if ( User_Language < 1 || User_Language > 6 || Help_Language < 1 || Help_Language > 7
-                 || Formen_Anordnung < 0 || Formen_Anordnung > 3 || Konfig_Dateiname.Length > THEATER_GLOBALS.MAXDATEIL )
+                 || Formen_Anordnung < 0 || Formen_Anordnung > 3 || Konfig_Ordner.Length > THEATER_GLOBALS.MAXDATEIL )
                throw new InvalidDataException(TempDatenName);
 
             TheaterGlobals.User_Language    = User_Language;
             TheaterGlobals.Help_Language    = Help_Language;
             TheaterGlobals.StBarAnzeige     = StBarAnzeige;
             TheaterGlobals.Formen_Anordnung = Formen_Anordnung;
-            TheaterGlobals.Konfig_Dateiname.Length = 0;
-            TheaterGlobals.Konfig_Dateiname.Append(Konfig_Dateiname);
+            TheaterGlobals.Konfig_Ordner.Length = 0;
+            TheaterGlobals.Konfig_Ordner.Append(Konfig_Ordner);
             }
          else if ( Aktion == 2 )
             {
@@ -436,7 +436,7 @@ namespace TheaterPrj
             bWriter.Write(TheaterGlobals.Help_Language);
             bWriter.Write(TheaterGlobals.StBarAnzeige);
             bWriter.Write(TheaterGlobals.Formen_Anordnung);
-            bWriter.Write(TheaterGlobals.Konfig_Dateiname.ToString());
+            bWriter.Write(TheaterGlobals.Konfig_Ordner.ToString());
             bWriter.Write(TheaterGlobals.TESTVERSION);
             bWriter.Close();
             }

@@ -28,7 +28,7 @@ namespace TheaterPrj
       public DARSTELLUNG_DIALOG CL3D_Darstellung_Dialog;
 
       public const Int32 MAXDATEIL = 256;
-      public StringBuilder Konfig_Dateiname = new StringBuilder(MAXDATEIL);
+      public StringBuilder Konfig_Ordner = new StringBuilder(MAXDATEIL);
       public String CL3D_Init_Dateiname = "\\Init_Daten\\CLife3D_Daten.bin";
       public Boolean TESTVERSION = true;
 
