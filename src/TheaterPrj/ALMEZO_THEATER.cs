@@ -776,10 +776,9 @@ namespace TheaterPrj
          case 2: UEBERDIALOG UEBERFenster  = new UEBERDIALOG(TheaterGlobals.User_Language);
                  UEBERFenster.Owner        = this;
                  UEBERFenster.Text         = this.Text;
-                 Assembly myinfo           = System.Reflection.Assembly.GetExecutingAssembly();
                  Int32 Platformgroesse     = IntPtr.Size * 8;
                  UEBERFenster.Ueber_TextBox.Text = TheaterGlobals.BasisTexte[TheaterGlobals.User_Language-1, 1] + Environment.NewLine + Environment.NewLine +
-                                                   myinfo.GetName().ToString() + Environment.NewLine + Environment.NewLine +
+                                                   Assembly.GetExecutingAssembly().GetName().ToString() + Environment.NewLine + Environment.NewLine +
                                                    "CLR " + System.Environment.Version.ToString() + Environment.NewLine +
                                                    System.Environment.OSVersion.ToString() + Environment.NewLine +
                                                    ".Net-Platform: " + Platformgroesse.ToString() + " Bit" + Environment.NewLine;

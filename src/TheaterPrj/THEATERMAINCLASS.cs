@@ -31,15 +31,13 @@ namespace TheaterPrj
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs uexcea)
         {
-            Exception exc = uexcea.ExceptionObject as Exception;
             if (Theater != null)
-                Theater.Ausnahmeprotokollierung(exc, true);
+                Theater.Ausnahmeprotokollierung(uexcea.ExceptionObject as Exception, true);
         }
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs thexcea)
         {
-            Exception exc = thexcea.Exception;
-            Theater.Ausnahmeprotokollierung(exc, true);
+            Theater.Ausnahmeprotokollierung(thexcea.Exception, true);
         }
 
         private static ALMEZO_THEATER Theater;
