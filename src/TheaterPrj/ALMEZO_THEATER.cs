@@ -414,7 +414,7 @@ namespace TheaterPrj
             Int32   Help_Language    = bReader.ReadInt32();
             Boolean StBarAnzeige     = bReader.ReadBoolean();
             Int32   Formen_Anordnung = bReader.ReadInt32();
-            string  Konfig_Ordner     = bReader.ReadString();
+            string  Konfig_Ordner    = bReader.ReadString();
             Boolean DummyWert        = bReader.ReadBoolean();          // TESTVERSION: es gilt die Testversion
             bReader.Close();
 
