@@ -81,8 +81,7 @@ namespace zenraTra
       // the call is queued there.
       if ( this.InvokeRequired )                   // ggf stellvertretender Delegate erforderlich
          {
-         TiteltextDelegate ErzeugeFormMenuesDelegate1 = new TiteltextDelegate(this.Titeltext);
-         this.BeginInvoke( ErzeugeFormMenuesDelegate1, new object[] { Titel, Symbol });
+         this.BeginInvoke( new TiteltextDelegate(this.Titeltext), new object[] { Titel, Symbol });
          }
       else
          {
@@ -354,8 +353,7 @@ namespace zenraTra
       // thread.
       if ( this.InvokeRequired )                   // ggf stellvertretender Delegate erforderlich
          {
-         Pause_MethodeDelegate ErzeugeFormMenuesDelegate1 = new Pause_MethodeDelegate(this.Pause_Methode);
-         this.BeginInvoke( ErzeugeFormMenuesDelegate1, new object[] { Pause });
+         this.BeginInvoke( new Pause_MethodeDelegate(this.Pause_Methode), new object[] { Pause });
          }
       else
          {
@@ -582,8 +580,7 @@ namespace zenraTra
       // is queued there.
       if ( this.InvokeRequired )                   // ggf stellvertretender Delegate erforderlich
          {
-         ErzeugeFormMenuesDelegate ErzeugeFormMenuesDelegate1 = new ErzeugeFormMenuesDelegate(this.ErzeugeFormMenues);
-         this.BeginInvoke( ErzeugeFormMenuesDelegate1, new object[] { BasisHauptMenue, BasisKontextMenue, User_Language });
+         this.BeginInvoke( new ErzeugeFormMenuesDelegate(this.ErzeugeFormMenues), new object[] { BasisHauptMenue, BasisKontextMenue, User_Language });
          return;
          }
 

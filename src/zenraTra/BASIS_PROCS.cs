@@ -36,8 +36,7 @@ namespace zenraTra
             // with BeginInvoke and returns at once. The layout change then happens later.
             if (BGlobals.FormPanel.InvokeRequired == true)
             {
-                RollbalkenverwDelegate delg = new RollbalkenverwDelegate(Rollbalkenverw);
-                BGlobals.FormPanel.BeginInvoke(delg);
+                BGlobals.FormPanel.BeginInvoke(new RollbalkenverwDelegate(Rollbalkenverw));
             }
             else
             {
