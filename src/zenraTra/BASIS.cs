@@ -1443,11 +1443,11 @@ public virtual void HilfeMenueOnClick(Object obj, EventArgs e)
 //  HilfeItem markieren in der Statusbar
 protected virtual void HilfeMenueOnSelect(Object obj, EventArgs e)
    {
-   MenuItem MenuNItem     = (MenuItem)obj;               // an ursprüngliche Quelle: MenuItem
+   MenuItem MenuMItem     = (MenuItem)obj;               // an ursprüngliche Quelle: MenuItem
 
    // Text in StatBar zeigen
    StatusBarPanel sbPanel     = BGlobals.StBar.Panels[0];
-   sbPanel.Text               = BASIS_MENUE_TEXTE.HilfeMenueTexte[BGlobals.User_Language-1, MenuNItem.Index, 1];
+   sbPanel.Text               = BASIS_MENUE_TEXTE.HilfeMenueTexte[BGlobals.User_Language-1, MenuMItem.Index, 1];
    }     // HilfeMenueOnSelect
 
 
@@ -1511,37 +1511,37 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
       // Drawing is paused first, so the bitmap does not change while the dialogs are open or the
       // file is written.
       BGlobals.Pause = true;
-      SaveFileDialog LadeDatei = new SaveFileDialog();
+      SaveFileDialog SpeicherDatei = new SaveFileDialog();
       // DialogFileName is null on first use. The dialog then opens at its default folder.
-      LadeDatei.InitialDirectory = Path.GetDirectoryName(DialogFileName);
-      LadeDatei.FileName         = Path.GetFileNameWithoutExtension(DialogFileName);
-      LadeDatei.AddExtension     = true;
-      LadeDatei.Filter           = "Windows Bitmap (*.bmp)|*.bmp|Portable Network Graphics (*.png)|*.png|Graphics Interchange Format (*.gif)|*.gif" +
+      SpeicherDatei.InitialDirectory = Path.GetDirectoryName(DialogFileName);
+      SpeicherDatei.FileName         = Path.GetFileNameWithoutExtension(DialogFileName);
+      SpeicherDatei.AddExtension     = true;
+      SpeicherDatei.Filter           = "Windows Bitmap (*.bmp)|*.bmp|Portable Network Graphics (*.png)|*.png|Graphics Interchange Format (*.gif)|*.gif" +
                                    "|JPEG File Interchange Format (*.jpg)|*.jpg;*.jpeg;*.jfif|Tagged Imaged File Format (*.tif)|*.tif;*.tiff";
 
-      if ( LadeDatei.ShowDialog() == DialogResult.OK )
+      if ( SpeicherDatei.ShowDialog() == DialogResult.OK )
          {
-         string Extension = Path.GetExtension(LadeDatei.FileName);
+         string Extension = Path.GetExtension(SpeicherDatei.FileName);
          try
             {
             // The format comes from the extension typed or added by the dialog. The match is
             // case-sensitive, so an upper-case extension falls to the default branch.
             switch ( Extension )
                {
-               case ".bmp" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Bmp); break;
-               case ".png" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Png); break;
-               case ".gif" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Gif); break;
-               case ".jpg" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Jpeg); break;
-               case ".jpeg" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Jpeg); break;
-               case ".jfif" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Jpeg); break;
-               case ".tif" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Tiff); break;
-               case ".tiff" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Tiff); break;
-               case ".exif" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Exif); break;
-               case ".wmf" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Wmf); break;
-               case ".emf" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Emf); break;
-               case ".mbmp" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.MemoryBmp); break;
-               case ".ico" : BGlobals.BasisBitmap.Save(LadeDatei.FileName, ImageFormat.Icon); break;
-               default : BGlobals.BasisBitmap.Save(LadeDatei.FileName); break;
+               case ".bmp" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Bmp); break;
+               case ".png" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Png); break;
+               case ".gif" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Gif); break;
+               case ".jpg" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Jpeg); break;
+               case ".jpeg" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Jpeg); break;
+               case ".jfif" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Jpeg); break;
+               case ".tif" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Tiff); break;
+               case ".tiff" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Tiff); break;
+               case ".exif" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Exif); break;
+               case ".wmf" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Wmf); break;
+               case ".emf" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Emf); break;
+               case ".mbmp" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.MemoryBmp); break;
+               case ".ico" : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName, ImageFormat.Icon); break;
+               default : BGlobals.BasisBitmap.Save(SpeicherDatei.FileName); break;
                }
             }
          catch ( Exception exc )
@@ -1550,8 +1550,8 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
             return;
             }
          // The path is remembered only after a successful save.
-         DialogFileName = LadeDatei.FileName;
-         }     // if LadeDatei
+         DialogFileName = SpeicherDatei.FileName;
+         }     // if SpeicherDatei
       }     // BasisBitmapSpeichern
 
 
