@@ -309,8 +309,7 @@ namespace zenraTra
       Rect.Height = Raum2.Y;
 
       // Random values 0 to 167 are cast directly to KnownColor.
-      KnownColor x            = (KnownColor)BGlobals.rand.Next(168);
-      Color      Zufallsfarbe = Color.FromKnownColor( x );
+      Color      Zufallsfarbe = Color.FromKnownColor( (KnownColor)BGlobals.rand.Next(168) );
       // Pen width is 1 to 6 pixels.
       Pen        WPen         = new Pen(Zufallsfarbe, (float)(BGlobals.rand.Next(6)+1));
       Brush      WBrush       = new SolidBrush(Zufallsfarbe);
@@ -991,8 +990,8 @@ namespace zenraTra
    // Mouseroller: Scrollen mit Mouseroller
    protected override void OnMouseWheel(MouseEventArgs mea)
       {
-      Int32  Altwert_VS = BGlobals.VSProps.Value, Neuwert_VS = Altwert_VS;
-      Int32  Altwert_HS = BGlobals.HSProps.Value, Neuwert_HS = Altwert_HS;
+      Int32  Neuwert_VS = BGlobals.VSProps.Value;
+      Int32  Neuwert_HS = BGlobals.HSProps.Value;
 
       // Wheel over the upper half of the panel scrolls vertically, over the lower half
       // horizontally. One notch usually gives a delta of 120.
@@ -1076,8 +1075,8 @@ namespace zenraTra
    //  Tasten abfragen
    protected override void OnKeyDown(KeyEventArgs kea)
       {
-      Int32  Altwert_VS = BGlobals.VSProps.Value, Neuwert_VS = Altwert_VS;
-      Int32  Altwert_HS = BGlobals.HSProps.Value, Neuwert_HS = Altwert_HS;
+      Int32  Neuwert_VS = BGlobals.VSProps.Value;
+      Int32  Neuwert_HS = BGlobals.HSProps.Value;
       Point  Zeigerpos  = Cursor.Position;
       Point  MoveZeigerpos  = Point.Empty;
       // Holding Ctrl gives fine steps: small change or 5 pixels. Otherwise large change or 20
@@ -1693,11 +1692,9 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
       PrtDialog.AllowPrintToFile           = true;
       PrtDialog.UseEXDialog                = true;
 
-      DialogResult PrtDialogResult;
-      PrtDialogResult = PrtDialog.ShowDialog();
       // When the print dialog is cancelled, page setup is offered next, and then a print preview
       // of the same document.
-      if ( PrtDialogResult == DialogResult.OK )
+      if ( PrtDialog.ShowDialog() == DialogResult.OK )
          PrtDoc.Print();
       else
          {
@@ -1705,10 +1702,9 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
          PageSetupDialog PageSetup = new PageSetupDialog();
          PageSetup.Document        = PrtDoc;
          PageSetup.AllowMargins    = false;
-         DialogResult PageSetupDia = PageSetup.ShowDialog();
 
          // jetzt Dialog mit Vorschau anzeigen lassen
-         if ( PageSetupDia == DialogResult.OK )
+         if ( PageSetup.ShowDialog() == DialogResult.OK )
             {
             PrintPreviewDialog PrtvwDlg = new PrintPreviewDialog();
             PrtvwDlg.Owner              = this;

@@ -17,9 +17,8 @@ namespace zenraTra {
       static BASISPROJEKT BPrj;
       [STAThread] static void Main() {
          try {
-            AppDomain aDom=AppDomain.CurrentDomain;
             // Handlers are attached before the window exists.
-            aDom.UnhandledException+=new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
+            AppDomain.CurrentDomain.UnhandledException+=new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
             // Covers exceptions thrown on the user-interface thread during Application.Run; other
             // threads reach the AppDomain handler instead.
             System.Windows.Forms.Application.ThreadException+=new ThreadExceptionEventHandler(Application_ThreadException);
@@ -37,8 +36,7 @@ namespace zenraTra {
       }
 
       static void Application_ThreadException(object sender,ThreadExceptionEventArgs thexcea) {
-         Exception exc=thexcea.Exception;
-         BPrj.Ausnahmeprotokollierung(exc,true);
+         BPrj.Ausnahmeprotokollierung(thexcea.Exception,true);
       }
    } // class BPRJMAINCLASS
 } // namespace zenraTra
