@@ -311,7 +311,7 @@ namespace zenraTra
       // Random values 0 to 167 are cast directly to KnownColor.
       Color      Zufallsfarbe = Color.FromKnownColor( (KnownColor)BGlobals.rand.Next(168) );
       // Pen width is 1 to 6 pixels.
-      Pen        WPen         = new Pen(Zufallsfarbe, (float)(BGlobals.rand.Next(6)+1));
+      Pen        WPen         = new Pen(Zufallsfarbe, BGlobals.rand.Next(6)+1);
       Brush      WBrush       = new SolidBrush(Zufallsfarbe);
       int        Zufall       = BGlobals.rand.Next(5);
 

@@ -34,7 +34,7 @@ namespace zenraTra
         {
             // When called from another thread, the method queues itself on the panel's UI thread
             // with BeginInvoke and returns at once. The layout change then happens later.
-            if (BGlobals.FormPanel.InvokeRequired == true)
+            if (BGlobals.FormPanel.InvokeRequired)
             {
                 BGlobals.FormPanel.BeginInvoke(new RollbalkenverwDelegate(Rollbalkenverw));
             }
