@@ -1,10 +1,6 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
 using System.Threading;
-using static System.Environment;
-using static System.Environment.SpecialFolder;
-using static System.IO.Path;
 
 namespace zenraTra {
    [CLSCompliant(true)]
