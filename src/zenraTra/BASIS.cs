@@ -1610,9 +1610,9 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
                   }
                // Still images are copied into a new Bitmap and the loaded Image is released, which
                // frees the file held open by GDI+.
-               Image Image1 = Image.FromFile(LadeDatei.FileName);
-               BGlobals.BasisBitmap = new Bitmap(Image1);
-               Image1.Dispose();
+               Image GeladenesBild = Image.FromFile(LadeDatei.FileName);
+               BGlobals.BasisBitmap = new Bitmap(GeladenesBild);
+               GeladenesBild.Dispose();
                }
 
             // An animated picture is indexed and takes no Graphics: drawing then goes to the panel.
