@@ -1516,7 +1516,7 @@ protected virtual void HilfeTextSpracheMenueOnSelect(Object obj, EventArgs e)
       SpeicherDatei.FileName         = Path.GetFileNameWithoutExtension(DialogFileName);
       SpeicherDatei.AddExtension     = true;
       SpeicherDatei.Filter           = "Windows Bitmap (*.bmp)|*.bmp|Portable Network Graphics (*.png)|*.png|Graphics Interchange Format (*.gif)|*.gif" +
-                                   "|JPEG File Interchange Format (*.jpg)|*.jpg;*.jpeg;*.jfif|Tagged Imaged File Format (*.tif)|*.tif;*.tiff";
+                                       "|JPEG File Interchange Format (*.jpg)|*.jpg;*.jpeg;*.jfif|Tagged Imaged File Format (*.tif)|*.tif;*.tiff";
 
       if ( SpeicherDatei.ShowDialog() == DialogResult.OK )
          {
