@@ -17,8 +17,6 @@ namespace CL3D {
 
   using zenraTra;
 
-  using DirectXAudio = Microsoft.DirectX.DirectSound;
-
 
   [CLSCompliant(true)]
   public class KLANGAUSGABE {
