@@ -1226,12 +1226,12 @@ namespace CL3D
 					// two factors.
 					if(CL3DGlobals.Ebenen_Darstellung == 5)
 					{
-						RaumbodenRect.X = RaumbodenRect.Y = (int)(0);
+						RaumbodenRect.X = RaumbodenRect.Y = 0;
 					}
 					else if(CL3DGlobals.Ebenen_Darstellung == 6)
 					{
-						RaumbodenRect.X = (int)(BGlobals.GDIPlusClientSize.Width - RaumbodenRect.Width);
-						RaumbodenRect.Y = (int)(BGlobals.GDIPlusClientSize.Height - RaumbodenRect.Height);
+						RaumbodenRect.X = BGlobals.GDIPlusClientSize.Width - RaumbodenRect.Width;
+						RaumbodenRect.Y = BGlobals.GDIPlusClientSize.Height - RaumbodenRect.Height;
 					}
 					//  effectively draws the background.
 					Hintergrund(RaumbodenRect, Math.Max(Raumfaktor.X, Raumfaktor.Y), Raumgrafik, CL3DGlobals.ZellenPal[0], Farbenwechsel, ref HatchStyle);
@@ -1351,9 +1351,9 @@ namespace CL3D
 			// the stored colour is reused, so redraws keep their colours.
 			if(Farbwechsel)
 			{   // Depending on the arguments random colours are indicated.
-				Stufe_2 = Stufe_1 = Farbe_Links = Color.FromArgb((int)(BGlobals.rand.Next(256)), 
-                                                                 (int)(BGlobals.rand.Next(256)), 
-                                                                 (int)(BGlobals.rand.Next(256)));
+				Stufe_2 = Stufe_1 = Farbe_Links = Color.FromArgb(BGlobals.rand.Next(256), 
+                                                                 BGlobals.rand.Next(256), 
+                                                                 BGlobals.rand.Next(256));
 			}
 			else
 			{   // Colour is now Farbe_Links.
@@ -1385,7 +1385,7 @@ namespace CL3D
 			// Switch between one or several colours in the wall-image that borders the floor.
 			if(Farbwechsel)
 			{
-				Stufe_2 = Stufe_1 = Farbe_Oben = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
+				Stufe_2 = Stufe_1 = Farbe_Oben = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
 			}
 			else
 			{
@@ -1442,7 +1442,7 @@ namespace CL3D
 			PtNach = new Point(PtVon.X, RaumbodenRect.Bottom);
 			if(Farbwechsel)
 			{
-				Stufe_2 = Stufe_1 = Farbe_Unten = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
+				Stufe_2 = Stufe_1 = Farbe_Unten = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
 			}
 			else
 			{
@@ -1605,11 +1605,11 @@ namespace CL3D
 				// the stored ones give the same picture again.
 				if(Farbenwechsel)	// Random colours
 				{
-					SurroundColor[0] = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
-					SurroundColor[1] = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
-					SurroundColor[2] = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
-					SurroundColor[3] = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
-					Zentralfarbe = Color.FromArgb((int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)), (int)(BGlobals.rand.Next(256)));
+					SurroundColor[0] = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
+					SurroundColor[1] = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
+					SurroundColor[2] = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
+					SurroundColor[3] = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
+					Zentralfarbe = Color.FromArgb(BGlobals.rand.Next(256), BGlobals.rand.Next(256), BGlobals.rand.Next(256));
 				}
 				// Painting the left wall to the inside.
 				Plg_Pointbound[0].X = 0;
@@ -2342,14 +2342,14 @@ namespace CL3D
 			// ClHalbe2 is where Mausbewegung takes the right half of the picture to begin.
 			if(CL3DGlobals.ZPGr < 0)
 			{	// distance between cells use the y-axis
-				CL3DGlobals.ClHalbe2 = (int)(BGlobals.GDIPlusClientSize.Width / 2) + 1;
+				CL3DGlobals.ClHalbe2 = BGlobals.GDIPlusClientSize.Width / 2 + 1;
 			}
 			else
 			{	// distance between cells use the x-axis
 				// Half the width rounded down to a multiple of ZPGr, plus one ZPGr. Width 810 and
 				// ZPGr 16 give 405 - 5 + 16 = 416; width 801 and ZPGr 8 give 400 - 0 + 8 = 408. It
 				// is therefore always a whole number of cells past the middle.
-				CL3DGlobals.ClHalbe2 = (int)(BGlobals.GDIPlusClientSize.Width / 2) - ((int)BGlobals.GDIPlusClientSize.Width / 2)
+				CL3DGlobals.ClHalbe2 = BGlobals.GDIPlusClientSize.Width / 2 - (BGlobals.GDIPlusClientSize.Width / 2)
 					% CL3DGlobals.ZPGr + CL3DGlobals.ZPGr;	// partition in terms of the integer number
 			}
 		}

@@ -502,7 +502,7 @@ namespace CL3D {
       // visible edge. Example: MatrAusgNp.X 1, EbS 3, LbS 10 and FensterGr.X 20 give start column
       // 3, Klangpos.X of 3 cells, and SpaltenAnz 10 - 3 + 1 = 8.
       if (CLife3D_KLANGAUSG.EbS + 1 >= CL3DGlobals.MatrAusgNp.X) {
-        MatrixXIndex = (Int32)(CLife3D_KLANGAUSG.EbZ * CLife3D_KLANGAUSG.MatrixSpalten + CLife3D_KLANGAUSG.EbS);
+        MatrixXIndex = CLife3D_KLANGAUSG.EbZ * CLife3D_KLANGAUSG.MatrixSpalten + CLife3D_KLANGAUSG.EbS;
         Klangpos.X = (CLife3D_KLANGAUSG.EbS + 1 - CL3DGlobals.MatrAusgNp.X) * Zelldpos_Muster;
         // The column count is clipped to the window width FensterGr.X when column LbS lies beyond
         // it.
@@ -514,7 +514,7 @@ namespace CL3D {
       } else {
         // Otherwise scanning starts at the first visible column. Example: MatrAusgNp.X 5, LbS 10
         // and FensterGr.X 20 give SpaltenAnz 10 + 2 - 5 = 7, which covers columns 4 to 10.
-        MatrixXIndex = (Int32)(CLife3D_KLANGAUSG.EbZ * CLife3D_KLANGAUSG.MatrixSpalten + CL3DGlobals.MatrAusgNp.X - 1);
+        MatrixXIndex = CLife3D_KLANGAUSG.EbZ * CLife3D_KLANGAUSG.MatrixSpalten + CL3DGlobals.MatrAusgNp.X - 1;
         Klangpos.X = 0;
         if (CLife3D_KLANGAUSG.LbS + 2 - CL3DGlobals.MatrAusgNp.X > CL3DGlobals.FensterGr.X) {
           SpaltenAnz = CL3DGlobals.FensterGr.X;
