@@ -73,7 +73,7 @@ namespace CL3D
 			int EbV = CLife3D_SPVW.MatrixEbenen;
 			int ZeiV = CLife3D_SPVW.MatrixZeilen;
 			int SpalV = CLife3D_SPVW.MatrixSpalten;
-			int EbFZ, ZeiFZ, SpalFZ, Exe, Ziq, Eba;
+			int EbFZ, ZeiFZ, SpalFZ, EbLZ, ZeiLZ, SpalLZ;
 			float Zellen_d_Alt;
 			int EbAlt, EbNeu, PosAlt, PosNeu;
 			int[,] Hpuffer, Hpuffer2;
@@ -134,9 +134,9 @@ namespace CL3D
 				SpalFZ = CLife3D_SPVW.EbS;
 				
 				//war LbeB
-				Exe = CLife3D_SPVW.LbE;
-				Ziq = CLife3D_SPVW.LbZ;
-				Eba = CLife3D_SPVW.LbS;
+				EbLZ = CLife3D_SPVW.LbE;
+				ZeiLZ = CLife3D_SPVW.LbZ;
+				SpalLZ = CLife3D_SPVW.LbS;
 				
 				Hpuffer = CLife3D_SPVW.ZproZ;
 				Hpuffer2 = CLife3D_SPVW.ZproS;
@@ -207,13 +207,13 @@ namespace CL3D
 				
 				if(!CL3DGlobals.HzGenNull && CL3DGlobals.ZellenAnz != 0)
 				{
-					for(EbAlt = EbFZ, EbNeu = CLife3D_SPVW.EbE; EbAlt <= Exe; EbAlt++, EbNeu++)
+					for(EbAlt = EbFZ, EbNeu = CLife3D_SPVW.EbE; EbAlt <= EbLZ; EbAlt++, EbNeu++)
 					{
 	                    // The per-row and per-column count arrays are copied one layer at a time.
 	                    // The offsets are flat row-major indices, scaled to bytes because
 	                    // BlockCopy counts bytes.
-	                    System.Buffer.BlockCopy(Hpuffer, (EbAlt * ZeiV + ZeiFZ) * sizeof(int), CLife3D_SPVW.ZproZ, (EbNeu * CLife3D_SPVW.MatrixZeilen + CLife3D_SPVW.EbZ) * sizeof(int), (Ziq - ZeiFZ + 1) * sizeof(int)); 
-	                    System.Buffer.BlockCopy(Hpuffer2, (EbAlt * SpalV + SpalFZ) * sizeof(int), CLife3D_SPVW.ZproS, (EbNeu * CLife3D_SPVW.MatrixSpalten + CLife3D_SPVW.EbS) * sizeof(int), (Eba - SpalFZ + 1) * sizeof(int));
+	                    System.Buffer.BlockCopy(Hpuffer, (EbAlt * ZeiV + ZeiFZ) * sizeof(int), CLife3D_SPVW.ZproZ, (EbNeu * CLife3D_SPVW.MatrixZeilen + CLife3D_SPVW.EbZ) * sizeof(int), (ZeiLZ - ZeiFZ + 1) * sizeof(int)); 
+	                    System.Buffer.BlockCopy(Hpuffer2, (EbAlt * SpalV + SpalFZ) * sizeof(int), CLife3D_SPVW.ZproS, (EbNeu * CLife3D_SPVW.MatrixSpalten + CLife3D_SPVW.EbS) * sizeof(int), (SpalLZ - SpalFZ + 1) * sizeof(int));
 					}
 				}
 				else
@@ -225,14 +225,14 @@ namespace CL3D
 				
 				if(!CL3DGlobals.HzGenNull && CL3DGlobals.ZellenAnz != 0)
 				{
-					for(EbAlt = EbFZ, EbNeu = CLife3D_SPVW.EbE; EbAlt <= Exe; EbAlt++, EbNeu++)
+					for(EbAlt = EbFZ, EbNeu = CLife3D_SPVW.EbE; EbAlt <= EbLZ; EbAlt++, EbNeu++)
 					{
 						// Each old row of the occupied box is copied as one block into the new row
 						// stride; MatrixX stores rows × columns per layer in its second dimension.
 						PosNeu = CLife3D_SPVW.EbZ * CLife3D_SPVW.MatrixSpalten + CLife3D_SPVW.EbS;
-						for(PosAlt = ZeiFZ * SpalV + SpalFZ; PosAlt <= Ziq * SpalV + SpalFZ; PosAlt += SpalV, PosNeu += CLife3D_SPVW.MatrixSpalten)
+						for(PosAlt = ZeiFZ * SpalV + SpalFZ; PosAlt <= ZeiLZ * SpalV + SpalFZ; PosAlt += SpalV, PosNeu += CLife3D_SPVW.MatrixSpalten)
 						{
-	                        System.Buffer.BlockCopy(CLife3D_SPVW.MatrixX, (EbAlt * ZeiV * SpalV + PosAlt) * sizeof(short), MatrixY, ((EbNeu * CLife3D_SPVW.MatrixZeilen * CLife3D_SPVW.MatrixSpalten) + PosNeu) * sizeof(short), (Eba - SpalFZ + 1) * sizeof(short));
+	                        System.Buffer.BlockCopy(CLife3D_SPVW.MatrixX, (EbAlt * ZeiV * SpalV + PosAlt) * sizeof(short), MatrixY, ((EbNeu * CLife3D_SPVW.MatrixZeilen * CLife3D_SPVW.MatrixSpalten) + PosNeu) * sizeof(short), (SpalLZ - SpalFZ + 1) * sizeof(short));
 						}
 					}
 				}
@@ -251,12 +251,12 @@ namespace CL3D
 			
 			//=========================================
 			//Besten Anzeigespeicherbedarf feststellen
-			float Mxalve = (float)CLife3D_SPVW.MatrixX.Length * sizeof(short); 
+			float MxaltX = (float)CLife3D_SPVW.MatrixX.Length * sizeof(short); 
 			float MxaltZe = (float)CLife3D_SPVW.ZproZ.Length * sizeof(int);
 			float MxaltSp = (float)CLife3D_SPVW.ZproS.Length * sizeof(int);
 			// Memory use is reported in MiB (1048576 bytes). For example, 30 × 200 × 200 shorts
 			// gives 2.4 MB, about 2.29 MiB.
-			CL3DGlobals.Matrix_Speicherbedarf = (Mxalve + MxaltZe + MxaltSp) / 1048576;
+			CL3DGlobals.Matrix_Speicherbedarf = (MxaltX + MxaltZe + MxaltSp) / 1048576;
 		}
 		
 		
