@@ -617,36 +617,36 @@ public class AUSGABE:EINGABE
                Size BildbereichGr = new Size(ImageSize.Width - 3, ImageSize.Height - 3);
                if (CL3DGlobals.Grafikmodus == 204)
                   BildbereichGr.Width -= CL3DGlobals.ClHalbe2;
-               int BShaltSpalten, BZeiltenSpalten;
+               int BildbereichSpalten, BildbereichZeilen;
                if (ZPGr_Ausgabe > 4)
                   {
-                   BShaltSpalten = BildbereichGr.Width / ZPGr_Ausgabe;
-                   BZeiltenSpalten = BildbereichGr.Height / ZPGr_Ausgabe;
+                   BildbereichSpalten = BildbereichGr.Width / ZPGr_Ausgabe;
+                   BildbereichZeilen = BildbereichGr.Height / ZPGr_Ausgabe;
                   }
                else if (CL3DGlobals.Dezimaler_Z_d == true)
                   {
-                   BShaltSpalten = (int)(BildbereichGr.Width / Z_d_Ausgabe);
-                   BZeiltenSpalten = (int)(BildbereichGr.Height/ Z_d_Ausgabe);
+                   BildbereichSpalten = (int)(BildbereichGr.Width / Z_d_Ausgabe);
+                   BildbereichZeilen = (int)(BildbereichGr.Height/ Z_d_Ausgabe);
                   }
                else
                   {
                    if (ZPGr_Ausgabe > 0)
                       {
-                       BShaltSpalten = BildbereichGr.Width / ZPGr_Ausgabe;
-                       BZeiltenSpalten = BildbereichGr.Height / ZPGr_Ausgabe;
+                       BildbereichSpalten = BildbereichGr.Width / ZPGr_Ausgabe;
+                       BildbereichZeilen = BildbereichGr.Height / ZPGr_Ausgabe;
                       }
                    else
                       {
-                       BShaltSpalten = BildbereichGr.Width * -ZPGr_Ausgabe;
-                       BZeiltenSpalten = BildbereichGr.Height * -ZPGr_Ausgabe;
+                       BildbereichSpalten = BildbereichGr.Width * -ZPGr_Ausgabe;
+                       BildbereichZeilen = BildbereichGr.Height * -ZPGr_Ausgabe;
                       }
                   }
                SpaltenAnz = CLife3D_AUSGABE.LbS - VarGr + 1;
                ZeilenAnz = CLife3D_AUSGABE.LbZ - ZproZIndex + 1;
-               if (SpaltenAnz > BShaltSpalten)
-                   SpaltenAnz = BShaltSpalten;
-               if (ZeilenAnz > BZeiltenSpalten)
-                   ZeilenAnz = BZeiltenSpalten;
+               if (SpaltenAnz > BildbereichSpalten)
+                   SpaltenAnz = BildbereichSpalten;
+               if (ZeilenAnz > BildbereichZeilen)
+                   ZeilenAnz = BildbereichZeilen;
               }
            else
                Bitmapberechnung = false;
