@@ -34,9 +34,9 @@ namespace CL3D
 
         public void Eingabe()
         {
-            Point create = Point.Empty;
-            Point3D temp;
-            temp.X = temp.Y = 0; temp.Z = CLife3D_EINGABE.AusgabeEbene - 1;
+            Point Koord = Point.Empty;
+            Point3D ZellenKoord;
+            ZellenKoord.X = ZellenKoord.Y = 0; ZellenKoord.Z = CLife3D_EINGABE.AusgabeEbene - 1;
             int Nachbarn = 0;
             bool NeueZelle = false;
             Color Farbwert = System.Drawing.Color.Black;
@@ -67,35 +67,35 @@ namespace CL3D
 
                     if (CL3DGlobals.ZPGr <= 1)
                     { // gleiches Field
-                        temp.X = create.X = CL3DGlobals.CursorPos.X;
-                        temp.Y = create.Y = CL3DGlobals.CursorPos.Y;
+                        ZellenKoord.X = Koord.X = CL3DGlobals.CursorPos.X;
+                        ZellenKoord.Y = Koord.Y = CL3DGlobals.CursorPos.Y;
                     }
                     else if (CL3DGlobals.ZPGr < 4)
                     {// kann bis gross 2 oder 3 und auch klein gleich grosse Felder 1/1 bedeuten
                         // The inner cast truncates to a whole cell index before scaling back,
                         // which snaps the click to the top-left corner of its cell.
-                        temp.X = create.X = (int)(CL3DGlobals.Zellen_d * (int)(CL3DGlobals.CursorPos.X / CL3DGlobals.Zellen_d));//( ) = Umgehung eines Fehlerchen
-                        temp.Y = create.Y = (int)(CL3DGlobals.Zellen_d * (int)(CL3DGlobals.CursorPos.Y / CL3DGlobals.Zellen_d));
+                        ZellenKoord.X = Koord.X = (int)(CL3DGlobals.Zellen_d * (int)(CL3DGlobals.CursorPos.X / CL3DGlobals.Zellen_d));//( ) = Umgehung eines Fehlerchen
+                        ZellenKoord.Y = Koord.Y = (int)(CL3DGlobals.Zellen_d * (int)(CL3DGlobals.CursorPos.Y / CL3DGlobals.Zellen_d));
                     }
                     else
                     { // klein
                         // Snaps the cursor down to a multiple of ZPGr. For example, X = 37 with
                         // ZPGr = 5 gives 35.
-                        temp.X = create.X = CL3DGlobals.CursorPos.X - (CL3DGlobals.CursorPos.X % CL3DGlobals.ZPGr);
-                        temp.Y = create.Y = CL3DGlobals.CursorPos.Y - (CL3DGlobals.CursorPos.Y % CL3DGlobals.ZPGr);
+                        ZellenKoord.X = Koord.X = CL3DGlobals.CursorPos.X - (CL3DGlobals.CursorPos.X % CL3DGlobals.ZPGr);
+                        ZellenKoord.Y = Koord.Y = CL3DGlobals.CursorPos.Y - (CL3DGlobals.CursorPos.Y % CL3DGlobals.ZPGr);
                     }
 
 
                     // Mode 204 draws a second view in the right half, so clicks there are moved
                     // back by ClHalbe2 to the matching cell on the left.
-                    if (CL3DGlobals.Grafikmodus == 204 && create.X >= CL3DGlobals.ClHalbe2)
+                    if (CL3DGlobals.Grafikmodus == 204 && Koord.X >= CL3DGlobals.ClHalbe2)
                     {
-                        create.X -= CL3DGlobals.ClHalbe2;
-                        temp.X = temp.X - CL3DGlobals.ClHalbe2;
+                        Koord.X -= CL3DGlobals.ClHalbe2;
+                        ZellenKoord.X = ZellenKoord.X - CL3DGlobals.ClHalbe2;
                     }
 
 
-                    MatrixKorrektur(out Nachbarn, out NeueZelle, out Farbwert, temp);
+                    MatrixKorrektur(out Nachbarn, out NeueZelle, out Farbwert, ZellenKoord);
 
                     int anz = 0;
                     // Counts living cells in the displayed layer only, going through the occupied
@@ -109,13 +109,13 @@ namespace CL3D
                     CLife3D_EINGABE.Gestalten_Neu);
 
                     //			Zellenausgabe() eigene und aller angrenzenden Zellen (für bis gross also erg = v ) ausserdem pFensterRahmen++ zur SelectObject für pBrush (löscht auch)
-                    CLife3D_EINGABE.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, Nachbarn, create, NeueZelle, Farbwert, true);               //			&& nur im GDI32.hdc-Bann da gestreckt oder geschrumpft wird (stat. nur in temp-Objekten)
+                    CLife3D_EINGABE.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, Nachbarn, Koord, NeueZelle, Farbwert, true);               //			&& nur im GDI32.hdc-Bann da gestreckt oder geschrumpft wird (stat. nur in ZellenKoord-Objekten)
 
                 }
 
 
                 if (CL3DGlobals.Generation == 0)             // Gst == 0   Permutatorbetrieb   d.h. wenn bei Gestalten = Gen0 RR - Neu-Eingabe über andere UsrInp-Eingaben - dann MasterPerm
-                    Gen0_Daten(temp);
+                    Gen0_Daten(ZellenKoord);
                 else
                     CLife3D_EINGABE.NeueEingabe &= 0x7F;
             }
@@ -161,8 +161,8 @@ namespace CL3D
                 // for this case.
                 Hzausgest = true; CL3DGlobals.HzGenNull = false;
 
-                Point size = new Point(2, 1); Point hand = new Point(2, 1);
-                CLife3D_EINGABE.CL3DProcs.Rollbalkenverw(size, hand, CL3DGlobals.MatrAusgNp, true);
+                Point VertRbGr = new Point(2, 1); Point HorzRbGr = new Point(2, 1);
+                CLife3D_EINGABE.CL3DProcs.Rollbalkenverw(VertRbGr, HorzRbGr, CL3DGlobals.MatrAusgNp, true);
 
                 if (CL3DGlobals.Gestalten)                            // damit noch sichtbar (bei normale wird ObjectVisible in anderer Form ausgeschaltet
                     BGlobals.BPrj.Arbeitsthread_pausieren(1000);
@@ -183,8 +183,8 @@ namespace CL3D
                         CL3DGlobals.ausgestorben, CL3DGlobals.Generation, CLife3D_EINGABE.AusgabeEbene, CL3DGlobals.ZellenAnz, CL3DGlobals.MausZellenPos,
                     CLife3D_EINGABE.Gestalten_Neu);            // falls ausgestorben nach RR - es wird dann auch bei Aufruf der MatrixÜZuscrollen ohne messag. ausg. (dafür mit Auswahl Q-kleiner)
 
-                    Point size = new Point(2, 1); Point hand = new Point(2, 1);
-                    CLife3D_EINGABE.CL3DProcs.Rollbalkenverw(size, hand, CL3DGlobals.MatrAusgNp, true);
+                    Point VertRbGr = new Point(2, 1); Point HorzRbGr = new Point(2, 1);
+                    CLife3D_EINGABE.CL3DProcs.Rollbalkenverw(VertRbGr, HorzRbGr, CL3DGlobals.MatrAusgNp, true);
                     CL3DGlobals.HzGenNull = false;
                 }
 
