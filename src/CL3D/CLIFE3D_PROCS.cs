@@ -4126,8 +4126,7 @@ namespace CL3D
 				}
                 // Blanks around the number are ignored. An empty value, or text that is not a
                 // 32-bit integer, makes Convert.ToInt32 throw, and DefRetVal is returned.
-                string Dummy = KeyString.ToString().Trim(); // delete leading and lagging spaces
-				return(Convert.ToInt32(Dummy));	// Give back the number in integer terms.
+				return(Convert.ToInt32(KeyString.ToString().Trim()));	// Give back the number, without leading and lagging spaces, in integer terms.
 			}
 			catch   // If the value cannot be converted, the standard value is returned.
 			{   /* try-section above failed to return to the calling program.*/
@@ -4328,8 +4327,7 @@ namespace CL3D
             int R = (((Color1.R + Color2.R) / 2) << 16) & 0x00FF0000;		// Split the RGB-colors
 			int G =  ((Color1.G + Color2.G) / 2) <<  8;
 			int B = ((Color1.B + Color2.B) / 2);
-			int Dummycolor = A | R | G | B;
-			return Color.FromArgb(Dummycolor);
+			return Color.FromArgb(A | R | G | B);
 		}
 
 
@@ -4346,8 +4344,7 @@ namespace CL3D
 			R = ((int)(R * Faktor) << 16) & 0x00FF0000;
 			G =  ((int)(G * Faktor) <<  8) & 0x0000FF00;
 			B = ((int)(B * Faktor)) & 0x000000FF;
-			int Dummycolor = A | R | G | B;
-			return Color.FromArgb(Dummycolor);
+			return Color.FromArgb(A | R | G | B);
 		}
 
 		/// <summary>
@@ -4367,8 +4364,7 @@ namespace CL3D
 			R = ((int)(R / Divisor) << 16) & 0x00FF0000;
 			G =  ((int)(G / Divisor) <<  8) & 0x0000FF00;
 			B = ((int)(B / Divisor)) & 0x000000FF;
-			int Dummycolor = A | R | G | B;
-			return Color.FromArgb(Dummycolor);
+			return Color.FromArgb(A | R | G | B);
 		}
 
 		/// <summary>
@@ -4381,8 +4377,7 @@ namespace CL3D
             int R = Color1.R << 16;
 			int G = Color1.G << 8;
 			int B = Color1.B;
-			int Dummycolor = A | R | G | B;
-			return Color.FromArgb(Dummycolor);
+			return Color.FromArgb(A | R | G | B);
 		}
 
 		/// <summary>
@@ -4398,8 +4393,7 @@ namespace CL3D
             int R = Color1.R << 16;
 			int G = Color1.G << 8;
 			int B = Color1.B;
-			int Dummycolor = A | R | G | B;
-			return Color.FromArgb(Dummycolor);
+			return Color.FromArgb(A | R | G | B);
 			
 		}
 
