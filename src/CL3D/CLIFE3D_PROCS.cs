@@ -1636,8 +1636,7 @@ namespace CL3D
 						Diffuse_Reflexion(ref LRF_1[3], Raumfaktor);
 						ColorBlend Verlauf = new ColorBlend();
 						Verlauf.Colors = LRF_1;
-						float[] floats = { 0.0f, 0.3f, 0.6f, 1.0f};
-						Verlauf.Positions = floats;
+						Verlauf.Positions = new float[] { 0.0f, 0.3f, 0.6f, 1.0f};
 						PthBr.InterpolationColors = Verlauf;
 						BGlobals.BitmapGrafik.FillPolygon(PthBr, Plg_Pointbound);
 					}
@@ -1663,8 +1662,7 @@ namespace CL3D
 						Color CL1 = SurroundColor[0];
 						Diffuse_Reflexion(ref CL1, Raumfaktor);
 						PthBr.CenterColor = CL1;
-						Color[] SC1 = (Color[])SurroundColor.Clone();
-						PthBr.SurroundColors = SC1;
+						PthBr.SurroundColors = (Color[])SurroundColor.Clone();
 						// Triangular blend: the centre colour peaks 40 percent of the way in from
 						// the edge, at 60 percent strength.
 						PthBr.SetBlendTriangularShape(0.4f, 0.6f);
@@ -1688,8 +1686,7 @@ namespace CL3D
 						Color CL1 = Zentralfarbe;
 						Diffuse_Reflexion(ref CL1, Raumfaktor);
 						PthBr.CenterColor = CL1;
-						Color[] SC1 = (Color[])SurroundColor.Clone();
-						PthBr.SurroundColors = SC1;
+						PthBr.SurroundColors = (Color[])SurroundColor.Clone();
 						PthBr.SetBlendTriangularShape(0.5f, 0.5f);
 						BGlobals.BitmapGrafik.FillPolygon(PthBr, Plg_Pointbound);
 					}
@@ -1711,8 +1708,7 @@ namespace CL3D
 						Color CL2 = Zentralfarbe;
 						Diffuse_Reflexion(ref CL2, Raumfaktor);
 						PthBr.CenterColor = CL2;
-						Color[] SC1 = (Color[])SurroundColor.Clone();
-						PthBr.SurroundColors = SC1;
+						PthBr.SurroundColors = (Color[])SurroundColor.Clone();
 						PthBr.SetBlendTriangularShape(0.5f, 0.5f);
 						BGlobals.BitmapGrafik.FillPolygon(PthBr, Plg_Pointbound);
 					}
@@ -1735,8 +1731,7 @@ namespace CL3D
 					PthBr.CenterColor = CL3;
 					// Center of the floor
 					PthBr.CenterPoint = new Point(RaumbodenRect.X + RaumbodenRect.Width/2, RaumbodenRect.Y + RaumbodenRect.Height/2);
-					Color[] SC1 = (Color[])SurroundColor.Clone();
-					PthBr.SurroundColors = SC1;
+					PthBr.SurroundColors = (Color[])SurroundColor.Clone();
 					PthBr.SetBlendTriangularShape(0.5f, 0.5f);
 					BGlobals.BitmapGrafik.FillPolygon(PthBr, Plg_Pointbound);
 				}
