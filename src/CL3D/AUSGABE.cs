@@ -290,15 +290,15 @@ public class AUSGABE:EINGABE
            {
             if (Vorb_Ausgabe == false)
                {
-                string dezit;
-                dezit = CL3DGlobals.Color3DLIFE.Text;
+                string Titel;
+                Titel = CL3DGlobals.Color3DLIFE.Text;
                 int StartGen = 0;
                 // The title holds "G. " followed by the generation. Any other title resets the
                 // stored generation so that the title is written anew.
-                if (dezit.StartsWith("G. "))
+                if (Titel.StartsWith("G. "))
                    {
-                    dezit = dezit.Remove(0, 3);
-                    StartGen = Convert.ToInt32(dezit);
+                    Titel = Titel.Remove(0, 3);
+                    StartGen = Convert.ToInt32(Titel);
                    }
                 else
                    {
