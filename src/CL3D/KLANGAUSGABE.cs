@@ -351,7 +351,7 @@ namespace CL3D {
          Die Ausgabefarben des 2-dimensionalen Grafikmodus werden als Ordinate der 3D-Koordinaten ausgegeben;
          die Farbe bzw. 8 Sounds des 3-dimensionalen Grafikmodus werden für die Abszisse genutzt.
       */
-      short MatrixX_Index, ObenUnten = 0;
+      short Zellenwert, ObenUnten = 0;
       int MatrixPingPong = 0;
       Color c = Color.Black, HzKlangpos_Zelle = Color.Black;
 
@@ -389,18 +389,18 @@ namespace CL3D {
         CLife3D_KLANGAUSG.Fiktives_Matrixfeld(Ausgabeebene, MatrixXIndex, 0, CL3DGlobals.Farbmischung, out HzKlangpos_Zelle, out MatrixPingPong, ZeilenAnz, CLife3D_KLANGAUSG.MatrixSpalten);
       }
       // Bit 0 of a MatrixX entry marks an occupied cell; the scan helpers test the same bit.
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
-      if ((MatrixX_Index & 1) != 0) {
-        int MatrixX_Index_laeg = MatrixX_Index;
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      if ((Zellenwert & 1) != 0) {
+        int Zellenwert_leer = Zellenwert;
         // Clearing bit 0 in the matrix means a later visit to this cell finds it empty. Masking an
         // int with 0xFFFE and casting back keeps the other 15 bits, including the sign bit of a
         // negative short: -1 becomes -2.
-        MatrixX_Index_laeg &= 0xFFFE;
-        CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex] = (short)MatrixX_Index_laeg;
+        Zellenwert_leer &= 0xFFFE;
+        CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex] = (short)Zellenwert_leer;
 
         Leerfeldpos = false;
 
-        CLife3D_KLANGAUSG.Zellenfarbe(MatrixX_Index, out c, out ObenUnten);
+        CLife3D_KLANGAUSG.Zellenfarbe(Zellenwert, out c, out ObenUnten);
 
         if (CL3DGlobals.Klanggrafik) {
           if (CL3DGlobals.Zellen_d > 2) {
@@ -656,12 +656,12 @@ namespace CL3D {
     /// last occupied one.
     /// </summary>
     private void Einfach_oben_unten_pos_Init() {
-      int MatrixX_Index, j, k;
+      int Zellenwert, j, k;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
-      while (SpaltenAnz > Zelldvar && (MatrixX_Index & 1) == 0) {
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      while (SpaltenAnz > Zelldvar && (Zellenwert & 1) == 0) {
         MatrixXIndex += Zelldvar;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         Klangpos.X += Zelldpos;
         SpaltenAnz -= Zelldvar;
       }
@@ -671,8 +671,8 @@ namespace CL3D {
       for (int i = SpaltenAnz; i > Zelldvar;) {
         k += Zelldvar;
         i -= Zelldvar;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
-        if ((MatrixX_Index & 1) != 0) {
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
+        if ((Zellenwert & 1) != 0) {
           j = SpaltenAnz;
         } else {
           j -= Zelldvar;
@@ -693,12 +693,12 @@ namespace CL3D {
     /// ends early when a stretch covers the whole width i.
     /// </summary>
     private void Dezimal_oben_unten_pos_Init() {
-      int MatrixX_Index;
+      int Zellenwert;
       Int32 i = SpaltenAnz, j, Laeng, Laeng1;
       int Psound, MatrixAnfang;
       float HzKlangpos, HzKlangpos2;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
 
       j = 0;
       if (ZeilenAnz >= Zelldvar) {
@@ -713,9 +713,9 @@ namespace CL3D {
       while (Laeng > 0) {
         // Skips leading empty cells one at a time; at least one cell always remains, so a fully
         // empty row yields a length of 1 at its last cell.
-        while (SpaltenAnz > 1 && (MatrixX_Index & 1) == 0) {
+        while (SpaltenAnz > 1 && (Zellenwert & 1) == 0) {
           MatrixXIndex += 1;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
           Klangpos.X += Zelldpos_Muster;
           SpaltenAnz--;
         }
@@ -727,8 +727,8 @@ namespace CL3D {
         for (Int32 k = SpaltenAnz; k > 1;) {
           Laeng1 += 1;
           k--;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
-          if ((MatrixX_Index & 1) != 0) {
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
+          if ((Zellenwert & 1) != 0) {
             Spaltenanzahl = SpaltenAnz;
           } else {
             Spaltenanzahl -= 1;
@@ -759,7 +759,7 @@ namespace CL3D {
         SpaltenAnz = i;
         Psound += CLife3D_KLANGAUSG.MatrixSpalten;
         MatrixXIndex = Psound;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         Klangpos.X = HzKlangpos;
 
         Laeng--;
@@ -838,10 +838,10 @@ namespace CL3D {
     /// links_rechts gives.
     /// </summary>
     private void Einfach_unten_oben_pos_Init() {
-      int MatrixX_Index, i, j, k;
+      int Zellenwert, i, j, k;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
-      while (SpaltenAnz > Zelldvar && (MatrixX_Index & 1) == 0) {
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      while (SpaltenAnz > Zelldvar && (Zellenwert & 1) == 0) {
         if (links_rechts) {
           MatrixXIndex += Zelldvar;
           Klangpos.X += Zelldpos;
@@ -849,7 +849,7 @@ namespace CL3D {
           MatrixXIndex -= Zelldvar;
           Klangpos.X -= Zelldpos;
         }
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         SpaltenAnz -= Zelldvar;
       }
 
@@ -862,8 +862,8 @@ namespace CL3D {
           k -= Zelldvar;
         }
         i -= Zelldvar;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
-        if ((MatrixX_Index & 1) != 0) {
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
+        if ((Zellenwert & 1) != 0) {
           j = SpaltenAnz;
         } else {
           j -= Zelldvar;
@@ -882,12 +882,12 @@ namespace CL3D {
     /// gives and takes the band's rows upward, moving Psound one row up each time.
     /// </summary>
     private void Dezimal_unten_oben_pos_Init() {
-      int MatrixX_Index;
+      int Zellenwert;
       Int32 i = SpaltenAnz, j, Laeng, Laeng1;
       int Psound, MatrixAnfang;
       float HzKlangpos, HzKlangpos2;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
 
       j = 0;
       if (ZeilenAnz >= Zelldvar) {
@@ -900,7 +900,7 @@ namespace CL3D {
       HzKlangpos = HzKlangpos2 = Klangpos.X;
 
       while (Laeng > 0) {
-        while (SpaltenAnz > 1 && (MatrixX_Index & 1) == 0) {
+        while (SpaltenAnz > 1 && (Zellenwert & 1) == 0) {
           if (links_rechts) {
             MatrixXIndex += 1;
             Klangpos.X += Zelldpos_Muster;
@@ -908,7 +908,7 @@ namespace CL3D {
             MatrixXIndex -= 1;
             Klangpos.X -= Zelldpos_Muster;
           }
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
           SpaltenAnz--;
         }
 
@@ -921,8 +921,8 @@ namespace CL3D {
             Laeng1 -= 1;
           }
           k--;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
-          if ((MatrixX_Index & 1) != 0) {
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
+          if ((Zellenwert & 1) != 0) {
             Spaltenanzahl = SpaltenAnz;
           } else {
             Spaltenanzahl -= 1;
@@ -947,7 +947,7 @@ namespace CL3D {
         SpaltenAnz = i;
         Psound -= CLife3D_KLANGAUSG.MatrixSpalten;
         MatrixXIndex = Psound;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         Klangpos.X = HzKlangpos;
 
         Laeng--;
@@ -1025,10 +1025,10 @@ namespace CL3D {
     /// Zelldvar-th row in the direction that oben_unten gives.
     /// </summary>
     private void Einfach_links_rechts_pos_Init() {
-      int MatrixX_Index, i, j, k;
+      int Zellenwert, i, j, k;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
-      while (ZeilenAnz > Zelldvar && (MatrixX_Index & 1) == 0) {
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      while (ZeilenAnz > Zelldvar && (Zellenwert & 1) == 0) {
         if (oben_unten) {
           MatrixXIndex += Zelldvar * CLife3D_KLANGAUSG.MatrixSpalten;
           Klangpos.Y += Zelldpos;
@@ -1036,7 +1036,7 @@ namespace CL3D {
           MatrixXIndex -= Zelldvar * CLife3D_KLANGAUSG.MatrixSpalten;
           Klangpos.Y -= Zelldpos;
         }
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         ZeilenAnz -= Zelldvar;
       }
 
@@ -1049,8 +1049,8 @@ namespace CL3D {
           k -= Zelldvar * CLife3D_KLANGAUSG.MatrixSpalten;
         }
         i -= Zelldvar;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
-        if ((MatrixX_Index & 1) != 0) {
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
+        if ((Zellenwert & 1) != 0) {
           j = ZeilenAnz;
         } else {
           j -= Zelldvar;
@@ -1070,17 +1070,17 @@ namespace CL3D {
     /// shortened when fewer columns remain.
     /// </summary>
     private void Dezimal_links_rechts_pos_Init() {
-      int MatrixX_Index;
+      int Zellenwert;
       Int32 i = ZeilenAnz, j = 0, Laeng, Laeng1;
       int Psound, MatrixAnfang;
       float HzKlangpos, HzKlangpos2;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
       Laeng = Zelldvar;
       Psound = MatrixAnfang = MatrixXIndex;
       HzKlangpos = HzKlangpos2 = Klangpos.Y;
       while (Laeng > 0) {
-        while (ZeilenAnz > 1 && (MatrixX_Index & 1) == 0) {
+        while (ZeilenAnz > 1 && (Zellenwert & 1) == 0) {
           if (oben_unten) {
             MatrixXIndex += CLife3D_KLANGAUSG.MatrixSpalten;
             Klangpos.Y += Zelldpos_Muster;
@@ -1088,7 +1088,7 @@ namespace CL3D {
             MatrixXIndex -= CLife3D_KLANGAUSG.MatrixSpalten;
             Klangpos.Y -= Zelldpos_Muster;
           }
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
           ZeilenAnz--;
         }
 
@@ -1101,8 +1101,8 @@ namespace CL3D {
             Laeng1 -= CLife3D_KLANGAUSG.MatrixSpalten;
           }
           k--;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
-          if ((MatrixX_Index & 1) != 0) {
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
+          if ((Zellenwert & 1) != 0) {
             Zeilenanzahl = ZeilenAnz;
           } else {
             Zeilenanzahl -= 1;
@@ -1124,7 +1124,7 @@ namespace CL3D {
 
         ZeilenAnz = i;
         MatrixXIndex = ++Psound;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         Klangpos.Y = HzKlangpos;
 
         Laeng--;
@@ -1187,14 +1187,14 @@ namespace CL3D {
     /// Trims the column upward, sampling every Zelldvar-th row.
     /// </summary>
     private void Einfach_rechts_links_pos_Init() {
-      int MatrixX_Index, i, j, k;
+      int Zellenwert, i, j, k;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
-      while (ZeilenAnz > Zelldvar && (MatrixX_Index & 1) == 0) {
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      while (ZeilenAnz > Zelldvar && (Zellenwert & 1) == 0) {
         MatrixXIndex -= Zelldvar * CLife3D_KLANGAUSG.MatrixSpalten;
         Klangpos.Y -= Zelldpos;
 
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         ZeilenAnz -= Zelldvar;
       }
 
@@ -1203,8 +1203,8 @@ namespace CL3D {
       for (i = ZeilenAnz; i > Zelldvar;) {
         k -= Zelldvar * CLife3D_KLANGAUSG.MatrixSpalten;
         i -= Zelldvar;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
-        if ((MatrixX_Index & 1) != 0) {
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, k];
+        if ((Zellenwert & 1) != 0) {
           j = ZeilenAnz;
         } else {
           j -= Zelldvar;
@@ -1223,20 +1223,20 @@ namespace CL3D {
     /// widest occupied stretch going up.
     /// </summary>
     private void Dezimal_rechts_links_pos_Init() {
-      int MatrixX_Index;
+      int Zellenwert;
       Int32 i = ZeilenAnz, j = 0, Laeng, Laeng1;
       int Psound, MatrixAnfang;
       float HzKlangpos, HzKlangpos2;
 
-      MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+      Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
       Laeng = Zelldvar;
       Psound = MatrixAnfang = MatrixXIndex;
       HzKlangpos = HzKlangpos2 = Klangpos.Y;
       while (Laeng > 0) {
-        while (ZeilenAnz > 1 && (MatrixX_Index & 1) == 0) {
+        while (ZeilenAnz > 1 && (Zellenwert & 1) == 0) {
           MatrixXIndex -= CLife3D_KLANGAUSG.MatrixSpalten;
           Klangpos.Y -= Zelldpos_Muster;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
           ZeilenAnz--;
         }
 
@@ -1245,8 +1245,8 @@ namespace CL3D {
         for (Int32 k = ZeilenAnz; k > 1;) {
           Laeng1 -= CLife3D_KLANGAUSG.MatrixSpalten;
           k--;
-          MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
-          if ((MatrixX_Index & 1) != 0) {
+          Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, Laeng1];
+          if ((Zellenwert & 1) != 0) {
             Zeilenanzahl = ZeilenAnz;
           } else {
             Zeilenanzahl -= 1;
@@ -1268,7 +1268,7 @@ namespace CL3D {
 
         ZeilenAnz = i;
         MatrixXIndex = --Psound;
-        MatrixX_Index = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
+        Zellenwert = CLife3D_KLANGAUSG.MatrixX[Ausgabeebene, MatrixXIndex];
         Klangpos.Y = HzKlangpos;
 
         Laeng--;
