@@ -284,12 +284,12 @@ namespace CL3D
 					else
 					{
 						BGlobals.Pause_Aussetzen = false;
-						CL3DGlobals.Aktion = 4;
+						CL3DGlobals.Aktion = (int)Aktionsmoeglichkeiten.Mauszeiger_belegen;
 					}
                 } else
                 {
 					BGlobals.Pause_Aussetzen = false;
-					CL3DGlobals.Aktion = 4;
+					CL3DGlobals.Aktion = (int)Aktionsmoeglichkeiten.Mauszeiger_belegen;
 				}
 			}
 			else
@@ -350,7 +350,7 @@ namespace CL3D
 					// After drawing, input reopens only if Ausgabe moved on to compute, input or
 					// layer display. The minimum-time clock restarts on 1 or 5, so Mindestzeit
 					// counts from the end of this draw.
-					if(CL3DGlobals.Aktion == 1 || CL3DGlobals.Aktion == 3 || CL3DGlobals.Aktion == 4 || CL3DGlobals.Aktion == 5)
+					if(CL3DGlobals.Aktion == 1 || CL3DGlobals.Aktion == 3 || CL3DGlobals.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen || CL3DGlobals.Aktion == 5)
 					{
 						Eing = true;
 						if(CL3DGlobals.Aktion == 1 || CL3DGlobals.Aktion == 5)
@@ -408,7 +408,7 @@ namespace CL3D
 			
 			// Bits 5 and 6 of Gestalten_Neu are cleared when input mode starts with live cells, or
 			// when input mode ends while the generation display is off.
-			if(CL3DGlobals.Aktion == 4 && AktionAlt != 4 && CL3DGlobals.ZellenAnz > 0 || AktionAlt == 4 && CL3DGlobals.Aktion != 4 && !CL3DGlobals.AktGen)
+			if(CL3DGlobals.Aktion == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && AktionAlt != (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && CL3DGlobals.ZellenAnz > 0 || AktionAlt == (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && CL3DGlobals.Aktion != (int)Aktionsmoeglichkeiten.Mauszeiger_belegen && !CL3DGlobals.AktGen)
 				{Gestalten_Neu &= 191; Gestalten_Neu &= 223;}	// Bit 6,5 löschen
 			
 			// AktionAlt holds this cycle's action so that the next cycle can detect transitions

@@ -103,7 +103,7 @@ namespace CL3D {
         // With DS_Art 0, all 24 slots are stopped after the step. Resetting ClSounds_ist to 0
         // makes a later nonzero ClSounds differ from it, which re-runs Klangausgabe_Init; clearing
         // ClKlangausgabe halts the scan.
-        if (CL3DGlobals.DS_Art == 0) {
+        if (CL3DGlobals.DS_Art == (byte)Ablauf_Klaenge.keine_Klaenge) {
           int Psound = 0;
           do {
             Psound++;
