@@ -661,11 +661,11 @@ namespace CL3D {
 
 /*   RR für den Generationswechsel über Liste  */
     private void RRvonListe ( ) {
-      TheaterPrj.ALMEZO_THEATER tObj ;
+      TheaterPrj.ALMEZO_THEATER Theater ;
 
       RRText.Remove ( 0 , RRText.Length ) ;
       RRText.Insert ( 0 , "Leben" ) ;
-      tObj = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER ;
+      Theater = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER ;
       // In list mode Schrw_Leben and Schrw_Neue are reused as the 1-based first and last list
       // entries, limited to 1..25 with first <= last; invalid values are reset to 1 and 25 with a
       // beep.
@@ -674,20 +674,20 @@ namespace CL3D {
            CL3DGlobals.Schrw_Leben > 25 ) {                                                     /*  wenn erste Anzeige oder unzulässige werte  */
         CL3DGlobals.Schrw_Leben = 1 ;
         SystemSounds.Beep.Play ( ) ;
-        if ( tObj != null )
-          if ( ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
-               ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
-            tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init ( true , false ) ;            /*  mache eine Anzeige im Dialog  */
+        if ( Theater != null )
+          if ( ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
+               ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
+            Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init ( true , false ) ;            /*  mache eine Anzeige im Dialog  */
       }
       if ( CL3DGlobals.Schrw_Neue <= 0 | 
            CL3DGlobals.Schrw_Neue < CL3DGlobals.Schrw_Leben | 
            CL3DGlobals.Schrw_Neue > 25 ) {                                                      /*  wenn erste Anzeige oder unzulässige werte  */
         CL3DGlobals.Schrw_Neue = 25 ;
         SystemSounds.Beep.Play ( ) ;
-        if ( tObj != null )
-          if ( ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
-               ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
-            tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init ( true , false ) ;            /*  mache eine Anzeige im Dialog  */
+        if ( Theater != null )
+          if ( ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
+               ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
+            Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init ( true , false ) ;            /*  mache eine Anzeige im Dialog  */
       }
       // Random choice picks a 0-based index in [Schrw_Leben-1, Schrw_Neue-1]. Otherwise the index
       // steps forward and wraps back to the first entry after the last one.
@@ -704,10 +704,10 @@ namespace CL3D {
       // The list entry is parsed into RRLeben and RRNeue; the dialog is refreshed only if parsing
       // succeeds.
       if ( CL3DGlobals.Color3DLIFE.CL3DProcs.RREingUmw ( ref CL3DGlobals.RRLeben , ref CL3DGlobals.RRNeue , RRText.ToString ( ) ) ) {               /*  und übergebe sie in den internen Index  */
-        if ( tObj != null )
-          if ( ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
-               ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
-            tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Generationen_Init ( true , false ) ;          /*  mache eine Anzeige im Dialog  */
+        if ( Theater != null )
+          if ( ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
+               ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
+            Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Generationen_Init ( true , false ) ;          /*  mache eine Anzeige im Dialog  */
       }
     }
 
@@ -731,12 +731,12 @@ namespace CL3D {
             MessageBox.Show ( CLIFE3D_TEXTE.MessageBoxTexte [ BGlobals.User_Language - 1 , 8 ] ,
                               mbStr.ToString ( ) , MessageBoxButtons.OK , MessageBoxIcon.Asterisk ) ;
       }
-      TheaterPrj.ALMEZO_THEATER tObj ;
-      tObj = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER ;
-      if ( tObj != null )
-        if ( ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
-             ( tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
-          tObj.TheaterGlobals.CL3D_Ablauf_Dialog.Generationen_Init ( true , false ) ;          /*  mache eine Anzeige im Dialog  */
+      TheaterPrj.ALMEZO_THEATER Theater ;
+      Theater = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER ;
+      if ( Theater != null )
+        if ( ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog != null ) &&
+             ( Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Owner == CL3DGlobals.Color3DLIFE ) )
+          Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Generationen_Init ( true , false ) ;          /*  mache eine Anzeige im Dialog  */
     }
 
     /// <summary>
