@@ -411,10 +411,6 @@ namespace CL3D
                 {
                     CL3DGlobals.PalettenListenIndex = 0;
                 }
-                else
-                {
-                    CL3DGlobals.PalettenListenIndex = CL3DGlobals.PalettenListenIndex;
-                }
             }
             catch (Exception ex)
             {
