@@ -1301,7 +1301,7 @@ namespace CL3D
 				if(RbLinien != null) 
 				{	// BGlobals.BitmapGrafik.DrawLine(RbLinien, ...) needs the Pen RbLinien! That is the reason 
 					// for the 'Unschädlichmachung' of the RbPen at the end.
-					((IDisposable)RbLinien).Dispose();
+					RbLinien.Dispose();
 				}
 			}
 		}
