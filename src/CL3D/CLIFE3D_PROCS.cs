@@ -2653,9 +2653,8 @@ namespace CL3D
 					}
 					else
 					{	// Single range value
-						int SpeicherungsInt = 1;
 						// A single value sets bit RRVsInt; 5, for example, sets 32.
-						RRVs |= SpeicherungsInt << RRVsInt;
+						RRVs |= 1 << RRVsInt;
 					}
 				}
 				if(RRZiffer.Length > 0)
@@ -2724,8 +2723,7 @@ namespace CL3D
 			// Sets every bit from Startzahl to Zahl inclusive: 2-5 gives 4 + 8 + 16 + 32 = 60.
 			do
 			{	// error-free 
-				int SpeicherungsInt = 1;
-				RRVs |= SpeicherungsInt << Startzahl;
+				RRVs |= 1 << Startzahl;
 				Startzahl++;
 			} while(Startzahl <= Zahl);
 		}
