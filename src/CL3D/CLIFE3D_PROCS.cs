@@ -2797,7 +2797,7 @@ namespace CL3D
                 MDI.TheaterGlobals.CL3D_Ablauf_Dialog.RRDateiname_Label.Text = CL3DGlobals.RRDateititel.ToString();
 				            
                 int Index = 0;						// For reading the LIFE3D-regulations
-				int Index2 = 0;						// at 10 digits in write mode
+				int Eintragsnr = 0;						// at 10 digits in write mode
 				Boolean RRVorhanden = true;			// at the time of Ctrl-s then Rechnung stops.
 				string Eintragname;					// Show the Index of the calculation.
 				StringBuilder RRString = new StringBuilder(127);	// Stringbuilder für Datei_Write/Read von RR
@@ -2817,7 +2817,7 @@ namespace CL3D
 						// Save: combo box items 0 to 24 are checked in turn. Valid ones are
 						// written as RR1, RR2 and so on without gaps; an invalid one is skipped
 						// and only noted. The box must hold at least 25 items.
-						Eintragname = "RR" + (Index2 + 1); // shows the name of the section, 'RRx'
+						Eintragname = "RR" + (Eintragsnr + 1); // shows the name of the section, 'RRx'
 						RRString.Remove(0, RRString.Length);
                         RRString.Insert(0, MDI.TheaterGlobals.CL3D_Ablauf_Dialog.Rechenregel_ComboBox.Items[Index].ToString());
 						// Saving/Reading a rule to /from the file
@@ -2829,7 +2829,7 @@ namespace CL3D
 							{
 								RRDateiFehler = true;
 							}
-							Index2++;
+							Eintragsnr++;
 						}
 						else
 						{	// at first false ~cease
@@ -3884,17 +3884,17 @@ namespace CL3D
                 MDI.TheaterGlobals.CL3D_Darstellung_Dialog.Palette_Label.Text = CL3DGlobals.Pal_Dateititel.ToString();
 				            
                 int Index = 0;
-				int Index2 = 0;
-				Boolean RRVorhanden = true;
+				int Eintragsnr = 0;
+				Boolean Palette_OK = true;
 				int Farbwert;
 				string Eintragname;					// Show the Index of the colour entry.
-				StringBuilder RRString = new StringBuilder(127);	// Stringbuilder für Datei_Write/Read
+				StringBuilder FarbString = new StringBuilder(127);	// Stringbuilder für Datei_Write/Read
 				do
 				{   // Reading the the colour entries from the open file.
 					// Keys FW0 to FW256: FW0 is palette index 0, and FW1 to FW256 are indices 3 to
 					// 258. Indices 1 and 2 are neither read nor written, so ZPalAnwender needs 259
 					// entries.
-					Eintragname = "FW" + Index2;
+					Eintragname = "FW" + Eintragsnr;
 					// Each read passes the file name, so the file is read again for every key.
 					if(Pal_Laden == true)
 					{
@@ -3903,7 +3903,7 @@ namespace CL3D
 						// Such entries keep their old colour, and a notice follows.
 						if(Farbwert > 0xffffff || Farbwert == -5)
 						{	// Colour value not valid.
-							RRVorhanden = false;
+							Palette_OK = false;
 						}
 						else
 						{
@@ -3917,14 +3917,14 @@ namespace CL3D
 						// alpha; opaque red 0xFFFF0000, for example, is written as 255.
 						Farbwert = CL3DGlobals.ZPalAnwender[Index].ToArgb();
 						Farbwert_Format_Umwandlung(ref Farbwert, true);
-						RRString.Remove(0, RRString.Length);
-						RRString.Insert(0, Farbwert.ToString());
-						if(WritePPString("Color LIFE", Eintragname, RRString, CL3DGlobals.Pal_Dateiname.ToString()) == false)
+						FarbString.Remove(0, FarbString.Length);
+						FarbString.Insert(0, Farbwert.ToString());
+						if(WritePPString("Color LIFE", Eintragname, FarbString, CL3DGlobals.Pal_Dateiname.ToString()) == false)
 						{
 							PalDateiFehler = true;
 						}
 					}
-					if(Index2 == 0)
+					if(Eintragsnr == 0)
 					{	// next group behind the transparent colour transition FWy supersedes the gray tones.
 						Index = 3;
 					}
@@ -3932,7 +3932,7 @@ namespace CL3D
 					{	// subsequent loops
 						Index++;
 					}
-					Index2++;
+					Eintragsnr++;
 				} while(Index < 259 && !(PalDateiFehler));
 				
 				// A write failure stops the loop at once, so later entries are not written.
@@ -3941,7 +3941,7 @@ namespace CL3D
 					MessageBox.Show(CLIFE3D_TEXTE.MessageBoxTexte[(BGlobals.User_Language) - 1, 6], CLIFE3D_TEXTE.ProjektTexte[(BGlobals.User_Language) - 1, 0], MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 					return;	// Save as cancel
 				}
-				if(!RRVorhanden)
+				if(!Palette_OK)
 				{	// Not all colour entries correct.
 					MessageBox.Show(CLIFE3D_TEXTE.MessageBoxTexte[(BGlobals.User_Language) - 1, 7], CLIFE3D_TEXTE.ProjektTexte[(BGlobals.User_Language) - 1, 0], MessageBoxButtons.OK, MessageBoxIcon.Information, MessageBoxDefaultButton.Button1);
 				}
