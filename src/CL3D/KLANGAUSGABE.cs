@@ -116,7 +116,7 @@ namespace CL3D {
       } catch (Exception ex) {
         // Any exception, including one from an unassigned CLife3D_KLANGAUSG, is logged and
         // swallowed, so the fields keep whatever state they had reached.
-        BGlobals.BPrj.Ausnahmeprotokollierung((Exception)ex, true);
+        BGlobals.BPrj.Ausnahmeprotokollierung(ex, true);
       }
 
       return;
