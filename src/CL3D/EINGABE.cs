@@ -63,7 +63,7 @@ namespace CL3D
                 if (CL3DGlobals.LMTaste)
                 {//    Gen0 nach LM-Taste
                     CL3DGlobals.LMTaste = CL3DGlobals.konstant = CL3DGlobals.alternierend = false;
-                    CLife3D_EINGABE.NeueEingabe = (byte)255;
+                    CLife3D_EINGABE.NeueEingabe = 255;
 
                     if (CL3DGlobals.ZPGr <= 1)
                     { // gleiches Field
@@ -173,7 +173,7 @@ namespace CL3D
             CL3DGlobals.ausgestorben = CL3DGlobals.Ausgabezwang = false;
             CL3DGlobals.Generation = 0; CL3DGlobals.ZellenAnz = 0;
             // Setting bit 7 makes the next Gen0_Daten call reset the start pattern.
-            CLife3D_EINGABE.Gen_0_Eing = (byte)255;
+            CLife3D_EINGABE.Gen_0_Eing = 255;
 
             {   // da es vorher bei andauernder Gestalten_Neu Usereingabe Problem gab, wird die gleiche Abschaltung nochmal hier gleich ausgeführt
 
