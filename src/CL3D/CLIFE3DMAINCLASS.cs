@@ -39,8 +39,7 @@ namespace CL3D
         }
         private static void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs thexcea)
         {
-            Exception exc = thexcea.Exception;
-            CLife3D.Ausnahmeprotokollierung(exc,true);
+            CLife3D.Ausnahmeprotokollierung(thexcea.Exception,true);
         }
 
         private static COLOR_3D_LIFE CLife3D;
