@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.Win32;
-using WKD = System.Windows.Forms.Keys;
 
 namespace CL3D
 {
