@@ -251,10 +251,10 @@ public class AUSGABE:EINGABE
                 if (CL3DGlobals.Ebenen_Schrittweite != 0 || CL3DGlobals.Ebenen_Darstellung == 1 ||
                       CL3DGlobals.Ebenen_Darstellung == 3 || CL3DGlobals.AktGen || CL3DGlobals.GenNull)
                    {
-                    int parametereingabe = 0;
+                    int EbenenZellenAnz = 0;
                     // Sums the live-cell counts of all rows of this layer for the status bar.
                     for (int i = CLife3D_AUSGABE.LbZ; i >= CLife3D_AUSGABE.EbZ; i--)
-                        parametereingabe += CLife3D_AUSGABE.ZproZ[EbenenIndex, i];
+                        EbenenZellenAnz += CLife3D_AUSGABE.ZproZ[EbenenIndex, i];
                     int AktPar = CL3DGlobals.Aktion;
                     if (CL3DGlobals.AktGen || CL3DGlobals.GenNull)
                         AktPar = 4;
@@ -262,7 +262,7 @@ public class AUSGABE:EINGABE
                                  (ushort)CL3D.CLIFE3D_GLOBALS.STATUSBARTEXT.Gen_u_Ebene, AktPar,
                            CL3DGlobals.konstant, CL3DGlobals.alternierend,
                            CL3DGlobals.ausgestorben, CL3DGlobals.Generation,
-                           CLife3D_AUSGABE.AusgabeEbene, parametereingabe,
+                           CLife3D_AUSGABE.AusgabeEbene, EbenenZellenAnz,
                            CL3DGlobals.MausZellenPos, CLife3D_AUSGABE.Gestalten_Neu);
                    }
                 if (BGlobals.Pause_Aussetzen == false)
