@@ -257,7 +257,7 @@ public class AUSGABE:EINGABE
                         EbenenZellenAnz += CLife3D_AUSGABE.ZproZ[EbenenIndex, i];
                     int AktPar = CL3DGlobals.Aktion;
                     if (CL3DGlobals.AktGen || CL3DGlobals.GenNull)
-                        AktPar = 4;
+                        AktPar = (int)Aktionsmoeglichkeiten.Mauszeiger_belegen;
                     CL3DGlobals.Color3DLIFE.CL3DProcs.StatusBarText(
                                  (ushort)CL3D.CLIFE3D_GLOBALS.STATUSBARTEXT.Gen_u_Ebene, AktPar,
                            CL3DGlobals.konstant, CL3DGlobals.alternierend,
