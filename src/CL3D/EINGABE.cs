@@ -109,7 +109,7 @@ namespace CL3D
                     CLife3D_EINGABE.Gestalten_Neu);
 
                     //			Zellenausgabe() eigene und aller angrenzenden Zellen (für bis gross also erg = v ) ausserdem pFensterRahmen++ zur SelectObject für pBrush (löscht auch)
-                    CLife3D_EINGABE.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, Nachbarn, Koord, NeueZelle, Farbwert, true);               //			&& nur im GDI32.hdc-Bann da gestreckt oder geschrumpft wird (stat. nur in ZellenKoord-Objekten)
+                    CLife3D_EINGABE.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, Nachbarn, Koord, NeueZelle, Farbwert, true);               //			&& nur im GDI32.hdc-Bann da gestreckt oder geschrumpft wird (stat. nur in temp-Objekten)
 
                 }
 
