@@ -1,6 +1,4 @@
-using zenraTra;
 using System;
-using System.Runtime.InteropServices;
 using System.Drawing;
 using TheaterPrj;
 

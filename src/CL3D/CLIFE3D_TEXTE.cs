@@ -8,7 +8,6 @@
  * positions, so one text index means the same message in every language.
  */
 using System;
-using System.Drawing;
 
 namespace CL3D
 {

@@ -1,9 +1,4 @@
 using System;
-using System.Linq;
-using System.Runtime.InteropServices;
-using System.Windows.Forms;
-using System.Drawing;
-using Microsoft.Win32;
 
 namespace CL3D
 {
