@@ -263,8 +263,7 @@ namespace CL3D
             if ( Datei.Length > BGlobals.FileStreamPos )
                {
                Datei.Seek(BGlobals.FileStreamPos, SeekOrigin.Begin);
-               BinaryReader bReader = new BinaryReader(Datei);
-               Init_Daten_lesen(bReader);
+               Init_Daten_lesen(new BinaryReader(Datei));
                }
             Datei.Close();
             }
