@@ -335,7 +335,7 @@ namespace CL3D
                 // the folder is missing, ZPal_Palettenordner is left as it was.
                 string PalOrdnerNameFull = CL3DGlobals.ProgOrdnerpfad + "\\Paletten_Grafikliste";
                 DirectoryInfo PalOrdner = new DirectoryInfo(PalOrdnerNameFull);
-                int Farbwert;
+                int Eintragsnr;
                 int i, Paletten_Anzahl;
                 // j starts at 8, so when the folder is missing the PalettenListenIndex check below
                 // compares against 16.
@@ -362,20 +362,20 @@ namespace CL3D
                         // that GetPPString kept from that first read.
                         string Datei = Path.Combine(PalOrdnerNameFull, Paletten_Liste[j].ToString());
                         bool Palette_OK = true;
-                        i = Farbwert = 0;
+                        i = Eintragsnr = 0;
                         do
                         {	// Reads the colour entries of the palette.
-                            int k;
+                            int Farbwert;
                             // Keys are FW0, FW1, and so on. FW0 goes to index 0, and FW1 to FW256
                             // go to indices 3 to 258, so indices 1 and 2 are never filled from the
                             // file and keep their default value.
-                            string EintragString = "FW" + Farbwert.ToString();
+                            string EintragString = "FW" + Eintragsnr.ToString();
                             // The large default is only a marker. Getting it back means the key
                             // was missing or not a number, which flags the palette without
                             // stopping the loop.
-                            k = GetPPInt("Color LIFE", EintragString, 1944175970, Datei);
+                            Farbwert = GetPPInt("Color LIFE", EintragString, 1944175970, Datei);
                             Datei = null;
-                            if (k == 1944175970)
+                            if (Farbwert == 1944175970)
                             {
                                 Palette_OK = false;
                             }
@@ -384,10 +384,10 @@ namespace CL3D
                                 // The files store colours with blue in the high byte, the Win32
                                 // COLORREF layout. The conversion swaps red and blue and sets
                                 // alpha to 255, so 255 in the file becomes opaque red.
-                                Farbwert_Format_Umwandlung(ref k, false);
-                                CL3DGlobals.ZPal_Palettenordner[j][i] = Color.FromArgb(k);
+                                Farbwert_Format_Umwandlung(ref Farbwert, false);
+                                CL3DGlobals.ZPal_Palettenordner[j][i] = Color.FromArgb(Farbwert);
                             }
-                            if (Farbwert == 0)
+                            if (Eintragsnr == 0)
                             {
                                 i = 3;
                             }
@@ -395,7 +395,7 @@ namespace CL3D
                             {
                                 i++;
                             }
-                            Farbwert++;
+                            Eintragsnr++;
                         } while (i < 259);
                         // One notice is shown per faulty palette; entries that were readable are
                         // kept.
