@@ -1577,8 +1577,7 @@ namespace CL3D
 				PthBr.CenterColor = Color.FromArgb(25, Color.White);
 				BGlobals.BitmapGrafik.FillPolygon(PthBr, Plg_Pointbound);
 				// Central area
-				Color CentralerBereichFarbe = Color.Lime;
-				PthBr.CenterColor = Color.FromArgb(25, CentralerBereichFarbe);
+				PthBr.CenterColor = Color.FromArgb(25, Color.Lime);
 				// The centre point is the floor's middle.
 				PthBr.CenterPoint = new Point(RaumbodenRect.X + RaumbodenRect.Width/2, RaumbodenRect.Y + RaumbodenRect.Height/2);
 				BGlobals.BitmapGrafik.FillRectangle(PthBr, RaumbodenRect);
