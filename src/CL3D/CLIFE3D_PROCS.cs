@@ -2438,7 +2438,7 @@ namespace CL3D
 				Datei = Path.Combine(Path.GetDirectoryName(Datei), RRSaveDateiname);
 			}
 			string Dateiname_Loeschen, Dateiname_zurueck;
-			Dateiname_Loeschen = Dateiname_zurueck = Datei.ToString();
+			Dateiname_Loeschen = Dateiname_zurueck = Datei;
 			suche = true;
 			Speichern = false;
 
@@ -2471,7 +2471,7 @@ namespace CL3D
 					GetPP_Anz++;
 					RRSaveDateiname = Path.GetFileNameWithoutExtension(Dateiname_zurueck) + "_" + GetPP_Anz.ToString() + Path.GetExtension(Datei);
 					Datei = Path.Combine(Path.GetDirectoryName(Datei), RRSaveDateiname);
-					Dateiname_Loeschen = Datei.ToString();
+					Dateiname_Loeschen = Datei;
 				}
 			} while(suche);
 
@@ -2481,7 +2481,7 @@ namespace CL3D
 			if(Speichern == true)
 			{   // Storing the rule in the next_free_space
 				Eintragname = "RR" + i.ToString();   // nameset of the rule
-				if(WritePPString("Color LIFE", Eintragname, RRAdr[RRAdrIndex], Datei.ToString()) == false)
+				if(WritePPString("Color LIFE", Eintragname, RRAdr[RRAdrIndex], Datei) == false)
 				{	// Saving not successful
 					RRDateiFehler = true;
 				}
