@@ -3051,7 +3051,7 @@ namespace CL3D
 					{	// RR liste is used only when it is specified. Read in the file title address of it.
 						Datei_Eintrag = "RRDateititel";
 						GetPPString(Datei_Bereich, Datei_Eintrag, "123",CL3DGlobals.RRDateititel, 255, CL3DGlobals.Gen_Dateiname.ToString());
-						StringBuilder RRDateinameDummy = new StringBuilder(CL3DGlobals.ProgOrdnerpfad, 256);
+						StringBuilder RRDateinameDummy = new StringBuilder(CL3DGlobals.ProgOrdnerpfad, TheaterPrj.THEATER_GLOBALS.MAXDATEIL);
 						RRDateinameDummy.Append("\\Rechnen\\" + CL3DGlobals.RRDateititel.ToString());
 						// Test if the rule for this calculation exists.							
 						FileInfo RRName = new FileInfo(RRDateinameDummy.ToString());
@@ -3465,7 +3465,7 @@ namespace CL3D
 					{	// RR liste is used only when it is specified. Read in the file title address of it.
 						Datei_Eintrag = "RRDateititel";
 						GetPPString(Datei_Bereich, Datei_Eintrag, "123",CL3DGlobals.RRDateititel, 255, CL3DGlobals.Klang_Dateiname.ToString());
-						StringBuilder RRDateinameDummy = new StringBuilder(CL3DGlobals.ProgOrdnerpfad, 256);
+						StringBuilder RRDateinameDummy = new StringBuilder(CL3DGlobals.ProgOrdnerpfad, TheaterPrj.THEATER_GLOBALS.MAXDATEIL);
 						RRDateinameDummy.Append("\\Rechnen\\" + CL3DGlobals.RRDateititel.ToString());
 						// Test if the rule for this calculation exists.							
 						FileInfo RRName = new FileInfo(RRDateinameDummy.ToString());
