@@ -100,8 +100,8 @@ namespace CL3D
                     int anz = 0;
                     // Counts living cells in the displayed layer only, going through the occupied
                     // rows from LbZ down to EbZ.
-                    for (int lebe = CLife3D_EINGABE.LbZ; lebe >= CLife3D_EINGABE.EbZ; lebe--)			// LM-Taste   Änderung einer Lebendzelle		// XZ
-                        anz += CLife3D_EINGABE.ZproZ[CLife3D_EINGABE.AusgabeEbene - 1, lebe];
+                    for (int Zeile = CLife3D_EINGABE.LbZ; Zeile >= CLife3D_EINGABE.EbZ; Zeile--)			// LM-Taste   Änderung einer Lebendzelle		// XZ
+                        anz += CLife3D_EINGABE.ZproZ[CLife3D_EINGABE.AusgabeEbene - 1, Zeile];
 
                     // für normale Anzeige dieser - falls schon lief (wenn nicht lief wird von VorGenBerechnungÄussereSchl_1 hereditiert )
                     CLife3D_EINGABE.CL3DProcs.StatusBarText(65535, CL3DGlobals.Aktion, CL3DGlobals.konstant, CL3DGlobals.alternierend,
@@ -512,14 +512,14 @@ namespace CL3D
                 CL3DGlobals.GenNull = false; CL3DGlobals.HzGenNull = false;
                 CL3DGlobals.AktGen = true;
 
-                TheaterPrj.ALMEZO_THEATER nMDIelt = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER;
+                TheaterPrj.ALMEZO_THEATER Theater = CL3DGlobals.Color3DLIFE.MdiParent as TheaterPrj.ALMEZO_THEATER;
 
 
                 // The dialog is reset only when it belongs to this form, so another simulation
                 // window's dialog is left unchanged.
-                if (nMDIelt != null && nMDIelt.TheaterGlobals.CL3D_Ablauf_Dialog != null
-                    && ReferenceEquals(nMDIelt.TheaterGlobals.CL3D_Ablauf_Dialog.Owner, CL3DGlobals.Color3DLIFE))
-                    nMDIelt.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init(true, false);
+                if (Theater != null && Theater.TheaterGlobals.CL3D_Ablauf_Dialog != null
+                    && ReferenceEquals(Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Owner, CL3DGlobals.Color3DLIFE))
+                    Theater.TheaterGlobals.CL3D_Ablauf_Dialog.Gestalten_Init(true, false);
 
 
                 System.Media.SystemSounds.Question.Play();
