@@ -1058,14 +1058,14 @@ public class AUSGABE:EINGABE
          Nachbarn = 0;
          try
           {
-            int VErschiebung = Basisindex;
+            int Verschiebung = Basisindex;
             // A negative ZPGr_Ausgabe means that -ZPGr_Ausgabe matrix columns fall on one pixel,
             // so column i starts i * -ZPGr_Ausgabe cells further on; e.g. ZPGr_Ausgabe = -3 and i
             // = 4 give an offset of 12.
             if (ZPGr_Ausgabe < 0)
-               VErschiebung -= ZPGr_Ausgabe * LV_MatrixXIndex;
+               Verschiebung -= ZPGr_Ausgabe * LV_MatrixXIndex;
             else
-               VErschiebung += LV_MatrixXIndex;
+               Verschiebung += LV_MatrixXIndex;
 
             // Neighbour bits are only gathered for cells wider than 2 pixels. The four bits stand
             // for lower-left, below, lower-right and right, and are used by graphics modes 203 and
@@ -1074,21 +1074,21 @@ public class AUSGABE:EINGABE
               {
                if (CL3DGlobals.Grafikmodus == 204 || CL3DGlobals.Grafikmodus == 203)
                   {
-                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung + CLife3D_AUSGABE.MatrixSpalten - 1]
+                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung + CLife3D_AUSGABE.MatrixSpalten - 1]
                           & 128) != 0)
                         Nachbarn |= 1;
-                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung + CLife3D_AUSGABE.MatrixSpalten]
+                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung + CLife3D_AUSGABE.MatrixSpalten]
                           & 128) != 0)
                         Nachbarn |= 2;
-                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung + CLife3D_AUSGABE.MatrixSpalten + 1]
+                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung + CLife3D_AUSGABE.MatrixSpalten + 1]
                           & 128) != 0)
                         Nachbarn |= 4;
-                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung + 1]
+                   if ((CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung + 1]
                           & 128) != 0)
                         Nachbarn |= 8;
                   }
                }
-            BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung];
+            BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung];
 
             if ((BGlied & 128) != 0)
               {
@@ -1104,7 +1104,7 @@ public class AUSGABE:EINGABE
             // averaged, so that thin cells are not lost.
             if (HZ_0_Ausgabe < 4)
               {
-                BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex, VErschiebung + 1];
+                BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex, Verschiebung + 1];
                 if ((BGlied & 128) != 0)
                   {
                    BMzahl += 1;
@@ -1120,7 +1120,7 @@ public class AUSGABE:EINGABE
                 if (ZeilenAnz > 1)
                   {
                    BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex,
-                        VErschiebung + MatrixSpalten];
+                        Verschiebung + MatrixSpalten];
                    if ((BGlied & 128) != 0)
                      {
                       BMzahl += 1;
@@ -1135,7 +1135,7 @@ public class AUSGABE:EINGABE
                         }
                      }
                       BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex,
-                            VErschiebung + MatrixSpalten + 1];
+                            Verschiebung + MatrixSpalten + 1];
                       if ((BGlied & 128) != 0)
                         {
                          BMzahl += 1;
@@ -1216,7 +1216,7 @@ public class AUSGABE:EINGABE
                 for (Anzahl = 0; Anzahl < Zellengr; Anzahl++)
                   {
                    BGlied = CLife3D_AUSGABE.MatrixX[EbenenIndex,
-                        VErschiebung + Suchgruppe + PunktX * MatrixSpalten];
+                        Verschiebung + Suchgruppe + PunktX * MatrixSpalten];
                    if ((BGlied & 128) != 0)
                      {
                       BMzahl += 1;
