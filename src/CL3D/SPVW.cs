@@ -58,15 +58,15 @@ namespace CL3D
 		{
 			// Shift amounts for the front, back, top, left, bottom and right sides of the matrix;
 			// GrKontr fills them all.
-			int VerschebVn = 0;
-			int VerschebHn = 0;
-			int VerschebO = 0;
-			int VerschebL = 0;
-			int VerschebU = 0;
-			int VerschebR = 0;
+			int VerschiebVn = 0;
+			int VerschiebHn = 0;
+			int VerschiebO = 0;
+			int VerschiebL = 0;
+			int VerschiebU = 0;
+			int VerschiebR = 0;
 
 			//Variablendeklarationen
-			Point GrHelp = Point.Empty;
+			Point FensterGrAlt = Point.Empty;
 			Point BelSpGr = Point.Empty;
 		//==================================================================	
 			
@@ -89,8 +89,8 @@ namespace CL3D
 				}
 				
                 CLife3D_SPVW.Error = false;
-				GrHelp.X = CL3DGlobals.FensterGr.X;
-				GrHelp.Y = CL3DGlobals.FensterGr.Y;
+				FensterGrAlt.X = CL3DGlobals.FensterGr.X;
+				FensterGrAlt.Y = CL3DGlobals.FensterGr.Y;
 				
 				// Window size depends on the cell diameter, and ZellenDm may change that diameter,
 				// so both are recomputed until the diameter stops changing.
@@ -104,14 +104,14 @@ namespace CL3D
 					}
 				}while(Zellen_d_Alt != CL3DGlobals.Zellen_d);
 
-				// After the loop, GrHelp is non-zero only along an axis whose window size changed;
+				// After the loop, FensterGrAlt is non-zero only along an axis whose window size changed;
 				// GrKontr uses this to force a reframe.
-				if(GrHelp.X == CL3DGlobals.FensterGr.X)
-					GrHelp.X = 0;
-				if(GrHelp.Y == CL3DGlobals.FensterGr.Y)
-					GrHelp.Y = 0;
+				if(FensterGrAlt.X == CL3DGlobals.FensterGr.X)
+					FensterGrAlt.X = 0;
+				if(FensterGrAlt.Y == CL3DGlobals.FensterGr.Y)
+					FensterGrAlt.Y = 0;
 
-				GrKontr(ref CLife3D_SPVW.FZGrNeu, ref VerschebVn, ref VerschebHn, ref VerschebO, ref VerschebL, ref VerschebU, ref VerschebR, CL3DGlobals.FensterGr, GrHelp, BelSpGr);
+				GrKontr(ref CLife3D_SPVW.FZGrNeu, ref VerschiebVn, ref VerschiebHn, ref VerschiebO, ref VerschiebL, ref VerschiebU, ref VerschiebR, CL3DGlobals.FensterGr, FensterGrAlt, BelSpGr);
 			}
 			catch(Exception exc)
 			{
@@ -121,8 +121,8 @@ namespace CL3D
 			}
 			// The matrix is only reallocated when a dimension or a shift changed, or during
 			// generation-zero setup; otherwise the current arrays are kept.
-			if(CLife3D_SPVW.MatrixEbenen == EbV && CLife3D_SPVW.MatrixZeilen == ZeiV && CLife3D_SPVW.MatrixSpalten == SpalV && VerschebVn == 0
-				&& VerschebO == 0 && VerschebL == 0 && !CL3DGlobals.HzGenNull)
+			if(CLife3D_SPVW.MatrixEbenen == EbV && CLife3D_SPVW.MatrixZeilen == ZeiV && CLife3D_SPVW.MatrixSpalten == SpalV && VerschiebVn == 0
+				&& VerschiebO == 0 && VerschiebL == 0 && !CL3DGlobals.HzGenNull)
 				return;
 
 			try
@@ -165,15 +165,15 @@ namespace CL3D
 				//MatrixX und andere Arrays Umkopieren, falls evtl. noch Bereiche im alten Array sichtbar sind
 				if(CL3DGlobals.ZellenAnz != 0)
 				{
-					CLife3D_SPVW.EbE += VerschebVn;
-					CLife3D_SPVW.LbE += VerschebVn;
+					CLife3D_SPVW.EbE += VerschiebVn;
+					CLife3D_SPVW.LbE += VerschiebVn;
 					// the shown layer moves with its cells
-					CLife3D_SPVW.AusgabeEbene += VerschebVn;
-					CLife3D_SPVW.EbS += VerschebL;
-					CLife3D_SPVW.LbS += VerschebL;
+					CLife3D_SPVW.AusgabeEbene += VerschiebVn;
+					CLife3D_SPVW.EbS += VerschiebL;
+					CLife3D_SPVW.LbS += VerschiebL;
 					
-					CLife3D_SPVW.EbZ += VerschebO;	// Obenversch
-					CLife3D_SPVW.LbZ += VerschebO;
+					CLife3D_SPVW.EbZ += VerschiebO;	// Obenversch
+					CLife3D_SPVW.LbZ += VerschiebO;
 
 					// After shifting, the occupied box is clamped to leave a one-cell border on
 					// every side (indices 1 to size-2).
