@@ -353,7 +353,7 @@ namespace CL3D {
       */
       short Zellenwert, ObenUnten = 0;
       int MatrixPingPong = 0;
-      Color c = Color.Black, HzKlangpos_Zelle = Color.Black;
+      Color Farbe = Color.Black, HzKlangpos_Zelle = Color.Black;
 
       if (CL3DGlobals.ClGrafikklangInit > 0) {
         InitKlangpos();
@@ -378,9 +378,9 @@ namespace CL3D {
 
       // Klangpos.X and Klangpos.Y are already pixel offsets of the cell, so truncating them gives
       // the drawing position.
-      Point psound_lautstaerke = Point.Empty;
-      psound_lautstaerke.X = (int)Klangpos.X;
-      psound_lautstaerke.Y = (int)Klangpos.Y;
+      Point Zellenpos = Point.Empty;
+      Zellenpos.X = (int)Klangpos.X;
+      Zellenpos.Y = (int)Klangpos.Y;
 
       // anti-aliased
       if (CL3DGlobals.Dezimaler_Z_d && CL3DGlobals.Zellen_d < 4) {
@@ -400,7 +400,7 @@ namespace CL3D {
 
         Leerfeldpos = false;
 
-        CLife3D_KLANGAUSG.Zellenfarbe(Zellenwert, out c, out ObenUnten);
+        CLife3D_KLANGAUSG.Zellenfarbe(Zellenwert, out Farbe, out ObenUnten);
 
         if (CL3DGlobals.Klanggrafik) {
           if (CL3DGlobals.Zellen_d > 2) {
@@ -425,11 +425,11 @@ namespace CL3D {
             }
           }
           // The mixed colour is used only when Farbmischung is nonzero and the anti-aliasing
-          // condition also holds; otherwise the cell's own colour c is used.
+          // condition also holds; otherwise the cell's own colour Farbe is used.
           if (CL3DGlobals.Farbmischung != 0 && CL3DGlobals.Dezimaler_Z_d && CL3DGlobals.Zellen_d < 4) {
-            CLife3D_KLANGAUSG.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, MatrixPingPong, psound_lautstaerke, true, HzKlangpos_Zelle, false);
+            CLife3D_KLANGAUSG.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, MatrixPingPong, Zellenpos, true, HzKlangpos_Zelle, false);
           } else {
-            CLife3D_KLANGAUSG.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, MatrixPingPong, psound_lautstaerke, true, c, false);
+            CLife3D_KLANGAUSG.Zellenausgabe(CL3DGlobals.Zellenausgabemodus, BGlobals.GDIPlus, null, MatrixPingPong, Zellenpos, true, Farbe, false);
           }
         }
 
@@ -458,11 +458,11 @@ namespace CL3D {
         // block disposes the brush after the fill.
         if (CL3DGlobals.Klanggrafik && CL3DGlobals.Leerfeldpunkt && CL3DGlobals.Zellen_d >= 3) {
           Color PunktColor = CL3DGlobals.ZellenPal[(byte)DekadischeFarbe.Weiß];
-          Point PunktPos = psound_lautstaerke;
+          Point PunktPos = Zellenpos;
           PunktPos.X += (Int32)CL3DGlobals.Zellen_d / 2;
           PunktPos.Y += (Int32)CL3DGlobals.Zellen_d / 2;
-          using (Brush bluebrush = new SolidBrush(PunktColor)) {
-            BGlobals.GDIPlus.FillRectangle(bluebrush, PunktPos.X - 1, PunktPos.Y - 1, 1, 1);
+          using (Brush PunktBrush = new SolidBrush(PunktColor)) {
+            BGlobals.GDIPlus.FillRectangle(PunktBrush, PunktPos.X - 1, PunktPos.Y - 1, 1, 1);
           }
         }
       }
