@@ -441,7 +441,6 @@ namespace CL3D {
         Leerfeldpos = true;
         // ClLeerfeldpos 1 leaves Klangpos.Z at the previous cell's value.
         if (CL3DGlobals.ClLeerfeldpos == 1) { // In festgelegter Ausgabeebene
-          CL3DGlobals.ClLeerfeldpos = 1;
         } else if (CL3DGlobals.ClLeerfeldpos == 2) { // Vorderste Ebene
           // Z counts levels like the other cases: Grafikklang scales it by Tiefe.Y over the level
           // count, so half the count lands at Tiefe.Y / 2 and the whole count at Tiefe.Y.
