@@ -210,16 +210,7 @@ namespace Tests
             Assert.Equal(0, g.catch_Ausnahmen);
         }
 
-        // Farbe, die auf dem Bildschirm an diesem Punkt der Zeichenfläche steht
-        Color Bildschirmpunkt(int x, int y)
-        {
-            Application.DoEvents();
-            using (var b = new Bitmap(1, 1))
-            {
-                using (var gr = Graphics.FromImage(b)) gr.CopyFromScreen(BPrj.BGlobals.FormPanel.PointToScreen(new Point(x, y)), Point.Empty, new Size(1, 1));
-                return b.GetPixel(0, 0);
-            }
-        }
+        Color Bildschirmpunkt(int x, int y) => Hilfen.Bildschirmpunkt(BPrj.BGlobals.FormPanel, x, y);
 
         [Fact]
         public void Statusleiste_ein_und_aus()

@@ -76,9 +76,17 @@ namespace Tests
                              .Concat(new DirectoryInfo(Path.Combine(Application.StartupPath, "Paletten_Grafikliste")).GetFiles("*.pal").Select(d => Path.GetFileNameWithoutExtension(d.Name))),
                          Dlg.Paletten_ComboBox.Items.Cast<string>());
             Assert.Equal(11, Dlg.Paletten_ComboBox.Items.Count);
+            // auch auf genau schwarzem Hintergrund, gelöscht und neu gezeichnet, steht eine eingegebene Zelle in ihrer Farbe
+            // auf dem Bildschirm
+            Dlg.Grafikmodus_RadioButton[0].Checked = true;
             Dlg.Paletten_ComboBox.SelectedIndex = 3;
             Assert.Same(G.ZPalHgrschwarz, G.ZellenPal);
             Assert.True(Gezeichnet(Color.Black));
+            Assert.True(Hilfen.Warten(() => !G.Ausgabezwang));
+            CL3D.BGlobals.FormPanel.Refresh();
+            Hilfen.Zellen_eingeben(CL3D, 0, 0, (1, 1));
+            int Mitte = G.ZPGr + (int)G.Zellen_d / 2;
+            Assert.True(Hilfen.Warten(() => Hilfen.Bildschirmpunkt(CL3D.BGlobals.FormPanel, Mitte, Mitte).ToArgb() == G.ZellenPal[3].ToArgb()));
             Dlg.Paletten_ComboBox.SelectedIndex = 10;
             Assert.Equal(10, G.PalettenListenIndex);
             Assert.Same(G.ZPal_Palettenordner[1], G.ZellenPal);

@@ -69,6 +69,17 @@ namespace Tests
             return n;
         }
 
+        // Farbe, die auf dem Bildschirm an diesem Punkt der Zeichenfläche steht
+        public static System.Drawing.Color Bildschirmpunkt(Control Flaeche, int x, int y)
+        {
+            Application.DoEvents();
+            using (var b = new System.Drawing.Bitmap(1, 1))
+            {
+                using (var gr = System.Drawing.Graphics.FromImage(b)) gr.CopyFromScreen(Flaeche.PointToScreen(new System.Drawing.Point(x, y)), System.Drawing.Point.Empty, new System.Drawing.Size(1, 1));
+                return b.GetPixel(0, 0);
+            }
+        }
+
         // Führt Aktion aus, sobald ein modaler Dialog offen ist (aus einem Timer der Nachrichtenschleife), und wiederholt
         // sie, bis der Dialog, für den sie true gab, geschlossen ist (ein noch nicht fertig aufgebauter Dialog nimmt den
         // ersten Klick nicht immer an)

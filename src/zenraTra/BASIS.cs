@@ -130,6 +130,7 @@ namespace zenraTra
          if ( ! ThreadSynchro )
             {
             Basis();                                      // Programm-Merhod des Zweitthreads
+            BGlobals.GDIPlus.Flush();                     // Gezeichnetes des Durchlaufs auf den Bildschirm
 
             // In pause mode the loop sleeps 1 ms per pass. During that sleep the worker counts as
             // synchronised.
